@@ -227,7 +227,7 @@ namespace NetClient
                     }
 
                     // 生成消息
-                    tagNetMsg pNetMsg = new tagNetMsg(iMsgLen);
+                    tagNetMsg pNetMsg = new tagNetMsg(iMsgLen - 8);
                     pNetMsg._iCmd = iCmd;
                     pNetMsg._iSize = iMsgLen;
 

@@ -8,7 +8,7 @@ public class HTTP
     {
     }
 
-    static string url = "http://203.0.113.10:81/index.php?r=pay/pay";
+    public static string url = "http://203.0.113.10:81/index.php?r=pay/pay";
 
     
     public static IEnumerator PayCount()

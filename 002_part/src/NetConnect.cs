@@ -13,6 +13,8 @@ public class NetConnect
     private static Thread ms_Thread;
     private static NetClient.NetClient ms_Client = null;
     private static bool ms_flag;
+    public static string s_strServerIp = "203.0.113.10";
+    public static int s_iServerPort = 20005;
     #endregion
 
     #region Method
@@ -23,7 +25,7 @@ public class NetConnect
     ///
     public static void CreateConnect()
     {
-        ms_Client = new NetClient.NetClient("203.0.113.10", 20005);
+        ms_Client = new NetClient.NetClient(s_strServerIp, s_iServerPort);
         if (ms_Client == null)
         {
             Debug.LogError("Client connect failed!");
@@ -112,19 +114,19 @@ public class NetConnect
                 switch (msg._iCmd)
                 {
                         //登录
-                    case (int)RPC_Cmd.MSG_S2C_LOGIN_ACK:
+                    case (int)EM_CSCOMMAND.S2C_LOGINACK:
                         S2CLoginAck login_Rsp = Serializer.Deserialize<S2CLoginAck>(netStream);
                         Debug.Log("login result = " + login_Rsp.iResult);
                         if (login_Rsp.iResult == 0 || login_Rsp.iResult == -3)
                         {//登录成功或已在线
-                            Net.SendReq((int)RPC_Cmd.MSG_C2S_RUNEND_REQ, NetRequest.RunEndReq, GameSetting.s_iMaxScore,0,0,0,0,string.Empty);
-                            Net.SendReq((int)RPC_Cmd.MSG_C2S_RANK_REQ, NetRequest.RankReq, 0);
+                            Net.SendReq((int)EM_CSCOMMAND.C2S_RUNENDREQ, NetRequest.RunEndReq, GameSetting.s_iMaxScore,0,0,0,0,string.Empty);
+                            Net.SendReq((int)EM_CSCOMMAND.C2S_RANKREQ, NetRequest.RankReq, 0);
                         }
                         else
                             MainApp.bLoginCallBack = true;
                         break;
                         //创建角色
-                    case (int)RPC_Cmd.MSG_S2C_CREATEROLE_ACK:
+                    case (int)EM_CSCOMMAND.S2C_CREATEROLEACK:
                         S2CCreateRoleAck createrole_Rsp = Serializer.Deserialize<S2CCreateRoleAck>(netStream);
                         tagPlayerInfo playerInfo = createrole_Rsp.playerInfo;
                         Debug.Log("creat role result = " + createrole_Rsp.iResult);
@@ -144,7 +146,7 @@ public class NetConnect
                         }
                         break;
                         //排行榜
-                    case (int)RPC_Cmd.MSG_S2C_RANK_ACK:
+                    case (int)EM_CSCOMMAND.S2C_RANKACK:
                         S2CRankAck rank_Rsp = Serializer.Deserialize<S2CRankAck>(netStream);
                         GameSetting.RankList = rank_Rsp.rankList;
                         Debug.Log("RankListCount = " + rank_Rsp.rankList.Count);
@@ -152,7 +154,7 @@ public class NetConnect
                         break;
 
                         //商城购买道具
-                    case (int)RPC_Cmd.MSG_S2C_MALLBUY_ACK:
+                    case (int)EM_CSCOMMAND.S2C_MALLBUYACK:
                          S2CMallBuyAck mallbuy_Rsp = Serializer.Deserialize<S2CMallBuyAck>(netStream);
                         if(mallbuy_Rsp.iResult == 0)
                         {
@@ -169,7 +171,7 @@ public class NetConnect
                         break;
 
                         //读取邮件
-                    case (int)RPC_Cmd.MSG_S2C_READMAIL_ACK:
+                    case (int)EM_CSCOMMAND.S2C_READMAILACK:
                         S2CReadMailAck readmail_Rsp = Serializer.Deserialize<S2CReadMailAck>(netStream);
                         if(readmail_Rsp.iResult == 0)
                         {
@@ -185,7 +187,7 @@ public class NetConnect
                         }
                         break;
                         //读取邮件列表
-                    case (int)RPC_Cmd.MSG_S2C_MAIL_NTF:
+                    case (int)EM_CSCOMMAND.S2C_MAILNTF:
                         S2CMailNtf mail_Rsp = Serializer.Deserialize<S2CMailNtf>(netStream);
                         GameSetting.MailList = mail_Rsp.mailList;
                         Debug.Log("邮件数量=" + mail_Rsp.mailList.Count);

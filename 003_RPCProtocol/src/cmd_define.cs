@@ -34,7 +34,14 @@ enum EM_CSCOMMAND
     C2S_MAILREQ,
     S2C_MAILNTF,
 
+    S2C_MALLBUYACK,
+
     CSCOMMAND_END
+};
+
+enum ERROR_RESULT
+{
+    Success = 0,
 };
 
 enum EM_SSMODIFY_ATTRIBUTE

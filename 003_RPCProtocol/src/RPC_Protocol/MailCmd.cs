@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace RPC_Protocol 
@@ -244,6 +245,27 @@ namespace RPC_Protocol
         {
             get { return _iPageIndex; }
             set { _iPageIndex = value; }
+        }
+
+        #region IExtensible 成员
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+        #endregion
+    }
+
+    [Serializable, ProtoContract(Name = @"S2CMailNtf")]
+    public partial class S2CMailNtf : IExtensible
+    {
+        private readonly List<RPC_Protocol.tagMailInfo> _mailList = new List<RPC_Protocol.tagMailInfo>();
+        private IExtension extensionObject;
+
+        [ProtoMember(1, Name = @"mailList", DataFormat = DataFormat.Default)]
+        public List<RPC_Protocol.tagMailInfo> mailList
+        {
+            get { return _mailList; }
         }
 
         #region IExtensible 成员
