@@ -99,7 +99,7 @@ public class GUITips : MonoBehaviour {
         }
     }
 
-    public static void ShowInfo(string info,int type,CallBack callback) {
+    public static void ShowInfo(string info,int type = 2,CallBack callback = null) {
         if (ms_this) {
             ms_this._ShowInfo(info,type,callback);
         }

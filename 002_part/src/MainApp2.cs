@@ -4,6 +4,7 @@ using System;
 public class MainApp2 : MonoBehaviour {
 
 	public delegate void PayCallBack(bool flag);
+    public enum AchivementType { quitgame = 10000 }
     public static PayCallBack s_delPayCallBack = null;
 	GUIManager m_cGUIManager;
     GUIReLive relive;

@@ -1,0 +1,35 @@
+/// <summary>
+/// 界面ID的各种叫法，值都取自GUI_DEFINE.GUIID_*
+/// </summary>
+public enum GUIEnum
+{
+    GUI_RELIVE  = GUI_DEFINE.GUIID_RELIVE,
+    GUI_SHOP    = GUI_DEFINE.GUIID_SHOP,
+    GUI_TOP     = GUI_DEFINE.GUIID_TOP,
+    GUI_ROLE    = GUI_DEFINE.GUIID_ROLE,
+}
+
+public enum GUIID
+{
+    GUI_ACHIEVE = GUI_DEFINE.GUIID_ACHIEVE,
+}
+
+public enum GUIINDEX
+{
+    CONTINUERUN         = GUI_DEFINE.GUIID_GUICONTINUERUN,
+    ROLE                = GUI_DEFINE.GUIID_ROLE,
+    CHALLENGE_REWARD    = GUI_DEFINE.GUIID_CHALLENGEREWARD,
+}
+
+public enum UIID
+{
+    SHOP = GUI_DEFINE.GUIID_SHOP,
+    ROLE = GUI_DEFINE.GUIID_ROLE,
+}
+
+public class GUIWindowID
+{
+    public const int GUI_SHOP_ID = GUI_DEFINE.GUIID_SHOP;
+    public const int GUI_TASK_ID = GUI_DEFINE.GUIID_TASK;
+    public const int GUI_GIFT_ID = GUI_DEFINE.GUIID_GUIGIFT;
+}

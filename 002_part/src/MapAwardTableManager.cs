@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Game.Base;
+using UnityEngine;
+
+/// <summary>
+/// 挑战关卡奖励表，行是MapAwardTable，第N行是第N+1关
+/// </summary>
+public class MapAwardTableManager : Singleton<MapAwardTableManager>
+{
+    private List<MapAwardTable> m_list = new List<MapAwardTable>();
+
+    /// <summary>
+    /// 读取文件
+    /// </summary>
+    public void LoadText(string content)
+    {
+        try
+        {
+            m_list.Clear();
+
+            List<string> lst = TABLE_READER.LOAD_CSV(content);
+            lst = TABLE_READER.SPLIT_EMPTY(lst);
+
+            int iIndex = 0;
+            while (iIndex < lst.Count)
+            {
+                MapAwardTable td = new MapAwardTable();
+                td.ReadText(lst, ref iIndex);
+                m_list.Add(td);
+            }
+        }
+        catch
+        {
+            Debug.LogError("关卡奖励配置表读取错误");
+        }
+    }
+
+    public List<MapAwardTable> GetMapAwardList()
+    {
+        return m_list;
+    }
+}

@@ -1,2 +1,0 @@
-// Stand-in for the Unity 4 engine API (namespace UnityEngine).
-namespace UnityEngine { public class Object { } }
