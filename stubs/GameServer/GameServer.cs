@@ -328,10 +328,10 @@ namespace GameServer
         {
             var server = new GameServerStandIn(args.Length > 0 ? int.Parse(args[0]) : 20005, args.Length > 1 ? int.Parse(args[1]) : 20081);
             server.Start();
-            Console.WriteLine("game server stand-in on 127.0.0.1:" + server.TcpPort + ", pay count on http://127.0.0.1:" + server.HttpPort + "/index.php?r=pay/pay (stops when stdin closes or on Ctrl-C)");
+            Console.WriteLine("game server stand-in on 127.0.0.1:" + server.TcpPort + ", pay count on http://127.0.0.1:" + server.HttpPort + "/index.php?r=pay/pay (stops on Ctrl-C or SIGTERM)");
             var done = new ManualResetEventSlim();
             Console.CancelKeyPress += (o, e) => { e.Cancel = true; done.Set(); };
-            new Thread(() => { while (Console.ReadLine() != null) { } done.Set(); }) { IsBackground = true }.Start();
+            AppDomain.CurrentDomain.ProcessExit += (o, e) => done.Set();
             done.Wait();
             server.Stop();
         }

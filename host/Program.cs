@@ -1,0 +1,141 @@
+// The start: does the engine host's part. Fills the scene list, loads "Login", runs frames and reads typed commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Settings(Path.Combine(AppContext.BaseDirectory, "host.settings"));
+        SceneList.Fill();
+        Engine.LoadScene("Login");
+        Engine.Frame();
+        Console.WriteLine("commands: frames N | click PATH | key NAME | swipe left|right|up|down | collide PATH TAG|OBJECT [NAME] | send PATH METHOD [ARG] | pause on|off | show [PATH] | quit");
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string output = Run(line);
+            if (output.Length > 0) Console.Write(output);
+            if (line.Trim() == "quit" || Engine.QuitRequested) break;
+        }
+    }
+
+    /// <summary>Reads key=value lines: server (host:port), pay (URL), prefs (PlayerPrefs file).</summary>
+    public static void Settings(string file)
+    {
+        foreach (string raw in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+        {
+            string l = raw.Trim();
+            int eq = l.IndexOf('=');
+            if (l.StartsWith("#") || eq < 0) continue;
+            string key = l.Substring(0, eq).Trim(), value = l.Substring(eq + 1).Trim();
+            if (key == "server")
+            {
+                NetConnect.s_strServerIp = value.Split(':')[0];
+                NetConnect.s_iServerPort = int.Parse(value.Split(':')[1]);
+            }
+            else if (key == "pay") HTTP.url = value;
+            else if (key == "prefs") PlayerPrefs.FilePath = value;
+        }
+    }
+
+    /// <summary>Runs one typed command and returns what it prints.</summary>
+    public static string Run(string line)
+    {
+        string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return "";
+        string rest = line.Trim().Substring(w[0].Length).Trim();
+        switch (w[0])
+        {
+            case "frames":
+                Engine.RunFrames(w.Length > 1 ? int.Parse(w[1]) : 1);
+                return "";
+            case "click":
+                {
+                    GameObject go = Engine.FindExisting(rest);
+                    if (go == null) return "no object " + rest + "\n";
+                    go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    Engine.Frame();
+                    return "";
+                }
+            case "key":
+                {
+                    KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+                    Input.SetKey(k, true);
+                    Input.SetKey(k, false);
+                    Engine.RunFrames(2);
+                    return "";
+                }
+            case "swipe":
+                {
+                    Vector3 from = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+                    Vector3 by = w[1] == "left" ? new Vector3(-1, 0, 0) : w[1] == "right" ? new Vector3(1, 0, 0) : w[1] == "up" ? new Vector3(0, 1, 0) : new Vector3(0, -1, 0);
+                    Input.SetMouse(from, true);
+                    Input.SetMouse(from + by * 200f, false);
+                    Engine.RunFrames(2);
+                    return "";
+                }
+            case "collide":
+                {
+                    // What the physics engine would deliver: the hit object is the one at the given path, or a
+                    // blank object with that tag (and a blank parent, as track pieces have).
+                    GameObject go = Engine.FindExisting(w[1]);
+                    if (go == null || w.Length < 3) return "no object " + (w.Length > 1 ? w[1] : "") + "\n";
+                    GameObject other = Engine.FindExisting(w[2]);
+                    if (other == null)
+                    {
+                        other = new GameObject(w.Length > 3 ? w[3] : w[2]);
+                        other.tag = w[2];
+                        other.transform.parent = new GameObject("hit").transform;
+                    }
+                    Collider c = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
+                    go.SendMessage("OnCollisionEnter", new Collision(c), SendMessageOptions.DontRequireReceiver);
+                    Engine.Frame();
+                    return "";
+                }
+            case "send":
+                {
+                    GameObject go = Engine.FindExisting(w[1]);
+                    if (go == null) return "no object " + w[1] + "\n";
+                    if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.DontRequireReceiver);
+                    else go.SendMessage(w[2], SendMessageOptions.DontRequireReceiver);
+                    Engine.Frame();
+                    return "";
+                }
+            case "pause":
+                Engine.ApplicationPause(w.Length < 2 || w[1] != "off");
+                return "";
+            case "show":
+                {
+                    var sb = new StringBuilder();
+                    sb.AppendLine("scene " + Engine.CurrentScene);
+                    if (rest.Length == 0) foreach (GameObject g in Engine.Roots) Show(g.transform, 0, sb);
+                    else if (Engine.FindExisting(rest) != null) Show(Engine.FindExisting(rest).transform, 0, sb);
+                    else sb.AppendLine("no object " + rest);
+                    return sb.ToString();
+                }
+            case "quit":
+                Engine.ApplicationQuit();
+                return "";
+            default:
+                return "unknown command " + w[0] + "\n";
+        }
+    }
+
+    /// <summary>Prints the active objects under t with their label texts and sprite names.</summary>
+    static void Show(Transform t, int depth, StringBuilder sb)
+    {
+        if (!t.gameObject.activeSelf) return;
+        sb.Append(new string(' ', depth * 2)).Append(t.name);
+        UILabel label = t.gameObject.GetComponents<UILabel>().FirstOrDefault();
+        if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+        UISprite sprite = t.gameObject.GetComponents<UISprite>().FirstOrDefault();
+        if (sprite != null) sb.Append(" [").Append(sprite.spriteName).Append(']');
+        sb.AppendLine();
+        for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1, sb);
+    }
+}
