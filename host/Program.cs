@@ -14,19 +14,24 @@ public static class Program
         SceneList.Fill();
         Engine.LoadScene("Login");
         Engine.Frame();
-        Console.WriteLine("commands: frames N | click PATH | key NAME | swipe left|right|up|down | collide PATH TAG|OBJECT [NAME] | send PATH METHOD [ARG] | pause on|off | show [PATH] | quit");
+        Console.WriteLine("commands: frames N | click PATH | key NAME | swipe left|right|up|down | collide PATH TAG|OBJECT [NAME] | send PATH METHOD [ARG] | type PATH TEXT | pause on|off | show [PATH] | quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             string output = Run(line);
             if (output.Length > 0) Console.Write(output);
-            if (line.Trim() == "quit" || Engine.QuitRequested) break;
+            if (line.Trim() == "quit") break;
+            // Application.Quit from the game: the engine sends OnApplicationQuit before it ends.
+            if (Engine.QuitRequested) { Run("quit"); break; }
         }
     }
 
     /// <summary>Reads key=value lines: server (host:port), pay (URL), prefs (PlayerPrefs file).</summary>
     public static void Settings(string file)
     {
+        NetConnect.s_strServerIp = "127.0.0.1";
+        NetConnect.s_iServerPort = 20005;
+        HTTP.url = "http://127.0.0.1:20081/index.php?r=pay/pay";
         foreach (string raw in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
         {
             string l = raw.Trim();
@@ -58,6 +63,9 @@ public static class Program
                 {
                     GameObject go = Engine.FindExisting(rest);
                     if (go == null) return "no object " + rest + "\n";
+                    // As NGUI's camera: only an active object whose collider is on takes the click.
+                    Collider c = go.GetComponents<Collider>().FirstOrDefault();
+                    if (!go.activeInHierarchy || (c != null && !c.enabled)) return "not clickable " + rest + "\n";
                     go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     Engine.Frame();
                     return "";
@@ -74,9 +82,12 @@ public static class Program
                 {
                     Vector3 from = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
                     Vector3 by = w[1] == "left" ? new Vector3(-1, 0, 0) : w[1] == "right" ? new Vector3(1, 0, 0) : w[1] == "up" ? new Vector3(0, 1, 0) : new Vector3(0, -1, 0);
+                    // As a finger does: pressed, moved while held over two frames (the game takes a swipe of 0.03 s or more), released.
                     Input.SetMouse(from, true);
+                    Input.SetMouse(from + by * 100f, true);
+                    Input.SetMouse(from + by * 200f, true);
                     Input.SetMouse(from + by * 200f, false);
-                    Engine.RunFrames(2);
+                    Engine.RunFrames(4);
                     return "";
                 }
             case "collide":
@@ -99,10 +110,22 @@ public static class Program
                 }
             case "send":
                 {
-                    GameObject go = Engine.FindExisting(w[1]);
-                    if (go == null) return "no object " + w[1] + "\n";
-                    if (w.Length > 3) go.SendMessage(w[2], w[3], SendMessageOptions.DontRequireReceiver);
-                    else go.SendMessage(w[2], SendMessageOptions.DontRequireReceiver);
+                    int n;
+                    GameObject go = LeadingPath(w, out n);
+                    if (go == null || w.Length < n + 2) return "no object " + rest + "\n";
+                    if (w.Length > n + 2) go.SendMessage(w[n + 1], w[n + 2], SendMessageOptions.DontRequireReceiver);
+                    else go.SendMessage(w[n + 1], SendMessageOptions.DontRequireReceiver);
+                    Engine.Frame();
+                    return "";
+                }
+            case "type":
+                {
+                    // Text typed into an input field: its label holds what the code reads.
+                    int n;
+                    GameObject go = LeadingPath(w, out n);
+                    UILabel label = go == null ? null : go.GetComponentInChildren<UILabel>();
+                    if (label == null) return "no label at " + rest + "\n";
+                    label.text = string.Join(" ", w, n + 1, w.Length - n - 1);
                     Engine.Frame();
                     return "";
                 }
@@ -124,6 +147,17 @@ public static class Program
             default:
                 return "unknown command " + w[0] + "\n";
         }
+    }
+
+    /// <summary>The path may hold spaces ("UI Root"): the most leading words after the command that name an object.</summary>
+    static GameObject LeadingPath(string[] w, out int n)
+    {
+        for (n = w.Length - 1; n > 0; n--)
+        {
+            GameObject go = Engine.FindExisting(string.Join(" ", w, 1, n));
+            if (go != null) return go;
+        }
+        return null;
     }
 
     /// <summary>Prints the active objects under t with their label texts and sprite names.</summary>

@@ -42,6 +42,16 @@ public static partial class SceneList
         return go;
     }
 
+    /// <summary>The part at a '/'-path inside a prefab that Resources.Load gives (made if missing, "" = the prefab itself),
+    /// with the given components (each added once), as the prefab would hold them.</summary>
+    public static GameObject PrefabPart(string prefab, string path, params Type[] components)
+    {
+        Transform t = ((GameObject)Resources.Load(prefab)).transform;
+        if (path.Length > 0) t = t.Find(path);
+        foreach (Type c in components) if (t.gameObject.GetComponents(c).Length == 0) t.gameObject.AddComponent(c);
+        return t.gameObject;
+    }
+
     /// <summary>UI root of every scene: the root, the tips dialog and the UI camera with its five AudioSources.</summary>
     static GameObject UIRootObj(params Type[] scripts)
     {
@@ -61,6 +71,7 @@ public static partial class SceneList
     {
         UIRootObj();
         Obj("UI Root/loading", typeof(GUILoading));
+        Obj("UI Root/loading/tips", typeof(UILabel), typeof(ShowTips));
     }
 
     static void GUIScene()
@@ -74,5 +85,16 @@ public static partial class SceneList
         Obj("SoundManager", typeof(SoundManager));
         Obj("3D");
         Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
+        // Achievements, tasks, challenge map: the rows, items and gates the screens index.
+        for (int i = 1; i <= 3; i++) PrefabPart("UI/UI_ACHIEVE_ITEM", "star/" + i, typeof(UISprite));
+        for (int i = 0; i < 3; i++) PrefabPart("UI/UI_TASK", "window/list/item_" + i, typeof(TaskItem));
+        for (int i = 1; i <= 30; i++)
+        {
+            PrefabPart("UI/UI_MAP", "map/bg_0/gate/" + i, typeof(UISprite), typeof(UIButton), typeof(BoxCollider), typeof(MapItem));
+            for (int s = 1; s <= 3; s++) PrefabPart("UI/UI_MAP", "map/bg_0/gate/" + i + "/star_" + s, typeof(UISprite));
+        }
+        // Main menu, role screen: the clips the editor gives the UI sounds; a skill row's five level stars.
+        foreach (AudioSource a in Obj("UI Root/Camera").GetComponents<AudioSource>()) a.clip = new AudioClip();
+        for (int i = 1; i <= 5; i++) PrefabPart("UI/UI_SKILL_ITEM", "skilllevel/star_" + i, typeof(UISprite));
     }
 }

@@ -4,8 +4,8 @@ using System.Linq;
 using Game.Base;
 
 /// <summary>
-/// Shop window with two lists: m_cList and m_cList_1 are toggled by OnChangeList, and both the
-/// fixed shop entries and the property items are parented under m_cList_1.
+/// Shop window with two lists toggled by OnChangeList: the fixed shop entries are parented under
+/// m_cList, the property items under m_cList_1.
 /// </summary>
 public class GUIShop : GUIBase
 {
@@ -98,7 +98,7 @@ public class GUIShop : GUIBase
             {
                 GameObject obj = GameObject.Instantiate(objGUI) as GameObject;
                 Transform trans = obj.transform;
-                trans.parent = m_cList_1;
+                trans.parent = m_cList;
                 trans.localPosition = Vector3.zero;
                 trans.localScale = Vector3.one;
                 ShopItem item = trans.GetComponent<ShopItem>();
@@ -159,8 +159,6 @@ public class GUIShop : GUIBase
         // m_cList_1.
         m_flag = true;
         this.OnChangeList();
-        // Reactivates m_cList_1 right after the toggle hid it, so both lists end up active.
-        m_cList_1.gameObject.SetActive(true);
 
     }
 

@@ -829,16 +829,12 @@ public class GameSetting
             case AchieveTaskType.add_RedMushoRoom:
                 break;
             case AchieveTaskType.add_CiTie:     //吸铁石
-                // The magnet count is raised here, but the save call writes the task magnet value
-                // instead.
                 s_iMagnetNumber += count;
-                SaveTaskMagnet();
+                SaveMagnetNumber();
                 break;
             case AchieveTaskType.add_WuDi:      //无敌
-                // The shield count is raised here, but the save call writes the task shield value
-                // instead.
                 s_iGameGetShield += count;
-                SaveTaskShield();
+                SaveGameGetShield();
                 break;
             case AchieveTaskType.add_SpecialGlod:   //金币雨
                 s_iRandomGold += count;
@@ -909,8 +905,6 @@ public class GameSetting
         s_iDiamondNumber = 0;
         s_bVoiceSet = true;
         s_bMusicSet = true;
-        // An empty map string saved here makes the next load parse no maps, because HasKey is then
-        // true.
         s_strMapData = string.Empty;
         s_iChallengeGateID = 1;
         s_strOpenMapTime = string.Empty;
@@ -943,7 +937,7 @@ public class GameSetting
         PlayerPrefs.SetInt(GOLD_NUMBER,s_iGoldNumber);
         PlayerPrefs.SetInt(POWER_NUMBER,s_iPowerNumber);
         PlayerPrefs.SetInt(DIAMOND_NUMBER,s_iDiamondNumber);
-        PlayerPrefs.SetString(MAP_DATA,s_strMapData);
+        PlayerPrefs.DeleteKey(MAP_DATA);
         PlayerPrefs.SetInt(CHALLENGE_GATE_ID,s_iChallengeGateID);
         PlayerPrefs.SetString(OPEN_MAP_TIME, s_strOpenMapTime);
         PlayerPrefs.DeleteKey(HERO_PROPERTY);
@@ -1366,10 +1360,11 @@ public class GameSetting
             }
             else
             {
-                // The remaining seconds to the cap, minus the elapsed time, taken modulo 1800,
-                // become the new partial countdown.
-                s_fCountDown = ((s_iPowerMax-s_iPowerNumber-1)*1800+(int)s_fCountDown - intTemp) % 1800;
-                s_iPowerNumber += ((int)(intTemp - s_fCountDown) >= 0 ? 1 : 0) + ((int)(intTemp - s_fCountDown)) / 1800;
+                // The first point comes when the old countdown has run out, then one per 1800 s; what is
+                // left of the current 1800 s becomes the new countdown.
+                int iGain = intTemp >= (int)s_fCountDown ? 1 + (intTemp - (int)s_fCountDown) / 1800 : 0;
+                s_fCountDown = (int)s_fCountDown - intTemp + iGain * 1800;
+                s_iPowerNumber += iGain;
                 
             }
         }

@@ -108,13 +108,16 @@ public class Login : MonoBehaviour{
         }
 	}
     /// <summary>
-    /// Saves offline time and stamina, then reads them back and recomputes stamina, so time spent
-    /// paused is counted on resume.
+    /// A pause saves offline time and stamina; then they are read back and stamina is recomputed, so
+    /// time spent paused is counted on resume.
     /// </summary>
     void OnApplicationPause(bool isPause)
     {
-        GameSetting.SaveUnderLineTime();
-        GameSetting.SavePowerNumber();
+        if (isPause)
+        {
+            GameSetting.SaveUnderLineTime();
+            GameSetting.SavePowerNumber();
+        }
         GameSetting.GetUnderLineTime();
         GameSetting.CalculatePower();
     }

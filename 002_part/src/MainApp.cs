@@ -254,8 +254,8 @@ public class MainApp : MonoBehaviour
     }
 
     /// <summary>
-    /// Tells the Android host about pause and resume, then saves and recomputes stamina whatever
-    /// the host call did.
+    /// Tells the Android host about pause and resume; whatever the host call did, a pause saves the
+    /// offline time and stamina, and stamina is recomputed from the saved time.
     /// </summary>
     void OnApplicationPause(bool isPause)
     {
@@ -288,8 +288,11 @@ public class MainApp : MonoBehaviour
         }
   
 
-        GameSetting.SaveUnderLineTime();
-        GameSetting.SavePowerNumber();
+        if (isPause)
+        {
+            GameSetting.SaveUnderLineTime();
+            GameSetting.SavePowerNumber();
+        }
         GameSetting.GetUnderLineTime();
         GameSetting.CalculatePower();
     }

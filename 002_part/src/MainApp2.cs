@@ -1040,6 +1040,7 @@ public class MainApp2 : MonoBehaviour {
         {
             if (m_cGUIManager != null)
                 m_cGUIManager.Update();
+        }
             if (GameSetting.s_iPowerNumber < GameSetting.s_iPowerMax)
             {
                 if (GameSetting.s_fCountDown <= 0.0f)
@@ -1051,7 +1052,6 @@ public class MainApp2 : MonoBehaviour {
                 GUITopMono.UpdateData();
                 GameSetting.s_fCountDown -= Time.deltaTime;
             }
-        }
         if (Input.GetKey(KeyCode.Home))
 		{
             GameSetting.SaveUnderLineTime();

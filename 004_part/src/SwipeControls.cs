@@ -54,10 +54,10 @@ public class SwipeControls : MonoBehaviour {
 			currentSwipe.start.y = Input.mousePosition.y;
 			currentSwipe.startTime = Time.time;
 			iTouchStateFlag = 1;
-		}else if (!isPaused){
+		}else{
 			// Evaluated on every call while the button is held, so a swipe fires once it passes
 			// both thresholds, before release.
-			if(iTouchStateFlag.Equals(1)||Input.GetMouseButtonUp(0)){
+			if(!isPaused&&(iTouchStateFlag.Equals(1)||Input.GetMouseButtonUp(0))){
 				
 			if(currentSwipe!=null)
 			{

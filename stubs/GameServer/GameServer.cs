@@ -217,13 +217,13 @@ namespace GameServer
                 {
                     var req = Serializer.Deserialize<C2SRankReq>(body);
                     var ack = new S2CRankAck();
-                    lock (m_lock)
+                    lock (m_lock) // iRankNum counts from 0, as RankItem reads it (0-2 get the medals)
                     {
                         int first = Math.Max(0, req.iPageIndex) * PageSize, i = first;
                         foreach (var a in m_accounts.Values.Where(o => o.Name != null).OrderByDescending(o => o.Best).ThenBy(o => o.UUId).Skip(first).Take(PageSize))
-                            ack.rankList.Add(new tagRankInfo { iUUID = a.UUId, iLevel = a.Level, iRankNum = ++i, iScore = a.Best, strName = a.Name });
+                            ack.rankList.Add(new tagRankInfo { iUUID = a.UUId, iLevel = a.Level, iRankNum = i++, iScore = a.Best, strName = a.Name });
                     }
-                    Log("rank page " + req.iPageIndex + " -> " + string.Join(", ", ack.rankList.Select(r => r.iRankNum + "." + r.strName + " " + r.iScore)));
+                    Log("rank page " + req.iPageIndex + " -> " + string.Join(", ", ack.rankList.Select(r => (r.iRankNum + 1) + "." + r.strName + " " + r.iScore)));
                     Send(s, EM_CSCOMMAND.S2C_RANKACK, ack);
                     break;
                 }

@@ -77,10 +77,11 @@ public class UIButton : MonoBehaviour
     bool mIsEnabled = true;
     string mNormalSprite;
 
-    /// <summary>False when set so or when the component itself is disabled; a disabled button ignores clicks.</summary>
+    /// <summary>False when set so, when the component itself is disabled, or when its collider is switched off (nothing
+    /// can touch it then); a disabled button ignores clicks.</summary>
     public bool isEnabled
     {
-        get { return mIsEnabled && enabled; }
+        get { Collider[] c = GetComponents<Collider>(); return mIsEnabled && enabled && (c.Length == 0 || c[0].enabled); }
         set { mIsEnabled = value; }
     }
 

@@ -44,7 +44,7 @@ public class NetClientTests
             Assert.Equal((int)EM_CSCOMMAND.S2C_RANKACK, msg._iCmd);
             var ack = Serializer.Deserialize<S2CRankAck>(new MemoryStream(msg._Buffer));
             Assert.Equal(new[] { "Bob", "Alice" }, ack.rankList.Select(r => r.strName));
-            Assert.Equal(new[] { 1, 2 }, ack.rankList.Select(r => r.iRankNum));
+            Assert.Equal(new[] { 0, 1 }, ack.rankList.Select(r => r.iRankNum));
 
             Assert.True(client.ReConnect());
             Assert.True(client.IsConnection());

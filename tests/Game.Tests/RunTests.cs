@@ -1,0 +1,299 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Run tests start from saved settings (the prefs the game saves); the run is loaded from the menu's start
+/// button or directly, as the loading screen does once the settings are loaded.</summary>
+public abstract class RunTest : GameTest
+{
+    protected const string C = "UI Root/Anchor_Center/";
+
+    /// <summary>Saves a player who has done the tutorials: hero "hero,skin" with its skill levels, inventory
+    /// 10001-10004, gold, diamonds and today's tasks ("id,type,...").</summary>
+    protected static void Save(string hero = "1,0", int[] levels = null, int[] props = null, int gold = 0, int diamonds = 0, string tasks = "8,1,9,1,2,1,")
+    {
+        string[] h = hero.Split(',');
+        levels = levels ?? new int[4];
+        props = props ?? new int[4];
+        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);
+        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
+        PlayerPrefs.SetString(GameSetting.HERO_SELECT, hero);
+        // hero,skin,shield,magnet,sprint,score level,unlocked,shards; the levels are kept on skin 0
+        PlayerPrefs.SetString(GameSetting.HERO_PROPERTY, (h[0] == "1" ? "" : "1,0,0,0,0,0,1,0,") + h[0] + ",0," + string.Join(",", levels) + ",1,0,"
+            + (h[1] == "0" ? "" : hero + ",0,0,0,0,1,0,"));
+        PlayerPrefs.SetString(GameSetting.PROPERTY_INFO, string.Concat(props.Select((n, i) => (10001 + i) + "," + n + ",")));
+        PlayerPrefs.SetInt(GameSetting.GOLD_NUMBER, gold);
+        PlayerPrefs.SetInt(GameSetting.DIAMOND_NUMBER, diamonds);
+        PlayerPrefs.SetString(GameSetting.TASK, tasks);
+        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, DateTime.Now.ToString("yyyy,MM,dd,HH,mm,ss,"));
+    }
+
+    /// <summary>The run scene loaded directly once the settings are loaded; frames until the run is under way.</summary>
+    protected static void LoadRun(int frames = 130)
+    {
+        GameSetting.LoadSetting();
+        Engine.LoadScene("Scene_1");
+        Run("frames " + frames);
+    }
+
+    /// <summary>A track piece ahead of the player holding what a piece prefab holds: the piece's UnStaticObstacleControll
+    /// and, per thing, an AddItem of its kind (with the script a bullet, rock or rock monster carries), at a distance
+    /// ahead and a lane offset.</summary>
+    protected static GameObject Piece(params (string name, ItemTypeC type, float ahead, float lane)[] things)
+    {
+        GameObject piece = SceneList.Obj("MapContian/piece" + ++s_pieces, typeof(UnStaticObstacleControll));
+        Vector3 p = Player.transform.position;
+        foreach (var t in things)
+        {
+            GameObject go = SceneList.Obj("MapContian/piece" + s_pieces + "/" + t.name);
+            if (t.type == ItemTypeC.bullet || t.type == ItemTypeC.rock) go.AddComponent<NpcBallControll>();
+            if (t.type == ItemTypeC.rockMonster) go.AddComponent<RockMonsterControll>();
+            go.AddComponent<AddItem>().type = t.type;
+            go.transform.position = new Vector3(p.x + t.ahead, p.y, t.lane);
+        }
+        return piece;
+    }
+    static int s_pieces;
+
+    protected static GameObject Player { get { return Engine.FindExisting("Player"); } }
+    protected static CACTORManager Actor { get { return Find<CACTORManager>("Player"); } }
+    protected static InGameScript Game { get { return Find<InGameScript>("Player"); } }
+    protected static string Label(string path) { return Find<UILabel>(path).text; }
+    protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
+}
+
+// Job 21: the start of a run.
+public class RunStartTests : RunTest
+{
+    [Fact]
+    public void MenuStartBringsTheHeroReadyGoHudAndSkillTimes()
+    {
+        Save("1,2", levels: new[] { 0, 2, 0, 0 }, props: new[] { 3, 0, 0, 1 });
+        StartToMenu();
+        Run("click UI Root/UI_MAIN/btn_start");
+        while (Engine.CurrentScene != "Scene_1") Engine.Frame();
+        float t0 = Time.time;
+        Run("frames 55");                       // 1.1 s: Ready shows, the HUD appears
+        Assert.Equal(200f, Engine.FindExisting("UI Root/ReadGo").transform.localPosition.y);
+        Assert.True(Active(C + "ScoreLab"));
+        Assert.Equal("3", Label(C + "ItemObjs/Item0/Count"));
+        Assert.Equal("0", Label(C + "ItemObjs/Item3/Count"));
+        Assert.Equal("1", Label(C + "SprintBtn/Sprint300/sprintLab"));
+        Assert.True(Game.isGamePaused());
+        Run("frames 50");                       // 2.1 s: Go, and the start message has launched the run
+        Assert.Equal("Go", Find<UISprite>("UI Root/ReadGo").spriteName);
+        Assert.False(Game.isGamePaused());
+        Assert.Equal(1, Find<ControllerScript>("Player").playerType);
+        Assert.NotNull(Engine.FindExisting("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)"));
+        Assert.Equal(13f, Actor.m_CiTieTime);   // magnet level 2 (10 s) + 3 s for hero 1, skin 2
+        Run("frames 30");
+        Assert.Equal(2000f, Engine.FindExisting("UI Root/ReadGo").transform.localPosition.y);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SkillTimesFollowTheHeroTableAndTheSkinPerks()
+    {
+        Save("3,0", levels: new[] { 1, 0, 2, 0 });        // shield hero: skin 0 has no shield bonus
+        LoadRun(60);
+        Assert.Equal(6f, Find<CACTORManager>("Player").m_CiTieTime - 2);   // magnet 8 s, no bonus
+        Assert.Equal(6f, GetTime("m_invincibleTime"));
+        Assert.Equal(7f, GetTime("m_SprintTime"));
+        Relaunch();
+        Save("5,1", levels: new[] { 0, 0, 0, 2 });        // score hero: 10 % + 10 % for skin 1
+        LoadRun(60);
+        Assert.Equal(0.2f, Actor.m_DeFenJiaCheng, 3);
+        Assert.Equal(0f, Actor.m_JinBiJiaCheng);
+        Assert.Empty(Engine.Errors);
+    }
+
+    static float GetTime(string field)
+    {
+        return (float)typeof(CACTORManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Actor);
+    }
+
+    [Fact]
+    public void FirstRunTutorialWaitsForTheMatchingSwipe()
+    {
+        GameSetting.LoadSetting();                         // a first launch: the tutorial is due
+        Engine.LoadScene("Scene_1");
+        string[] swipes = { "up", "down", "left", "right", "up" };
+        float[] arrow = { 0, 180, 90, 270, 0 };
+        for (int step = 0; step < 5; step++)
+        {
+            for (int i = 0; i < 1000 && !Game.isGamePaused() || Time.time < 3; i++) Engine.Frame();
+            Assert.True(Active(C + "NewPlayerGrid(Clone)"));
+            Assert.Equal(arrow[step], Engine.FindExisting(C + "NewPlayerGrid(Clone)/arrows").transform.localEulerAngles.z, 1);
+            float x = Player.transform.position.x;
+            Run("swipe " + (swipes[step] == "up" ? "down" : "up"), "frames 10");   // the wrong swipe: the player stays stopped
+            Assert.True(Game.isGamePaused());
+            Run("swipe " + swipes[step], "frames 10");
+            Assert.False(Game.isGamePaused());
+            Assert.True(Player.transform.position.x > x);
+        }
+        Assert.True(GameSetting.s_bNewGuide);
+        Run("frames 60");
+        Assert.False(Active(C + "NewPlayerGrid(Clone)"));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameSetting.NEW_GUIDE));
+        Run("click " + C + "PauseBtn");                   // the tutorial over, the buttons work
+        Assert.True(Game.isGamePaused());
+        Assert.Empty(Engine.Errors);
+    }
+}
+
+// Job 22: running along the generated track, the camera, the labels.
+public class RunRunningTests : RunTest
+{
+    [Fact]
+    public void PlayerRunsAlongTheTrackAndTheLabelsCountUp()
+    {
+        Save();
+        PlayerPrefs.SetInt(GameSetting.POWER_NUMBER, 9);
+        PlayerPrefs.SetFloat(GameSetting.COUNT_DOWN, 5);
+        LoadRun();
+        Transform map = Engine.FindExisting("MapContian").transform, cam = Engine.FindExisting("Main Camera").transform;
+        float x = Player.transform.position.x;
+        Assert.Equal("mapBox_1_100", map.GetChild(0).name);
+        Run("frames 150");                                  // 5.6 s: on the first straight, faster and faster
+        Assert.InRange(Player.transform.position.x - x, 300, 600);
+        Assert.Equal(Player.transform.position + new Vector3(-35, 0, 0), new Vector3(cam.position.x, Player.transform.position.y, cam.position.z));
+        Assert.Equal((Actor.disNumber * 10).ToString(), Label(C + "MeterLab"));
+        Assert.True(Actor.disNumber > 20);
+        Assert.Equal(10, PlayerPrefs.GetInt(GameSetting.POWER_NUMBER));   // the stamina timer ran out in the run
+        Run("frames 200");                                  // 9.6 s: the third piece brings the speed-up tip
+        Assert.True(Active(C + "HarderTip"));
+        Assert.Null(Engine.FindExisting("MapContian/mapBox_1_100"));          // passed pieces go
+        Assert.Equal(2, map.childCount);
+        Run("frames 2300");                                 // 55.6 s: the distance banner at 500
+        Assert.Equal("500", Label("UI Root/DIS_INFO/Label"));
+        Assert.True(Player.transform.position.x > 10000);
+        Assert.Empty(Engine.Errors);
+    }
+}
+
+// Job 22: swipes steer; jump and duck counts reach the tasks.
+public class RunSwipeTests : RunTest
+{
+    [Fact]
+    public void SwipesChangeLaneJumpAndDuckAndCountForTheTasks()
+    {
+        Save(tasks: "8,1,9,1,2,1,");                      // jump 20 times, duck 20 times, 500 coins
+        LoadRun();
+        Run("swipe left", "frames 10");
+        Assert.Equal(40f, Player.transform.position.z, 1);
+        Run("swipe left", "frames 10");                     // already in the left lane: stays
+        Assert.Equal(40f, Player.transform.position.z, 1);
+        Run("swipe right", "frames 10", "swipe right", "frames 10");
+        Assert.Equal(-40f, Player.transform.position.z, 1);
+        float ground = Player.transform.position.y;
+        Run("swipe up", "frames 10");
+        Assert.True(Player.transform.position.y > ground + 10);
+        Run("frames 40");
+        Assert.Equal(ground, Player.transform.position.y, 1);
+        Assert.Equal(1, PlayerPrefs.GetInt(GameSetting.TASK_JUMP));
+        Transform front = Engine.FindExisting("PlayerFrontCollider").transform;
+        Run("swipe down", "frames 5");
+        Animator anim = Find<Animator>("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)");
+        Assert.True(anim.GetBool("DuckAnim"));
+        Assert.Equal(0.5f, front.localScale.y);
+        Run("frames 30", "swipe up", "frames 5");             // a jump ends the duck
+        Assert.False(anim.GetBool("DuckAnim"));
+        Assert.Equal(1f, front.localScale.y);
+        Run("frames 30");
+        Assert.Equal(1, PlayerPrefs.GetInt(GameSetting.TASK_SQUAT));
+        Assert.Equal(2, PlayerPrefs.GetInt(GameSetting.TASK_JUMP));
+        Assert.Empty(Engine.Errors);
+    }
+}
+
+// Job 23: coins and pickups.
+public class RunCoinTests : RunTest
+{
+    [Fact]
+    public void CoinsCountByKindWithPopupsAndTheMagnetPullsThemIn()
+    {
+        Save();
+        LoadRun();
+        PowerupsMainController units = Find<PowerupsMainController>("Player");
+        Piece(("Coin_1", ItemTypeC.coin, 500, 0), ("Coin_2", ItemTypeC.coin, 520, 0), ("Coin_4", ItemTypeC.coin, 540, 0), ("Coin_5", ItemTypeC.coin, 560, 40));
+        string popups = "";
+        for (int i = 0; i < 300 && units.iCurrencyUnits < 16; i++)
+        {
+            Engine.Frame();
+            popups += string.Concat(UnityEngine.Object.FindObjectsOfType<AddCoinControll>().Select(c => c.transform.Find("Count").GetComponent<UISprite>().spriteName));
+        }
+        Run("frames 60");
+        Assert.Equal(16, units.iCurrencyUnits);             // 1 + 5 + 10; the coin in the other lane is missed
+        Assert.Contains("+5", popups);
+        Assert.Contains("+10", popups);
+        Assert.Equal("16", Label(C + "ScoreLab"));
+        Run("collide PlayerFrontCollider CiTie");           // the magnet pickup
+        Assert.Equal("icon_4", Find<UISprite>(C + "StateControll/State").spriteName);
+        Piece(("Coin_6", ItemTypeC.coin, 600, 40), ("Coin_3", ItemTypeC.coin, 650, -40));
+        Run("frames 250");
+        Assert.InRange(units.iCurrencyUnits, 16 + 20 + 5, 16 + 20 + 10);
+        Assert.True(Active(C + "StateControll/State"));
+        Run("frames 200");                                  // 8 s: the magnet is over
+        Assert.False(Active(C + "StateControll/State"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FrontColliderPicksUpCoinsBuffsGiftBoxesAndTheTunnel()
+    {
+        Save(props: new[] { 1, 1, 0, 1 });
+        LoadRun();
+        Run("collide PlayerFrontCollider coin", "collide PlayerFrontCollider coin", "frames 2");
+        Assert.Equal("2", Label(C + "ScoreLab"));
+        Run("collide PlayerFrontCollider Buff");            // a random prop into the inventory, saved
+        Assert.Equal(4, GameSetting.s_dicPropertyInfo[10001] + GameSetting.s_dicPropertyInfo[10002] + GameSetting.s_dicPropertyInfo[10004]);
+        Assert.Equal(string.Concat(GameSetting.s_dicPropertyInfo.Select(kv => kv.Key + "," + kv.Value + ",")), PlayerPrefs.GetString(GameSetting.PROPERTY_INFO));
+        Assert.NotNull(Engine.FindExisting(C + "ItemObjs/ItemSprObj(Clone)"));
+        Run("collide PlayerFrontCollider Gift", "collide PlayerFrontCollider Gift");
+        Assert.Equal(2, Actor.GiftItem);
+        Run("collide PlayerFrontCollider Tunnel", "frames 20");   // the flash, then the tunnel theme from its start
+        Assert.True(Active(C + "ShireSpr"));
+        Assert.True(Game.isGamePaused());
+        Assert.Equal("mapBox_4_401", Engine.FindExisting("MapContian").transform.GetChild(0).name);
+        Run("frames 60");
+        Assert.False(Game.isGamePaused());
+        Assert.InRange(Player.transform.position.x, 0, 400);
+        Assert.Empty(Engine.Errors);
+    }
+}
+public class RunScratch3Tests : RunTest
+{
+    [Fact]
+    public void Scratch()
+    {
+        Save(props: new[] { 1, 0, 0, 0 }, gold: 10000, diamonds: 80);
+        LoadRun();
+        var sb = new System.Text.StringBuilder();
+        Func<string> st = () => Time.time + " gold=" + GameSetting.s_iGoldNumber + " dia=" + GameSetting.s_iDiamondNumber + " props=" + string.Join(",", GameSetting.s_dicPropertyInfo) + " state=" + (Active(C + "StateControll/State") ? Find<UISprite>(C + "StateControll/State").spriteName : "-")
+            + " col0=" + Engine.FindExisting(C + "ItemObjs/Item0").GetComponent<BoxCollider>().enabled + " gray0=" + Find<UISprite>(C + "ItemObjs/Item0/Gray").fillAmount + " paused=" + Game.isGamePaused() + " buy=" + Active("UI Root/UI_BUYITEM") + " x=" + Player.transform.position.x;
+        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("magnet " + st());
+        Run("frames 100"); sb.AppendLine(st());
+        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("again " + st());
+        Run("frames 500"); sb.AppendLine(st());
+        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("gold " + st());
+        Run("frames 750"); sb.AppendLine(st());
+        Run("click " + C + "ItemObjs/Item3"); sb.AppendLine("shield " + st() + " type=" + Find<UISprite>("UI Root/UI_BUYITEM/type").spriteName);
+        Run("frames 20"); sb.AppendLine(st());
+        Run("click UI Root/UI_BUYITEM/btn_buy"); sb.AppendLine("buy " + st());
+        for (int i = 0; i < 10; i++) { Run("frames 25"); sb.AppendLine(st() + " cut=" + Active(C + "TimeCutDown") + Label(C + "TimeCutDown")); }
+        Run("click " + C + "SprintBtn/Sprint300"); sb.AppendLine("sprint " + st());
+        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st()); }
+        Run("click " + C + "SprintBtn/DoubleCoin"); sb.AppendLine("double " + st() + Active(C + "ScoreLab/DoubleCoin") + Label(C + "ScoreLab/DoubleCoin/DoubleLab"));
+        Run("collide PlayerFrontCollider coin", "frames 2"); sb.AppendLine(Label(C + "ScoreLab"));
+        Transform model = Engine.FindExisting("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)").transform;
+        Actor.CMD_BECOMEBIGGER();
+        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale); }
+        Actor.CMD_BECOMEBIGGER();
+        Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale);
+        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("magnet while big " + st() + " scale=" + model.localScale);
+        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale); }
+        sb.AppendLine(string.Join("\n", Engine.Errors));
+        System.IO.File.WriteAllText("/tmp/helper-run/out.txt", sb.ToString());
+    }
+}
