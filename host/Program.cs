@@ -104,6 +104,7 @@ public static class Program
                         other.transform.parent = new GameObject("hit").transform;
                     }
                     Collider c = other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>();
+                    if (!other.activeInHierarchy || !c.enabled) return "no contact " + w[2] + "\n";   // a switched-off collider hits nothing
                     go.SendMessage("OnCollisionEnter", new Collision(c), SendMessageOptions.DontRequireReceiver);
                     Engine.Frame();
                     return "";

@@ -87,5 +87,22 @@ public static partial class SceneList
         for (int i = 0; i < 3; i++) PrefabPart("UI/UI_TASK", "window/list/item_" + i, typeof(TaskItem));   // as in GUIScene
         string[] marks = { "UpM", "DownM", "LeftM", "RightM", "Obstacle_BuffM" };
         for (int i = 0; i < marks.Length; i++) PrefabPart("OBJECT/NewPlayObj", marks[i]).transform.localPosition = new Vector3(600 * (i + 1), 0, 0);
+
+        // End of a run: the clips the editor gives the UI sounds; the boss's thrown items, batted back through their
+        // "Collider3" (tag Boss, with the "Tips" mark beside it); the challenge HUD (UI/UI_Challenge) and its inspector fields.
+        foreach (AudioSource a in Obj("UI Root/Camera").GetComponents<AudioSource>()) a.clip = new AudioClip();
+        for (int i = 1; i <= 7; i++) { PrefabPart("OBJECT/Item" + i, "Collider3").tag = "Boss"; PrefabPart("OBJECT/Item" + i, "Tips"); }
+        GUIGameChallenge ch = PrefabPart("UI/UI_Challenge", "", typeof(GUIGameChallenge)).GetComponent<GUIGameChallenge>();
+        ch.countLab = new UILabel[3];
+        ch.dataStar = new UISprite[3];
+        for (int i = 0; i < 3; i++)
+        {
+            ch.countLab[i] = PrefabPart("UI/UI_Challenge", "aim" + i, typeof(UILabel)).GetComponent<UILabel>();
+            ch.dataStar[i] = PrefabPart("UI/UI_Challenge", "star" + i, typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
+            ch.dataStar[i].spriteName = "xingxing_10";   // an unlit star; "xingxing_11" is lit
+        }
+        ch.timeLab = PrefabPart("UI/UI_Challenge", "time", typeof(UILabel)).GetComponent<UILabel>();
+        ch.scrollBarSpr = PrefabPart("UI/UI_Challenge", "bar", typeof(UISprite)).GetComponent<UISprite>();
+        ch.scrollBarTrans = PrefabPart("UI/UI_Challenge", "bar/mark").transform;
     }
 }

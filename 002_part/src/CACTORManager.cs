@@ -2079,15 +2079,15 @@ public class CACTORManager : MonoBehaviour
 			{
 				for (int index = 0; index < tt.Length; index++)
 				{
-					if (tt[index].name.Equals("ResetLocalScale"))
+					if (tt[index]._name.Equals("ResetLocalScale"))
 					{
 						iTween.StopByName("ResetLocalScale");
 					}
-					else if (tt[index].name.Equals("bigger"))
+					else if (tt[index]._name.Equals("bigger"))
 					{
 						iTween.StopByName("bigger");
 					}
-					else if (tt[index].name.Equals("haveBigger"))
+					else if (tt[index]._name.Equals("haveBigger"))
 					{
 						iTween.StopByName("haveBigger");
 					}
@@ -2548,9 +2548,9 @@ public class CACTORManager : MonoBehaviour
 	#region 玩家死去后触发BOSS攻击
 	private void PlayerDeadBossBehindPlayer()
 	{
-        // The relive popup is scheduled before the early returns, so it always shows 3 s after
-        // death.
-        Invoke("ShowMainAppShowRelive", 3);
+        // The continue-run popup (then the relive popup) is scheduled before the early returns, so it
+        // always shows 3 s after death.
+        Invoke("ShowMainAppShowContinueRun", 3);
 		// The boss chase runs only if no boss is active, none has been killed this run and none
 		// has run away.
 		if (bossExitTim != null)

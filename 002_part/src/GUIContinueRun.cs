@@ -117,7 +117,7 @@ public class GUIContinueRun:GUIBase
 		iTween.Stop ();
 		// The screen is torn down before the Player is switched, so no button can fire twice.
 		Destory ();
-		GameObject.Find ("Player").gameObject.SendMessage ("InitCactorType",curIndex);
+		GameObject.Find ("Player").gameObject.SendMessage ("InitCactorType",new int[] { curIndex, 0 });
 		// DontRequireReceiver lets this pass when the Enemy object has no such handler.
 		GameObject.Find ("Enemy").gameObject.SendMessage ("ControllBossPosY",SendMessageOptions.DontRequireReceiver);
 	}

@@ -1303,7 +1303,7 @@ public class MainApp2 : MonoBehaviour {
 
     void CreateItemIcon(int index)
     {
-        if (null != gameObject.GetComponent<iTween>() && gameObject.GetComponent<iTween>().name.Equals("ItemMove"))
+        if (null != gameObject.GetComponent<iTween>() && gameObject.GetComponent<iTween>()._name.Equals("ItemMove"))
         {
             iTween.StopByName("ItemMove");
         }

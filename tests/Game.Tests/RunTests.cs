@@ -60,6 +60,8 @@ public abstract class RunTest : GameTest
     protected static CACTORManager Actor { get { return Find<CACTORManager>("Player"); } }
     protected static InGameScript Game { get { return Find<InGameScript>("Player"); } }
     protected static string Label(string path) { return Find<UILabel>(path).text; }
+    /// <summary>The icon of the running power-up on the HUD's state bar ("" when none).</summary>
+    protected static string State { get { return Active(C + "StateControll/State") ? Find<UISprite>(C + "StateControll/State").spriteName : ""; } }
     protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
 }
 
@@ -73,7 +75,6 @@ public class RunStartTests : RunTest
         StartToMenu();
         Run("click UI Root/UI_MAIN/btn_start");
         while (Engine.CurrentScene != "Scene_1") Engine.Frame();
-        float t0 = Time.time;
         Run("frames 55");                       // 1.1 s: Ready shows, the HUD appears
         Assert.Equal(200f, Engine.FindExisting("UI Root/ReadGo").transform.localPosition.y);
         Assert.True(Active(C + "ScoreLab"));
@@ -95,22 +96,19 @@ public class RunStartTests : RunTest
     [Fact]
     public void SkillTimesFollowTheHeroTableAndTheSkinPerks()
     {
-        Save("3,0", levels: new[] { 1, 0, 2, 0 });        // shield hero: skin 0 has no shield bonus
-        LoadRun(60);
-        Assert.Equal(6f, Find<CACTORManager>("Player").m_CiTieTime - 2);   // magnet 8 s, no bonus
-        Assert.Equal(6f, GetTime("m_invincibleTime"));
-        Assert.Equal(7f, GetTime("m_SprintTime"));
+        Save("3,0", levels: new[] { 1, 0, 0, 0 }, props: new[] { 0, 1, 0, 0 });   // shield hero, skin 0: no shield bonus
+        LoadRun();
+        Assert.Equal(8f, Actor.m_CiTieTime);               // magnet level 0, no magnet perk
+        Run("click " + C + "ItemObjs/Item3", "frames 295");   // shield level 1: 6 s
+        Assert.Equal("icon_2", State);
+        Run("frames 10");
+        Assert.Equal("", State);
         Relaunch();
-        Save("5,1", levels: new[] { 0, 0, 0, 2 });        // score hero: 10 % + 10 % for skin 1
+        Save("5,1", levels: new[] { 0, 0, 0, 2 });        // score hero: level 2 is 10 %, skin 1 adds 10 %
         LoadRun(60);
         Assert.Equal(0.2f, Actor.m_DeFenJiaCheng, 3);
         Assert.Equal(0f, Actor.m_JinBiJiaCheng);
         Assert.Empty(Engine.Errors);
-    }
-
-    static float GetTime(string field)
-    {
-        return (float)typeof(CACTORManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Actor);
     }
 
     [Fact]
@@ -229,13 +227,13 @@ public class RunCoinTests : RunTest
         Assert.Contains("+10", popups);
         Assert.Equal("16", Label(C + "ScoreLab"));
         Run("collide PlayerFrontCollider CiTie");           // the magnet pickup
-        Assert.Equal("icon_4", Find<UISprite>(C + "StateControll/State").spriteName);
+        Assert.Equal("icon_4", State);
         Piece(("Coin_6", ItemTypeC.coin, 600, 40), ("Coin_3", ItemTypeC.coin, 650, -40));
         Run("frames 250");
         Assert.InRange(units.iCurrencyUnits, 16 + 20 + 5, 16 + 20 + 10);
-        Assert.True(Active(C + "StateControll/State"));
+        Assert.Equal("icon_4", State);
         Run("frames 200");                                  // 8 s: the magnet is over
-        Assert.False(Active(C + "StateControll/State"));
+        Assert.Equal("", State);
         Assert.Empty(Engine.Errors);
     }
 
@@ -244,7 +242,9 @@ public class RunCoinTests : RunTest
     {
         Save(props: new[] { 1, 1, 0, 1 });
         LoadRun();
-        Run("collide PlayerFrontCollider coin", "collide PlayerFrontCollider coin", "frames 2");
+        SceneList.Obj("coins/Coin_1", typeof(BoxCollider)).tag = "coin";
+        Run("collide PlayerFrontCollider coins/Coin_1", "collide PlayerFrontCollider coins/Coin_1",
+            "collide PlayerFrontCollider coin", "frames 2");   // the same coin twice counts once: its collider is off
         Assert.Equal("2", Label(C + "ScoreLab"));
         Run("collide PlayerFrontCollider Buff");            // a random prop into the inventory, saved
         Assert.Equal(4, GameSetting.s_dicPropertyInfo[10001] + GameSetting.s_dicPropertyInfo[10002] + GameSetting.s_dicPropertyInfo[10004]);
@@ -262,38 +262,115 @@ public class RunCoinTests : RunTest
         Assert.Empty(Engine.Errors);
     }
 }
-public class RunScratch3Tests : RunTest
+
+// Job 24: items used from the HUD, paid from the inventory or currency, with durations and cooldowns.
+public class RunItemTests : RunTest
 {
     [Fact]
-    public void Scratch()
+    public void MagnetAndShieldArePaidFromInventoryOrGoldWithCooldownsAndThePackOffer()
     {
-        Save(props: new[] { 1, 0, 0, 0 }, gold: 10000, diamonds: 80);
+        Save(props: new[] { 1, 0, 0, 0 }, gold: 10000);    // hero 1: magnet 8 s + 1 s
         LoadRun();
-        var sb = new System.Text.StringBuilder();
-        Func<string> st = () => Time.time + " gold=" + GameSetting.s_iGoldNumber + " dia=" + GameSetting.s_iDiamondNumber + " props=" + string.Join(",", GameSetting.s_dicPropertyInfo) + " state=" + (Active(C + "StateControll/State") ? Find<UISprite>(C + "StateControll/State").spriteName : "-")
-            + " col0=" + Engine.FindExisting(C + "ItemObjs/Item0").GetComponent<BoxCollider>().enabled + " gray0=" + Find<UISprite>(C + "ItemObjs/Item0/Gray").fillAmount + " paused=" + Game.isGamePaused() + " buy=" + Active("UI Root/UI_BUYITEM") + " x=" + Player.transform.position.x;
-        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("magnet " + st());
-        Run("frames 100"); sb.AppendLine(st());
-        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("again " + st());
-        Run("frames 500"); sb.AppendLine(st());
-        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("gold " + st());
-        Run("frames 750"); sb.AppendLine(st());
-        Run("click " + C + "ItemObjs/Item3"); sb.AppendLine("shield " + st() + " type=" + Find<UISprite>("UI Root/UI_BUYITEM/type").spriteName);
-        Run("frames 20"); sb.AppendLine(st());
-        Run("click UI Root/UI_BUYITEM/btn_buy"); sb.AppendLine("buy " + st());
-        for (int i = 0; i < 10; i++) { Run("frames 25"); sb.AppendLine(st() + " cut=" + Active(C + "TimeCutDown") + Label(C + "TimeCutDown")); }
-        Run("click " + C + "SprintBtn/Sprint300"); sb.AppendLine("sprint " + st());
-        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st()); }
-        Run("click " + C + "SprintBtn/DoubleCoin"); sb.AppendLine("double " + st() + Active(C + "ScoreLab/DoubleCoin") + Label(C + "ScoreLab/DoubleCoin/DoubleLab"));
-        Run("collide PlayerFrontCollider coin", "frames 2"); sb.AppendLine(Label(C + "ScoreLab"));
+        Run("click " + C + "ItemObjs/Item3");              // shield: none left and 10000 < 20000 gold
+        Assert.True(Active("UI Root/UI_BUYITEM"));
+        Assert.Equal("jinbilibao", Find<UISprite>("UI Root/UI_BUYITEM/type").spriteName);
+        Assert.True(Game.isGamePaused());
+        Run("click UI Root/UI_BUYITEM/btn_buy", "frames 5");  // the billing answers unpaid
+        Assert.False(Active("UI Root/UI_BUYITEM"));
+        Assert.Equal(10000, GameSetting.s_iGoldNumber);
+        Run("frames 200");                                  // the resume countdown, then on
+        Assert.False(Game.isGamePaused());
+
+        Run("click " + C + "ItemObjs/Item0");              // magnet from the inventory
+        Assert.Equal("0", Label(C + "ItemObjs/Item0/Count"));
+        Assert.StartsWith("10001,0,", PlayerPrefs.GetString(GameSetting.PROPERTY_INFO));
+        Assert.Equal("icon_4", State);
+        Run("frames 100", "click " + C + "ItemObjs/Item0"); // still cooling down: nothing happens
+        Assert.Equal(10000, GameSetting.s_iGoldNumber);
+        Run("frames 360");                                  // 9.2 s: the magnet is over
+        Assert.Equal("", State);
+        Assert.False(Find<BoxCollider>(C + "ItemObjs/Item0").enabled);
+        Run("frames 250");                                  // 14.2 s: the cooldown is over
+        Assert.True(Find<BoxCollider>(C + "ItemObjs/Item3").enabled);
+        Run("click " + C + "ItemObjs/Item0");              // magnet paid with 10000 gold
+        Assert.Equal(0, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
+        Assert.Equal("icon_4", State);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SprintDoubleCoinAndGrowth()
+    {
+        Save(diamonds: 80);
+        LoadRun();
+        float x = Player.transform.position.x;
+        Run("click " + C + "SprintBtn/Sprint300", "frames 50");   // 20 diamonds, sprint 5 s
+        Assert.Equal(60, PlayerPrefs.GetInt(GameSetting.DIAMOND_NUMBER));
+        Assert.Equal("icon_1", State);
+        Assert.False(Active(C + "SprintBtn/Sprint300"));
+        Assert.True(Player.transform.position.x - x > 220);
+        Run("frames 220");
+        Assert.Equal("", State);
+        Run("click " + C + "SprintBtn/DoubleCoin", "collide PlayerFrontCollider coin", "frames 2");
+        Assert.Equal(0, PlayerPrefs.GetInt(GameSetting.DIAMOND_NUMBER));
+        Assert.Equal("2", Label(C + "ScoreLab/DoubleCoin/DoubleLab"));
+        Assert.Equal("2", Label(C + "ScoreLab"));            // one coin counts two
+        Run("click " + C + "SprintBtn/DoubleCoin");        // no second double for this run
+        Assert.Equal(0, GameSetting.s_iDiamondNumber);
+
         Transform model = Engine.FindExisting("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)").transform;
+        Actor.CMD_BECOMEBIGGER();                           // growth: nothing in the code starts it but this call
+        Run("frames 60");
+        Assert.Equal(1.4f, model.localScale.x, 2);
+        Run("frames 250");                                  // 5 s, then 1 s shrinking
+        Assert.Equal(1f, model.localScale.x, 2);
         Actor.CMD_BECOMEBIGGER();
-        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale); }
-        Actor.CMD_BECOMEBIGGER();
-        Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale);
-        Run("click " + C + "ItemObjs/Item0"); sb.AppendLine("magnet while big " + st() + " scale=" + model.localScale);
-        for (int i = 0; i < 8; i++) { Run("frames 25"); sb.AppendLine(st() + " scale=" + model.localScale); }
-        sb.AppendLine(string.Join("\n", Engine.Errors));
-        System.IO.File.WriteAllText("/tmp/helper-run/out.txt", sb.ToString());
+        Run("frames 20", "collide PlayerFrontCollider CiTie", "frames 5");   // a magnet pickup ends growth at once
+        Assert.Equal(1f, model.localScale.x, 2);
+        Assert.Empty(Engine.Errors);
+    }
+}
+
+// Job 25: hazards on the track set off by distance; a hit breaks the shield or ends the run.
+public class RunHazardTests : RunTest
+{
+    [Fact]
+    public void HazardsTriggerByDistanceAndAHitBreaksTheShieldOrEndsTheRun()
+    {
+        Save(props: new[] { 0, 1, 0, 0 });
+        LoadRun();
+        GameObject piece = Piece(("tree", ItemTypeC.tree, 900, 0), ("thorn", ItemTypeC.thorn, 1000, 40), ("flower", ItemTypeC.shiRenHua, 1100, -40),
+            ("rock", ItemTypeC.rock, 1500, 0), ("bullet", ItemTypeC.bullet, 1600, 40), ("monster", ItemTypeC.rockMonster, 1700, -40));
+        string at = "MapContian/" + piece.name + "/";
+        Func<string, Transform> part = p => Engine.FindExisting(at + p) ? Engine.FindExisting(at + p).transform : null;
+        Func<string, bool> playing = p => part(p) != null && part(p).GetComponent<Animation>().isPlaying;
+        float bulletX = part("bullet").position.x;
+        var set = new System.Collections.Generic.Dictionary<string, float>();   // hazard -> how far ahead it was when it went off
+        for (int i = 0; i < 500 && set.Count < 6; i++)
+        {
+            Engine.Frame();
+            var now = new (string, bool)[] { ("tree", playing("tree/tree")), ("thorn", part("thorn/Collider") != null && part("thorn/Collider").localPosition.y == 13),
+                ("flower", playing("flower/atk_1")), ("rock", part("rock").GetComponent<iTween>() != null), ("bullet", part("bullet").position.x < bulletX),
+                ("monster", part("monster").GetComponent<iTween>() != null) };
+            foreach (var n in now) if (n.Item2 && !set.ContainsKey(n.Item1)) set[n.Item1] = Vector3.Distance(part(n.Item1).position, Player.transform.position);
+        }
+        var range = new System.Collections.Generic.Dictionary<string, float> { { "tree", 380 }, { "thorn", 450 }, { "flower", 180 }, { "rock", 800 }, { "bullet", 800 }, { "monster", 800 } };
+        foreach (var r in range) Assert.InRange(set[r.Key], r.Value - 40, r.Value);
+
+        Run("click " + C + "ItemObjs/Item3");              // the shield takes the next hit
+        Assert.Equal("icon_2", State);
+        Run("collide PlayerFrontCollider " + at + "thorn/Collider", "frames 5");
+        Assert.Equal("", State);
+        Assert.False(Game.isEnergyZero());
+        Assert.NotNull(part("thorn").GetComponent<iTween>());   // knocked away
+        Assert.Equal(1, Actor.m_BiggerCollison);             // +50 score
+        Run("collide PlayerFrontCollider " + at + "monster/Collider", "frames 20");   // no shield now: the run ends
+        Assert.True(Game.isEnergyZero());
+        Assert.True(Find<Animator>("Player/PlayerRotation/PlayerMesh/Prisoner(MecAnim)").GetBool("DeathAnim"));
+        float x = Player.transform.position.x;
+        Run("frames 150");
+        Assert.Equal(x, Player.transform.position.x);
+        Assert.True(Game.isGamePaused());
+        Assert.Empty(Engine.Errors);
     }
 }
