@@ -4,12 +4,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
 {
+    static bool s_realTime;
+
     public static void Main(string[] args)
     {
+        s_realTime = true;
         Settings(Path.Combine(AppContext.BaseDirectory, "host.settings"));
         SceneList.Fill();
         Engine.LoadScene("Login");
@@ -57,7 +61,12 @@ public static class Program
         switch (w[0])
         {
             case "frames":
-                Engine.RunFrames(w.Length > 1 ? int.Parse(w[1]) : 1);
+                for (int i = w.Length > 1 ? int.Parse(w[1]) : 1; i > 0; i--)
+                {
+                    Engine.Frame();
+                    // The program's frames take real time, as on a device, so the network's answers arrive between them.
+                    if (s_realTime) Thread.Sleep((int)(Engine.Step * 1000));
+                }
                 return "";
             case "click":
                 {
