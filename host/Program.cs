@@ -146,8 +146,9 @@ public static class Program
                 {
                     var sb = new StringBuilder();
                     sb.AppendLine("scene " + Engine.CurrentScene);
+                    GameObject at = rest.Length == 0 ? null : Engine.FindExisting(rest);
                     if (rest.Length == 0) foreach (GameObject g in Engine.Roots) Show(g.transform, 0, sb);
-                    else if (Engine.FindExisting(rest) != null) Show(Engine.FindExisting(rest).transform, 0, sb);
+                    else if (at != null) Show(at.transform, 0, sb);
                     else sb.AppendLine("no object " + rest);
                     return sb.ToString();
                 }

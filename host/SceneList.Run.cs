@@ -84,13 +84,12 @@ public static partial class SceneList
         grid.jTouSpr = PrefabPart("UI/NewPlayerGrid", "arrows/head", typeof(UISprite)).GetComponent<UISprite>();
         grid.jianTouStr = new UISprite[5];
         for (int i = 0; i < 5; i++) grid.jianTouStr[i] = PrefabPart("UI/NewPlayerGrid", "arrows/" + i, typeof(UISprite)).GetComponent<UISprite>();
-        for (int i = 0; i < 3; i++) PrefabPart("UI/UI_TASK", "window/list/item_" + i, typeof(TaskItem));   // as in GUIScene
+        TaskRows();
         string[] marks = { "UpM", "DownM", "LeftM", "RightM", "Obstacle_BuffM" };
         for (int i = 0; i < marks.Length; i++) PrefabPart("OBJECT/NewPlayObj", marks[i]).transform.localPosition = new Vector3(600 * (i + 1), 0, 0);
 
-        // End of a run: the clips the editor gives the UI sounds; the boss's thrown items, batted back through their
-        // "Collider3" (tag Boss, with the "Tips" mark beside it); the challenge HUD (UI/UI_Challenge) and its inspector fields.
-        foreach (AudioSource a in Obj("UI Root/Camera").GetComponents<AudioSource>()) a.clip = new AudioClip();
+        // End of a run: the boss's thrown items, batted back through their "Collider3" (tag Boss, with the "Tips" mark
+        // beside it); the challenge HUD (UI/UI_Challenge) and its inspector fields.
         for (int i = 1; i <= 7; i++) { PrefabPart("OBJECT/Item" + i, "Collider3").tag = "Boss"; PrefabPart("OBJECT/Item" + i, "Tips"); }
         GUIGameChallenge ch = PrefabPart("UI/UI_Challenge", "", typeof(GUIGameChallenge)).GetComponent<GUIGameChallenge>();
         ch.countLab = new UILabel[3];

@@ -52,14 +52,21 @@ public static partial class SceneList
         return t.gameObject;
     }
 
-    /// <summary>UI root of every scene: the root, the tips dialog and the UI camera with its five AudioSources.</summary>
+    /// <summary>UI root of every scene: the root, the tips dialog and the UI camera with its five AudioSources (with the
+    /// clips the editor gives the UI sounds).</summary>
     static GameObject UIRootObj(params Type[] scripts)
     {
         GameObject root = Obj("UI Root", typeof(UIRoot), typeof(GUITips));
         foreach (Type s in scripts) root.AddComponent(s);
         GameObject cam = Obj("UI Root/Camera", typeof(Camera));
-        for (int i = 0; i < 5; i++) cam.AddComponent<AudioSource>();
+        for (int i = 0; i < 5; i++) cam.AddComponent<AudioSource>().clip = new AudioClip();
         return root;
+    }
+
+    /// <summary>The task window (in the menu and in a run's pause) indexes three rows.</summary>
+    static void TaskRows()
+    {
+        for (int i = 0; i < 3; i++) PrefabPart("UI/UI_TASK", "window/list/item_" + i, typeof(TaskItem));
     }
 
     static void Login()
@@ -87,14 +94,13 @@ public static partial class SceneList
         Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
         // Achievements, tasks, challenge map: the rows, items and gates the screens index.
         for (int i = 1; i <= 3; i++) PrefabPart("UI/UI_ACHIEVE_ITEM", "star/" + i, typeof(UISprite));
-        for (int i = 0; i < 3; i++) PrefabPart("UI/UI_TASK", "window/list/item_" + i, typeof(TaskItem));
+        TaskRows();
         for (int i = 1; i <= 30; i++)
         {
             PrefabPart("UI/UI_MAP", "map/bg_0/gate/" + i, typeof(UISprite), typeof(UIButton), typeof(BoxCollider), typeof(MapItem));
             for (int s = 1; s <= 3; s++) PrefabPart("UI/UI_MAP", "map/bg_0/gate/" + i + "/star_" + s, typeof(UISprite));
         }
-        // Main menu, role screen: the clips the editor gives the UI sounds; a skill row's five level stars.
-        foreach (AudioSource a in Obj("UI Root/Camera").GetComponents<AudioSource>()) a.clip = new AudioClip();
+        // Role screen: a skill row's five level stars.
         for (int i = 1; i <= 5; i++) PrefabPart("UI/UI_SKILL_ITEM", "skilllevel/star_" + i, typeof(UISprite));
     }
 }

@@ -7,13 +7,10 @@ using Xunit;
 /// <summary>Helpers of the issue-7 tests: the saved state a launch starts from, rows that share a name.</summary>
 public abstract class Menu2Test : GameTest
 {
-    protected const string Tip = "UI Root/UI_TIPS/tips_info/";
-
     /// <summary>Saved settings of a player past both tutorials, plus the given keys, then title -> menu.</summary>
     protected static void Launch(params (string key, object value)[] saved)
     {
-        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);
-        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
+        SaveTutorialsDone();
         foreach (var kv in saved)
         {
             if (kv.value is int) PlayerPrefs.SetInt(kv.key, (int)kv.value);
@@ -25,8 +22,6 @@ public abstract class Menu2Test : GameTest
 
     protected static Transform Child(string path, int index) { return Engine.FindExisting(path).transform.GetChild(index); }
     protected static string Label(Transform t, string child) { return t.Find(child).GetComponent<UILabel>().text; }
-    protected static string Label(string path) { return Find<UILabel>(path).text; }
-    protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
 }
 
 // Jobs 11-13: achievements, daily tasks, gift boxes.

@@ -57,6 +57,20 @@ public abstract class GameTest : IDisposable
         return go == null ? null : go.GetComponent<T>();
     }
 
+    protected const string Tip = "UI Root/UI_TIPS/tips_info/";
+    protected static string Label(string path) { return Find<UILabel>(path).text; }
+    protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
+
+    /// <summary>A time as GameSetting saves it ("yyyy,MM,dd,HH,mm,ss,").</summary>
+    protected static string Stamp(DateTime t) { return t.ToString("yyyy,MM,dd,HH,mm,ss,"); }
+
+    /// <summary>The prefs the game saves once both tutorials are done.</summary>
+    protected static void SaveTutorialsDone()
+    {
+        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);
+        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
+    }
+
     static List<KeyValuePair<FieldInfo, object>> s_startValues;
 
     /// <summary>Sets every static field of the game's types back to its value at start-up (taken once, deep-copied).</summary>

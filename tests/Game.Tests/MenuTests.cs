@@ -6,18 +6,17 @@ using Xunit;
 /// <summary>Menu tests start from saved settings where the tutorials are done (the prefs the game saves).</summary>
 public abstract class MenuTest : GameTest
 {
-    protected const string Main = "UI Root/UI_MAIN/", Tip = "UI Root/UI_TIPS/tips_info/";
+    protected const string Main = "UI Root/UI_MAIN/";
 
     /// <summary>Saves the given gold, diamonds and power (offline stamp = now, so no refill), then title -> menu.</summary>
     protected static void Launch(int gold, int diamonds, int power = 10, float countDown = 1000)
     {
-        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);
-        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
+        SaveTutorialsDone();
         PlayerPrefs.SetInt(GameSetting.GOLD_NUMBER, gold);
         PlayerPrefs.SetInt(GameSetting.DIAMOND_NUMBER, diamonds);
         PlayerPrefs.SetInt(GameSetting.POWER_NUMBER, power);
         PlayerPrefs.SetFloat(GameSetting.COUNT_DOWN, countDown);
-        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, DateTime.Now.ToString("yyyy,MM,dd,HH,mm,ss,"));
+        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, Stamp(DateTime.Now));
         StartToMenu();
     }
 
@@ -28,8 +27,6 @@ public abstract class MenuTest : GameTest
         Engine.Frame();
     }
 
-    protected static string Label(string path) { return Find<UILabel>(path).text; }
-    protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
 
     /// <summary>The billing stand-in answers unpaid: the failure tip shows; OK closes it.</summary>
     protected static void AssertPayFailedAndClose()

@@ -10,7 +10,7 @@ using Xunit;
 // Jobs 15, 16, 33 and the pay count of job 20: the menu's network jobs against the stand-in server.
 public class NetworkTests : GameTest
 {
-    const string SetName = "UI Root/UI_SETNAME(Clone)", Tip = "UI Root/UI_TIPS/tips_info/info", RankList = "UI_RANK(Clone)/rank/list";
+    const string SetName = "UI Root/UI_SETNAME(Clone)", TipInfo = "UI Root/UI_TIPS/tips_info/info", RankList = "UI_RANK(Clone)/rank/list";
     readonly GameServerStandIn m_server = new GameServerStandIn();
     readonly string m_device = SystemInfo.deviceUniqueIdentifier;
 
@@ -42,7 +42,7 @@ public class NetworkTests : GameTest
         }
     }
 
-    static string TipText() { return Find<UILabel>(Tip).text; }
+    static string TipText() { return Find<UILabel>(TipInfo).text; }
     static string[] Rows(string child)
     {
         Transform list = Engine.FindExisting(RankList).transform;
@@ -62,7 +62,7 @@ public class NetworkTests : GameTest
         string Try(string text)
         {
             Run("type " + SetName + "/window/name " + text);
-            Find<UILabel>(Tip).text = "";
+            Find<UILabel>(TipInfo).text = "";
             Run("click " + SetName + "/window/btn");
             Until(() => TipText() != "");
             return TipText();

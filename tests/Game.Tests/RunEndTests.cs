@@ -7,7 +7,7 @@ using Xunit;
 public abstract class RunEndTest : RunTest
 {
     protected const string Conti = "UI Root/UI_CONTI_SELECT(Clone)/heroshow/", Relive = "UI_RELIVE(Clone)/window/",
-        Reward = "UI Root/UI_REWARD(Clone)/window/", Tip = "UI Root/UI_TIPS/tips_info/";
+        Reward = "UI Root/UI_REWARD(Clone)/window/";
 
     /// <summary>The hero list a first launch seeds (heroes 1-5, forms 0-2), with hero 1 and the given heroes unlocked.</summary>
     protected static void Heroes(params int[] unlocked)

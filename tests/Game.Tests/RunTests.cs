@@ -16,8 +16,7 @@ public abstract class RunTest : GameTest
         string[] h = hero.Split(',');
         levels = levels ?? new int[4];
         props = props ?? new int[4];
-        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);
-        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
+        SaveTutorialsDone();
         PlayerPrefs.SetString(GameSetting.HERO_SELECT, hero);
         // hero,skin,shield,magnet,sprint,score level,unlocked,shards; the levels are kept on skin 0
         PlayerPrefs.SetString(GameSetting.HERO_PROPERTY, (h[0] == "1" ? "" : "1,0,0,0,0,0,1,0,") + h[0] + ",0," + string.Join(",", levels) + ",1,0,"
@@ -26,7 +25,7 @@ public abstract class RunTest : GameTest
         PlayerPrefs.SetInt(GameSetting.GOLD_NUMBER, gold);
         PlayerPrefs.SetInt(GameSetting.DIAMOND_NUMBER, diamonds);
         PlayerPrefs.SetString(GameSetting.TASK, tasks);
-        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, DateTime.Now.ToString("yyyy,MM,dd,HH,mm,ss,"));
+        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, Stamp(DateTime.Now));
     }
 
     /// <summary>The run scene loaded directly once the settings are loaded; frames until the run is under way.</summary>
@@ -59,10 +58,8 @@ public abstract class RunTest : GameTest
     protected static GameObject Player { get { return Engine.FindExisting("Player"); } }
     protected static CACTORManager Actor { get { return Find<CACTORManager>("Player"); } }
     protected static InGameScript Game { get { return Find<InGameScript>("Player"); } }
-    protected static string Label(string path) { return Find<UILabel>(path).text; }
     /// <summary>The icon of the running power-up on the HUD's state bar ("" when none).</summary>
     protected static string State { get { return Active(C + "StateControll/State") ? Find<UISprite>(C + "StateControll/State").spriteName : ""; } }
-    protected static bool Active(string path) { GameObject go = Engine.FindExisting(path); return go != null && go.activeInHierarchy; }
 }
 
 // Job 21: the start of a run.

@@ -7,7 +7,6 @@ using Xunit;
 // Jobs 1-4, 18, 19: title, loading, settings, daily reset and stamina, tips, exit.
 public class StartTests : GameTest
 {
-    static string Stamp(DateTime t) { return t.ToString("yyyy,MM,dd,HH,mm,ss,"); }
 
     [Fact]
     public void TitleButtonGoesThroughTheLoadingBarIntoTheMenu()
