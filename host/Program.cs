@@ -70,7 +70,7 @@ public static class Program
                 return "";
             case "click":
                 {
-                    GameObject go = Engine.FindExisting(rest);
+                    GameObject go = Find(rest);
                     if (go == null) return "no object " + rest + "\n";
                     // As NGUI's camera: only an active object whose collider is on takes the click.
                     Collider c = go.GetComponents<Collider>().FirstOrDefault();
@@ -102,10 +102,10 @@ public static class Program
             case "collide":
                 {
                     // What the physics engine would deliver: the hit object is the one at the given path, or a
-                    // blank object with that tag (and a blank parent, as track pieces have).
-                    GameObject go = Engine.FindExisting(w[1]);
+                    // blank object with that tag (and a blank parent, as track pieces have); a NAME always makes a new one.
+                    GameObject go = Find(w[1]);
                     if (go == null || w.Length < 3) return "no object " + (w.Length > 1 ? w[1] : "") + "\n";
-                    GameObject other = Engine.FindExisting(w[2]);
+                    GameObject other = w.Length > 3 ? null : Find(w[2]);
                     if (other == null)
                     {
                         other = new GameObject(w.Length > 3 ? w[3] : w[2]);
@@ -123,6 +123,7 @@ public static class Program
                     int n;
                     GameObject go = LeadingPath(w, out n);
                     if (go == null || w.Length < n + 2) return "no object " + rest + "\n";
+                    if (w[n + 1] == "MsgPay") return "refused: pay results come from the billing stand-in (AndroidJavaObject.Pay)\n";
                     if (w.Length > n + 2) go.SendMessage(w[n + 1], w[n + 2], SendMessageOptions.DontRequireReceiver);
                     else go.SendMessage(w[n + 1], SendMessageOptions.DontRequireReceiver);
                     Engine.Frame();
@@ -146,7 +147,7 @@ public static class Program
                 {
                     var sb = new StringBuilder();
                     sb.AppendLine("scene " + Engine.CurrentScene);
-                    GameObject at = rest.Length == 0 ? null : Engine.FindExisting(rest);
+                    GameObject at = rest.Length == 0 ? null : Find(rest);
                     if (rest.Length == 0) foreach (GameObject g in Engine.Roots) Show(g.transform, 0, sb);
                     else if (at != null) Show(at.transform, 0, sb);
                     else sb.AppendLine("no object " + rest);
@@ -160,22 +161,52 @@ public static class Program
         }
     }
 
+    /// <summary>An object by path, where "NAME#N" is the N-th (from 1) of the children so named; null if none.</summary>
+    static GameObject Find(string path)
+    {
+        int at = path.IndexOf('#');
+        if (at < 0) return Engine.FindExisting(path);
+        int slash = path.LastIndexOf('/', at);
+        GameObject parent = slash < 0 ? null : Engine.FindExisting(path.Substring(0, slash));
+        if (slash >= 0 && parent == null) return null;
+        IEnumerable<Transform> kids = Children(parent == null ? null : parent.transform);
+        Transform t = null;
+        foreach (string seg in path.Substring(slash + 1).Split('/'))
+        {
+            string[] p = seg.Split('#');
+            int n;
+            t = kids.Where(c => c.name == p[0]).ElementAtOrDefault(p.Length > 1 && int.TryParse(p[1], out n) ? n - 1 : 0);
+            if (t == null) return null;
+            kids = Children(t);
+        }
+        return t.gameObject;
+    }
+
+    /// <summary>The children of t; the scene's roots for null.</summary>
+    static IEnumerable<Transform> Children(Transform t)
+    {
+        return t == null ? Engine.Roots.Select(g => g.transform) : Enumerable.Range(0, t.childCount).Select(t.GetChild);
+    }
+
     /// <summary>The path may hold spaces ("UI Root"): the most leading words after the command that name an object.</summary>
     static GameObject LeadingPath(string[] w, out int n)
     {
         for (n = w.Length - 1; n > 0; n--)
         {
-            GameObject go = Engine.FindExisting(string.Join(" ", w, 1, n));
+            GameObject go = Find(string.Join(" ", w, 1, n));
             if (go != null) return go;
         }
         return null;
     }
 
-    /// <summary>Prints the active objects under t with their label texts and sprite names.</summary>
+    /// <summary>Prints the active objects under t with their label texts and sprite names; a name that repeats among
+    /// its siblings gets "#N", as a path names it.</summary>
     static void Show(Transform t, int depth, StringBuilder sb)
     {
         if (!t.gameObject.activeSelf) return;
         sb.Append(new string(' ', depth * 2)).Append(t.name);
+        Transform[] same = Children(t.parent).Where(c => c.name == t.name).ToArray();
+        if (same.Length > 1) sb.Append('#').Append(Array.IndexOf(same, t) + 1);
         UILabel label = t.gameObject.GetComponents<UILabel>().FirstOrDefault();
         if (label != null) sb.Append(" \"").Append(label.text).Append('"');
         UISprite sprite = t.gameObject.GetComponents<UISprite>().FirstOrDefault();

@@ -645,6 +645,7 @@ public class CACTORManager : MonoBehaviour
 		newPlayerGridType = 1;	
 		playerGrid = girdGo.GetComponent<NewPlayGrid>(); 
 		playerGrid.ControlPlayGridType(newPlayerGridType);
+		this.gameObject.SendMessage("GetStartNewGrid", SendMessageOptions.DontRequireReceiver);
 	}
 	/// <summary>
 	/// 获得新手的滑动操作。
@@ -2526,9 +2527,7 @@ public class CACTORManager : MonoBehaviour
 		}
 		else if (missionIndex == (int)EFFEntry.HARDER)
 		{
-			// Counts magnet pickups for the task and saves on every pickup.
-			GameSetting.s_iTaskMagnet++;
-			GameSetting.SaveTaskMagnet();
+			// Magnet pickups and uses are counted for the task by MainApp2 (m_TaskCiTie).
 		}
 		else if (missionIndex == (int)EFFEntry.DOUBLECOIN)
 		{

@@ -98,9 +98,9 @@ public class GUIAchieve : GUIBase
         tw.ResetToBeginning();
         tw.enabled = true;
 
-        // These are cleared at once, so the next Show builds a fresh window.
+        // These are cleared at once; Destory clears the window when the shrink ends, so the next
+        // Show builds a fresh one.
         m_cItem = null;
-        m_cGUIObject = null;
         m_cList = null;
     }
 

@@ -82,12 +82,16 @@ public class GUILoading : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the offline time and power on pause, then reads them back and recomputes power.
+    /// Saves the offline time and power on pause; then they are read back and power is recomputed,
+    /// so time spent paused is counted on resume.
     /// </summary>
-    void OnApplicationPause()
+    void OnApplicationPause(bool isPause)
     {
-        GameSetting.SaveUnderLineTime();
-        GameSetting.SavePowerNumber();
+        if (isPause)
+        {
+            GameSetting.SaveUnderLineTime();
+            GameSetting.SavePowerNumber();
+        }
 
         GameSetting.GetUnderLineTime();
         GameSetting.CalculatePower();

@@ -222,6 +222,7 @@ public class GUIReward : GUIBase
 		// s_bPay stays set until the payment flow clears it. Until then, back, play and double are
 		// blocked.
 		MainApp.s_bPay = true;
+		GameObject.Find("UI Root").GetComponent<MainApp2>().BuyDoubleCoin();
 		GameSetting.CallPay("003");
 		// The hero is hidden during payment and shown again whether or not the payment succeeded.
 		// Only success saves double gold and hides the button.

@@ -181,6 +181,7 @@ public class GUIUIGuide : MonoBehaviour
         // The upgrade is applied directly: magnet level +1 and a fixed 5000 coins. It does not go
         // through the normal purchase path, so no gold check happens here.
         heroProerpty.MagnetLevel += 1;
+        GameSetting.SaveHeroProperty();
         GUIRole guiRole = GUIManager.GetInstance().GetGUI((int)UIID.ROLE) as GUIRole;
         guiRole.UIGrideUpdateSkill();
 

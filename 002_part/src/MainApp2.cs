@@ -871,7 +871,7 @@ public class MainApp2 : MonoBehaviour {
     }
     public void BugItemFail()
     {
-        if (bugItemid != 10000)
+        if (bugItemid != 10000 && bugItemid != 99999)
         {
             m_GameBugItem.CloseBug();
         }
@@ -902,7 +902,7 @@ public class MainApp2 : MonoBehaviour {
         {
             Invoke("BugItemSucess",3f);
 		
-            if (bugItemid != 10000)
+            if (bugItemid != 10000 && bugItemid != 99999)
             {
                 SetUseItemCollder();
                 m_GameBugItem.CloseBug();
@@ -1067,10 +1067,13 @@ public class MainApp2 : MonoBehaviour {
 		GameSetting.SavePowerNumber();
 	}
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool isPause)
     {
-        GameSetting.SaveUnderLineTime();
-        GameSetting.SavePowerNumber();
+        if (isPause)
+        {
+            GameSetting.SaveUnderLineTime();
+            GameSetting.SavePowerNumber();
+        }
         GameSetting.GetUnderLineTime();
         GameSetting.CalculatePower();
     }
@@ -1337,6 +1340,7 @@ public class MainApp2 : MonoBehaviour {
                 GameSetting.SavePropertyInfo();
 				GameSetting.s_iGameGetGreenMushroom++;
 				GameSetting.SaveGameGetGreenMushroom();
+                m_SprintLab.text = GameSetting.s_dicPropertyInfo[10004].ToString();
                 break;
         }
         if (index != 3)

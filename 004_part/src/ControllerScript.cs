@@ -121,9 +121,8 @@ public class ControllerScript : MonoBehaviour
 		fCurrentWalkSpeed = fStartingWalkSpeed;
 		bIsShowHarderTips = true;
 		bControlsEnabled = false;
-		// Tutorial swipes are taken only after 1 s. Controls turn on after 2.5 s unless this is a
-		// new player.
-		Invoke("GetStartNewGrid", 1.0f);
+		// Tutorial swipes are taken once the first tutorial grid shows (GetStartNewGrid). Controls
+		// turn on after 2.5 s unless this is a new player.
 		Invoke("GetStartPlay", 2.5f);
 		m_JumpDiveArray = new int[0];
 		m_JumpDiveArray = new int[3];

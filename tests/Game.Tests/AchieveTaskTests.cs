@@ -66,6 +66,8 @@ public class AchieveTaskTests : Menu2Test
         Run("click " + btn);                                                     // nothing left to claim: the tap does nothing
         Assert.Equal(7000, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
         Assert.StartsWith("1,0,2,0,3,0,4,1,5,1,6,1,7,1,8,1,9,1,10,1,11,1,12,1,13,0,14,1,", PlayerPrefs.GetString(GameSetting.ACHIEVE_GAIN));
+        Run("click UI Root/UI_ACHIEVE(Clone)/window/btn", "frames 25");         // back: the window shrinks and goes
+        Assert.Null(Engine.FindExisting("UI Root/UI_ACHIEVE(Clone)"));
         Assert.Empty(Engine.Errors);
     }
     static readonly string[] TaskKeys = { null, GameSetting.TASK_RUN_TIMES, GameSetting.TASK_GOLD, GameSetting.TASK_DISTANCE, GameSetting.TASK_BOSS,

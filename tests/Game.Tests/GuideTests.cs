@@ -33,6 +33,7 @@ public class GuideTests : Menu2Test
         Assert.Equal("金币升级", Label(G + "FingerSpr/Lab"));
         Run("click " + G + "102(Clone)/btn_upgrade");                             // magnet skill +1 for 5000
         Assert.Equal(1, GameSetting.GetHeroProperty(new[] { 1, 0 }).MagnetLevel);
+        Assert.StartsWith("1,0,0,1,", PlayerPrefs.GetString(GameSetting.HERO_PROPERTY));   // saved, as GUIRole saves it
         Assert.Equal(20000, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
         Run("click " + G + "GrayBgSpr", "click " + G + "btn_back(Clone)", "frames 20", "click " + G + "GrayBgSpr");
         Assert.Equal("开启商城界面", Label(G + "FingerSpr/Lab"));

@@ -20,14 +20,6 @@ public abstract class MenuTest : GameTest
         StartToMenu();
     }
 
-    /// <summary>A click on one of several same-named rows (the host's click by path takes the first).</summary>
-    protected static void Click(Transform t)
-    {
-        t.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Engine.Frame();
-    }
-
-
     /// <summary>The billing stand-in answers unpaid: the failure tip shows; OK closes it.</summary>
     protected static void AssertPayFailedAndClose()
     {

@@ -33,6 +33,8 @@ public class PayTests : Menu2Test
         Assert.False(GameSetting.s_bBuyNewPlayerGift);
         Assert.Equal(0, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
         Assert.Equal("goumai", Find<UISprite>("UI Root/UI_NEWPLAYERGIFT/btn_buy/Sprite").spriteName);
+        Assert.StartsWith("refused", Run("send UI Root MsgPay 0"));            // only the billing stand-in answers
+        Assert.Equal(0, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
         Assert.Empty(Engine.Errors);
     }
 

@@ -7,7 +7,7 @@ public class RoleTests : MenuTest
 {
     const string Role = "UI Root/UI_ROLE(Clone)/", Skills = Role + "skillbg/Panel/list/";
 
-    static void ClickHero(int id) { Click(Find<Transform>(Role + "head/list").GetChild(id - 1)); }
+    static void ClickHero(int id) { Run("click " + Role + "head/list/UI_ROLE_ITEM(Clone)#" + id); }
     static int Stars(int skill) { return Find<Transform>(Skills + skill + "/skilllevel").GetComponentsInChildren<UISprite>().Count(s => s.spriteName == "xingxing_1"); }
 
     [Fact]
@@ -15,6 +15,7 @@ public class RoleTests : MenuTest
     {
         Launch(16000, 350);
         Run("click " + Main + "roleproperty/btn_changerole");
+        Assert.Contains("  UI_ROLE_ITEM(Clone)#3\n    head [role_3]", Run("show " + Role + "head/list"));   // same-named rows: "#N" in a path
         Assert.Equal(new[] { "role_1", "role_2", "role_3", "role_4", "role_5" },
             Enumerable.Range(1, 5).Select(id => Find<Transform>(Role + "head/list").GetChild(id - 1).Find("head").GetComponent<UISprite>().spriteName));
         Assert.Equal(new[] { "500", "500", "500", "1000" }, new[] { 101, 102, 103, 104 }.Select(s => Label(Skills + s + "/price")));

@@ -1,4 +1,7 @@
+extern alias gameserver;
+using System.Diagnostics;
 using System.Linq;
+using gameserver::GameServer;
 using UnityEngine;
 using Xunit;
 
@@ -205,12 +208,26 @@ public class ResultTests : RunEndTest
         Assert.Equal(score.ToString(), Label(Reward + "bg2/Label"));                 // counted up from the old best
         Assert.Equal(score, PlayerPrefs.GetInt(GameSetting.MAX_SCORE));
         Assert.Empty(Engine.Errors);
-        // Double gold goes to pay: unpaid. (MainApp2.MsgPay then closes the in-run buy window, whose Start never ran:
-        // a NullReferenceException is logged; left as found, see the issue note.)
-        Run("click " + Reward + "btn_double", "frames 5");
-        Assert.Contains("AndroidJavaObject.Call Pay(003)", Engine.Log);
-        Assert.False(GameSetting.s_bDoubleGold || PlayerPrefs.HasKey(GameSetting.DOUBLE_GOLD));
-        Assert.True(Active(Reward + "btn_double"));
+        var server = new GameServerStandIn();
+        server.Start();
+        try
+        {
+            HTTP.url = "http://127.0.0.1:" + server.HttpPort + "/index.php?r=pay/pay";
+            Run("click " + Reward + "btn_double", "frames 5");                      // double gold by pay: unpaid
+            Assert.Contains("AndroidJavaObject.Call Pay(003)", Engine.Log);
+            Assert.False(GameSetting.s_bDoubleGold || PlayerPrefs.HasKey(GameSetting.DOUBLE_GOLD));
+            Assert.True(Active(Reward + "btn_double"));
+            Assert.Empty(Engine.Errors);
+            AndroidJavaObject.AnswerPaidForTest(true);                              // paid: doubled and reported
+            Run("click " + Reward + "btn_double", "frames 5");
+            Assert.True(GameSetting.s_bDoubleGold && PlayerPrefs.HasKey(GameSetting.DOUBLE_GOLD));
+            Assert.False(Active(Reward + "btn_double"));
+            var sw = Stopwatch.StartNew();
+            while (server.PayCounts.Count == 0 && sw.ElapsedMilliseconds < 5000) Run("frames 1");
+            Assert.Equal("003", server.PayCounts.Single().Type);
+            Assert.Empty(Engine.Errors);
+        }
+        finally { server.Stop(); }
         Run("click " + Reward + "btn_play", "frames 2");                            // play again
         Assert.Equal("Scene_1", Engine.CurrentScene);
         Assert.Equal(9, GameSetting.s_iPowerNumber);

@@ -115,6 +115,8 @@ public class RunStartTests : RunTest
         Engine.LoadScene("Scene_1");
         string[] swipes = { "up", "down", "left", "right", "up" };
         float[] arrow = { 0, 180, 90, 270, 0 };
+        Run("frames 210", "swipe up");                    // 4.2 s, running, before the first mark: not an answer
+        Assert.False(Active(C + "NewPlayerGrid(Clone)"));
         for (int step = 0; step < 5; step++)
         {
             for (int i = 0; i < 1000 && !Game.isGamePaused() || Time.time < 3; i++) Engine.Frame();
@@ -163,6 +165,35 @@ public class RunRunningTests : RunTest
         Run("frames 2300");                                 // 55.6 s: the distance banner at 500
         Assert.Equal("500", Label("UI Root/DIS_INFO/Label"));
         Assert.True(Player.transform.position.x > 10000);
+        Assert.Empty(Engine.Errors);
+    }
+}
+
+// Job 4: stamina counts the time away on the loading screen and in the run, as on the menu.
+public class RunStaminaTests : RunTest
+{
+    static void Away(int seconds)
+    {
+        Run("pause on");
+        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, Stamp(DateTime.Now.AddSeconds(-seconds)));
+        Run("pause off");
+    }
+
+    [Fact]
+    public void TimeAwayOnTheLoadingScreenAndInTheRunRefillsStamina()
+    {
+        Save();
+        PlayerPrefs.SetInt(GameSetting.POWER_NUMBER, 6);
+        PlayerPrefs.SetFloat(GameSetting.COUNT_DOWN, 1000);
+        StartToMenu();
+        Run("click UI Root/UI_MAIN/btn_start");             // 5 left, 1000 s to the next
+        Assert.Equal("SenceLoading", Engine.CurrentScene);
+        Away(1100);                                         // +1, then 1700 s to the next
+        Assert.Equal(6, GameSetting.s_iPowerNumber);
+        Run("frames 150");
+        Assert.Equal("Scene_1", Engine.CurrentScene);
+        Away(1800);
+        Assert.Equal(7, GameSetting.s_iPowerNumber);
         Assert.Empty(Engine.Errors);
     }
 }
@@ -223,8 +254,9 @@ public class RunCoinTests : RunTest
         Assert.Contains("+5", popups);
         Assert.Contains("+10", popups);
         Assert.Equal("16", Label(C + "ScoreLab"));
-        Run("collide PlayerFrontCollider CiTie");           // the magnet pickup
+        Run("collide PlayerFrontCollider CiTie");           // the magnet pickup, once for the magnet task
         Assert.Equal("icon_4", State);
+        Assert.Equal(1, PlayerPrefs.GetInt(GameSetting.TASK_MAGNET));
         Piece(("Coin_6", ItemTypeC.coin, 600, 40), ("Coin_3", ItemTypeC.coin, 650, -40));
         Run("frames 250");
         Assert.InRange(units.iCurrencyUnits, 16 + 20 + 5, 16 + 20 + 10);
@@ -247,6 +279,9 @@ public class RunCoinTests : RunTest
         Assert.Equal(4, GameSetting.s_dicPropertyInfo[10001] + GameSetting.s_dicPropertyInfo[10002] + GameSetting.s_dicPropertyInfo[10004]);
         Assert.Equal(string.Concat(GameSetting.s_dicPropertyInfo.Select(kv => kv.Key + "," + kv.Value + ",")), PlayerPrefs.GetString(GameSetting.PROPERTY_INFO));
         Assert.NotNull(Engine.FindExisting(C + "ItemObjs/ItemSprObj(Clone)"));
+        for (int i = 0; i < 4; i++) Run("collide PlayerFrontCollider Buff b" + i, "frames 100");
+        Assert.Equal(new[] { 10001, 10002, 10004 }.Select(id => GameSetting.s_dicPropertyInfo[id].ToString()),
+            new[] { "ItemObjs/Item0/Count", "ItemObjs/Item3/Count", "SprintBtn/Sprint300/sprintLab" }.Select(l => Label(C + l)));
         Run("collide PlayerFrontCollider Gift", "collide PlayerFrontCollider Gift");
         Assert.Equal(2, Actor.GiftItem);
         Run("collide PlayerFrontCollider Tunnel", "frames 20");   // the flash, then the tunnel theme from its start
@@ -266,7 +301,7 @@ public class RunItemTests : RunTest
     [Fact]
     public void MagnetAndShieldArePaidFromInventoryOrGoldWithCooldownsAndThePackOffer()
     {
-        Save(props: new[] { 1, 0, 0, 0 }, gold: 10000);    // hero 1: magnet 8 s + 1 s
+        Save(props: new[] { 1, 0, 0, 0 }, gold: 10000, tasks: "7,1,9,1,2,1,");   // hero 1: magnet 8 s + 1 s; pick up 3 magnets
         LoadRun();
         Run("click " + C + "ItemObjs/Item3");              // shield: none left and 10000 < 20000 gold
         Assert.True(Active("UI Root/UI_BUYITEM"));
@@ -282,6 +317,7 @@ public class RunItemTests : RunTest
         Assert.Equal("0", Label(C + "ItemObjs/Item0/Count"));
         Assert.StartsWith("10001,0,", PlayerPrefs.GetString(GameSetting.PROPERTY_INFO));
         Assert.Equal("icon_4", State);
+        Assert.Equal(1, PlayerPrefs.GetInt(GameSetting.TASK_MAGNET));     // counted once
         Run("frames 100", "click " + C + "ItemObjs/Item0"); // still cooling down: nothing happens
         Assert.Equal(10000, GameSetting.s_iGoldNumber);
         Run("frames 360");                                  // 9.2 s: the magnet is over

@@ -40,7 +40,7 @@ public class ShopTests : MenuTest
 
         Run("click " + Shop + "btn_shop");                              // treasure: real money, via billing
         Assert.True(Active(Shop + "list"));
-        Click(Rows("list")[2].Find("btn_buy"));                          // 150 diamonds for 6.00
+        Run("click " + Shop + "list/UI_SHOP_ITEM(Clone)#3/btn_buy");     // 150 diamonds for 6.00
         AssertPayFailedAndClose();
         Assert.Equal(10, GameSetting.s_iDiamondNumber);
         Assert.Empty(Engine.Errors);
