@@ -50,16 +50,7 @@ public class GiftTableManager :Singleton<GiftTableManager>
         {
             list.Clear();
 
-            List<string> lst = TABLE_READER.LOAD_CSV(content);
-            lst = TABLE_READER.SPLIT_EMPTY(lst);
-
-            int iIndex = 0;
-            while (iIndex < lst.Count)
-            {
-                GiftTable gf = new GiftTable();
-                gf.ReadText(lst, ref iIndex);              
-                list.Add(gf);
-            }
+            TABLE_READER.READ_ROWS(content, list);
         }
         catch
         {

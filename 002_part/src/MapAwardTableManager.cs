@@ -18,16 +18,7 @@ public class MapAwardTableManager : Singleton<MapAwardTableManager>
         {
             m_list.Clear();
 
-            List<string> lst = TABLE_READER.LOAD_CSV(content);
-            lst = TABLE_READER.SPLIT_EMPTY(lst);
-
-            int iIndex = 0;
-            while (iIndex < lst.Count)
-            {
-                MapAwardTable td = new MapAwardTable();
-                td.ReadText(lst, ref iIndex);
-                m_list.Add(td);
-            }
+            TABLE_READER.READ_ROWS(content, m_list);
         }
         catch
         {

@@ -33,16 +33,7 @@ public class PlayerNameSensitiveWordTableManager : Singleton<PlayerNameSensitive
         {
             m_list.Clear();
 
-            List<string> lst = TABLE_READER.LOAD_CSV(content);
-            lst = TABLE_READER.SPLIT_EMPTY(lst);
-
-            int iIndex = 0;
-            while (iIndex < lst.Count)
-            {
-                PlayerNameSensitiveWordTable td = new PlayerNameSensitiveWordTable();
-                td.ReadText(lst, ref iIndex);
-                m_list.Add(td);
-            }
+            TABLE_READER.READ_ROWS(content, m_list);
         }
         catch
         {

@@ -23,6 +23,21 @@ public class TABLE_READER
     }
 
     /// <summary>
+    /// 读出表的所有行加入lst：单元格排成一个列表，每行的ReadText读过自己的单元格；出错时已读的行留在lst里
+    /// </summary>
+    public static void READ_ROWS<T>(string content, List<T> lst) where T : TableBase, new()
+    {
+        List<string> cells = SPLIT_EMPTY(LOAD_CSV(content));
+        int iIndex = 0;
+        while (iIndex < cells.Count)
+        {
+            T row = new T();
+            row.ReadText(cells, ref iIndex);
+            lst.Add(row);
+        }
+    }
+
+    /// <summary>
     /// 去掉空单元格（空行、行尾多余的逗号）
     /// </summary>
     public static List<string> SPLIT_EMPTY(List<string> lst)

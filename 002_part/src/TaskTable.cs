@@ -54,16 +54,7 @@ public class TaskTableManager : Singleton<TaskTableManager>
         {
             m_list.Clear();
 
-            List<string> lst = TABLE_READER.LOAD_CSV(content);
-            lst = TABLE_READER.SPLIT_EMPTY(lst);
-
-            int iIndex = 0;
-            while (iIndex < lst.Count)
-            {
-                TaskTable td = new TaskTable();
-                td.ReadText(lst, ref iIndex);
-                m_list.Add(td);
-            }
+            TABLE_READER.READ_ROWS(content, m_list);
         }
         catch
         {

@@ -30,16 +30,7 @@ public class TitleTableManager : Singleton<TitleTableManager>
         {
             m_list.Clear();
 
-            List<string> lst = TABLE_READER.LOAD_CSV(content);
-            lst = TABLE_READER.SPLIT_EMPTY(lst);
-
-            int iIndex = 0;
-            while (iIndex < lst.Count)
-            {
-                TitleTable td = new TitleTable();
-                td.ReadText(lst, ref iIndex);
-                m_list.Add(td);
-            }
+            TABLE_READER.READ_ROWS(content, m_list);
         }
         catch
         {
