@@ -185,7 +185,7 @@ public static class Program
     /// <summary>The children of t; the scene's roots for null.</summary>
     static IEnumerable<Transform> Children(Transform t)
     {
-        return t == null ? Engine.Roots.Select(g => g.transform) : Enumerable.Range(0, t.childCount).Select(t.GetChild);
+        return t == null ? Engine.Roots.Select(g => g.transform) : t.Cast<Transform>();
     }
 
     /// <summary>The path may hold spaces ("UI Root"): the most leading words after the command that name an object.</summary>
