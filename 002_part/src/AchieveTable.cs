@@ -70,8 +70,8 @@ public class AchieveTableManager : Singleton<AchieveTableManager>
     private List<AchieveTable> m_list = new List<AchieveTable>();
 
     /// <summary>
-    /// TABLE_READER.READ_ROWS reads the rows. An error is logged and keeps the rows read so far,
-    /// since Clear ran first.
+    /// Cells come as one flat list, and each ReadText moves iIndex past its row. An error is logged
+    /// and keeps the rows read so far, since Clear ran first.
     /// </summary>
     public void LoadText(string content)
     {
@@ -79,7 +79,16 @@ public class AchieveTableManager : Singleton<AchieveTableManager>
         {
             m_list.Clear();
 
-            TABLE_READER.READ_ROWS(content, m_list);
+            List<string> lst = TABLE_READER.LOAD_CSV(content);
+            lst = TABLE_READER.SPLIT_EMPTY(lst);
+
+            int iIndex = 0;
+            while (iIndex < lst.Count)
+            {
+                AchieveTable ed = new AchieveTable();
+                ed.ReadText(lst, ref iIndex);
+                m_list.Add(ed);
+            }
         }
         catch
         {

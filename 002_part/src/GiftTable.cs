@@ -50,7 +50,16 @@ public class GiftTableManager :Singleton<GiftTableManager>
         {
             list.Clear();
 
-            TABLE_READER.READ_ROWS(content, list);
+            List<string> lst = TABLE_READER.LOAD_CSV(content);
+            lst = TABLE_READER.SPLIT_EMPTY(lst);
+
+            int iIndex = 0;
+            while (iIndex < lst.Count)
+            {
+                GiftTable gf = new GiftTable();
+                gf.ReadText(lst, ref iIndex);              
+                list.Add(gf);
+            }
         }
         catch
         {

@@ -268,7 +268,16 @@ public class HeroTableManager : Singleton<HeroTableManager>
         {
             m_lstHeroTable.Clear();
 
-            TABLE_READER.READ_ROWS(content, m_lstHeroTable);
+            List<string> lst = TABLE_READER.LOAD_CSV(content);
+            lst = TABLE_READER.SPLIT_EMPTY(lst);
+
+            int iIndex = 0;
+            while (iIndex < lst.Count)
+            {
+                HeroTable ed = new HeroTable();
+                ed.ReadText(lst, ref iIndex);
+                m_lstHeroTable.Add(ed);
+            }
         }
         catch
         {
