@@ -206,7 +206,7 @@ public class GUIGift : GUIBase
             GameSetting.SavePropertyInfo();
         }
 
-        m_name = list[num1 - 1].Name;
+        m_name = list[num1 - 1].Name + " x" + list[num1 - 1].Number.ToString();
     }
 
     void OnClickButton()
@@ -306,8 +306,8 @@ public class GUIGift : GUIBase
                     if (Time.time - m_temp >= m_dura)
                     {
                         m_labNum.gameObject.SetActive(true);
-                        // The label always shows x1, whatever Number was added to the inventory.
-                        m_labNum.text = m_name + " x1";
+                        // The label shows the name and the Number that was added to the inventory.
+                        m_labNum.text = m_name;
                         m_cBtn.SetActive(true);
                         m_sprBtn.spriteName = "queding";
                         m_sprBtn.MakePixelPerfect();

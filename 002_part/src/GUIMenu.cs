@@ -103,11 +103,13 @@ public class GUIMenu : GUIBase
         m_sprBtnVoice.MakePixelPerfect();
 
         // AddMissingComponent reuses one TweenScale across opens; the window grows from 0 to 1
-        // over 0.3 s.
+        // over 0.3 s. As in OnBack, a tween that has finished is reset and enabled to replay.
         TweenScale tween = NGUITools.AddMissingComponent<TweenScale>(m_cGUIObject.transform.FindChild("window").gameObject);
         tween.from = Vector3.zero;
         tween.to = Vector3.one;
         tween.duration = 0.3f;
+        tween.ResetToBeginning();
+        tween.enabled = true;
 
         // Only a standalone open registers with the top bar. When a caller passes a callback, as
         // the pause screen does, that caller handles the return.

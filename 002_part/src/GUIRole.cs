@@ -133,9 +133,10 @@ public class GUIRole : GUIBase
         // order starting at 1.
         UpdateSkillList (m_lstHeroTable[GameSetting.s_arrHeroSelect[0] - 1].SkillData,GameSetting.s_arrHeroSelect[0]);
         // Scrolls the head strip so the saved hero is centred: with hero 5 and m_fDis 100 the
-        // panel moves by (3-5)*2*100 = -400, and the clip offset is moved the opposite way so the
-        // visible window follows the content.
-        m_cHeadList.parent.localPosition += new Vector3(( 3 - GameSetting.s_arrHeroSelect[0])*2*m_fDis, 0, 0);
+        // panel is placed at x = (3-5)*2*100 = -400, and the clip offset is set the opposite way so
+        // the visible window follows the content. Both are set outright, so a repeated Show does
+        // not add to an earlier scroll.
+        m_cHeadList.parent.localPosition = new Vector3(( 3 - GameSetting.s_arrHeroSelect[0])*2*m_fDis, m_cHeadList.parent.localPosition.y, m_cHeadList.parent.localPosition.z);
         m_cHeadList.parent.GetComponent<UIPanel> ().clipOffset = new Vector2(-( 3 - GameSetting.s_arrHeroSelect[0])*2*m_fDis, 0);
 
         // The spring panel is disabled so it does not pull the strip back away from the offset
@@ -236,9 +237,10 @@ public class GUIRole : GUIBase
             // RoleData.SetData compares it with the hero id and assumes both match.
             role.SetData (GameSetting.GetHeroProperty (new int[]{ count, 0 }), data, count);
             GUIComponentEvent ce = t.GetComponent<GUIComponentEvent> ();
-            // This runs on every refresh of reused items, so each call adds one more delegate to
-            // the same item.
-            ce.AddIntputDelegate (OnChangeRole, new object[]{count});
+            // Only a newly made item gets the delegate; a reused item keeps the one it was given
+            // for the same position.
+            if (count > oldCount)
+                ce.AddIntputDelegate (OnChangeRole, new object[]{count});
             t.GetComponent<BoxCollider> ().size = new Vector3 (m_fDis * 2, t.GetComponent<BoxCollider> ().size.y, 0);
         }
 

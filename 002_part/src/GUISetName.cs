@@ -54,11 +54,10 @@ public class GUISetName : GUIBase
 		}
 		
 		var allSensitiveWords = Game.Base.Singleton<PlayerNameSensitiveWordTableManager>.GetInstance().GetAll();
-		// Only an exact full-name match against a sensitive word is rejected, not a name that
-		// merely contains one.
+		// A name that contains any sensitive word anywhere in it is rejected.
 		foreach (var data in allSensitiveWords)
 		{
-			if(m_labName.text.Equals(data.SensitiveWord))
+			if(m_labName.text.Contains(data.SensitiveWord))
 			{
 				GUITips.ShowInfo("昵称不能包含敏感词汇,请重新输入!",2,null);
 				return;	

@@ -163,8 +163,7 @@ public class GUIShop : GUIBase
     }
 
     /// <summary>
-    /// Rebuilds item data from the current counts but instantiates new items without removing the
-    /// old ones, so each call adds another set of children.
+    /// Rebuilds item data from the current counts into the existing property items.
     /// </summary>
     public void UpdatePropertyList()
     {
@@ -214,7 +213,8 @@ public class GUIShop : GUIBase
     }
 
     /// <summary>
-    /// n always ends equal to list.Count, so the following loop never runs.
+    /// Existing property items are reused and only missing ones instantiated; surplus items are
+    /// hidden.
     /// </summary>
     void UpdateList(List<PropertyData> list) { 
 
@@ -225,17 +225,26 @@ public class GUIShop : GUIBase
         int n = 0;
         foreach (var it in list)
         {
-            GameObject obj = GameObject.Instantiate(m_objPropItem) as GameObject;
-            Transform trans = obj.transform;
-            trans.parent = m_cList_1;
-            trans.localScale = Vector3.one;
+            Transform trans;
+            if (n < m_cList_1.childCount)
+            {
+                trans = m_cList_1.GetChild(n);
+                trans.gameObject.SetActive(true);
+            }
+            else
+            {
+                GameObject obj = GameObject.Instantiate(m_objPropItem) as GameObject;
+                trans = obj.transform;
+                trans.parent = m_cList_1;
+                trans.localScale = Vector3.one;
+            }
             trans.name = it.TypeID.ToString();
             PropertyItem item = trans.GetComponent<PropertyItem>();
             item.SetData(it);
             n ++;
         }
 
-        for (; n < list.Count; ++n)
+        for (; n < m_cList_1.childCount; ++n)
         { 
             m_cList_1.transform.GetChild(n).gameObject.SetActive(false);
         }

@@ -57,8 +57,11 @@ public class GUIUIGuide : MonoBehaviour
         m_GrayBtn.onClick.Clear();
         m_TopMono = transform.FindChild("UI_TOP").GetComponent<GUITopMono>();
         // The grant is saved right away, so quitting mid-tutorial keeps the 25000 coins. The later
-        // 5000 and 20000 charges are only taken if the player reaches those steps.
+        // 5000 and 20000 charges are only taken if the player reaches those steps. The walkthrough
+        // is saved as done with the grant (the flag in memory stays set until UIGuide8_B), so a
+        // relaunch does not replay it and grant the coins again.
         GameSetting.s_iGoldNumber += 25000;
+        PlayerPrefs.SetInt(GameSetting.NEW_UIGUIDE, 0);
         GameSetting.SaveGoldNumber();
         m_TopMono._UpdateData();
 
@@ -352,8 +355,8 @@ public class GUIUIGuide : MonoBehaviour
         m_GrayBtn.onClick.Clear();
         ShowNewPlayerGuideBox(false);
         ShowFinger(false);
-        // Completion is saved before the main screen is told. If saving fails, the next launch
-        // replays this walkthrough.
+        // Completion is saved before the main screen is told. The saved flag was already cleared
+        // with the coin grant in UIGuide1_AA; this clears the flag in memory too.
         GameSetting.s_bUINewGuide = false;
         GameSetting.SaveNewUIGuide();
         // m_MainMono is set only in UIGuide2_B, so this step assumes that step ran in the same

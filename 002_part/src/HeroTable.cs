@@ -132,11 +132,11 @@ public class HeroTable : TableBase
         int iIndex = 0;
         foreach (string t in arr)
         {
-            // An empty piece, as from "1||2" or an empty cell, ends ReadText here, and later
-            // fields keep their defaults.
+            // An empty piece, as from "1||2" or a trailing '|', is skipped, so the rest of the row
+            // is still read from its own cells.
             if (string.IsNullOrEmpty(t))
             {
-                return;
+                continue;
             }
             else
             {
@@ -158,7 +158,7 @@ public class HeroTable : TableBase
         {
             if (string.IsNullOrEmpty(t))
             {
-                return;
+                continue;
             }
             else
             {
@@ -173,7 +173,7 @@ public class HeroTable : TableBase
         foreach (string t in arr)
         {
             if (string.IsNullOrEmpty(t))
-                return;
+                continue;
             int.TryParse(t, out m_arrPriceType[iIndex]);
             iIndex++;
         }
@@ -189,7 +189,7 @@ public class HeroTable : TableBase
         foreach (string t in arr)
         {
             if (string.IsNullOrEmpty(t))
-                return;
+                continue;
 
             string[] sArr = t.Split('|');
             int iMax = sArr.Length - 1;
@@ -217,7 +217,7 @@ public class HeroTable : TableBase
         foreach (string t in arr)
         {
             if (string.IsNullOrEmpty(t))
-                return;
+                continue;
 
             string[] sArr = t.Split('|');
             List<int> lst = new List<int>();
@@ -240,13 +240,13 @@ public class HeroTable : TableBase
         foreach (string t in arr)
         {
             if (string.IsNullOrEmpty(t))
-                return;
+                continue;
             int.TryParse(t, out m_iMaxLevelCost[iIndex]);
             iIndex++;
         }
 
 
-        // With no early return, this row spans ten cells here, after whatever the base call takes.
+        // This row spans ten cells here, after whatever the base call takes.
         m_iCollectNum = INT(lstInfo[index++]);
     }
 }

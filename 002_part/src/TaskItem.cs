@@ -42,8 +42,9 @@ public class TaskItem : MonoBehaviour {
     public bool UpdateData(TaskTable td) {
         
         // Each case reads a different GameSetting counter; a finished task also hides the aim
-        // label. Nothing here shows it again, so a reused item keeps it hidden.
+        // label, which is shown first so a reused item shows it again for an unfinished task.
         m_labDesc.text = td.Desc;
+        m_labAim.gameObject.SetActive(true);
         switch (td.ID) {
             case 1:
                 // Finished when the counter reaches the target, so 10 of 10 counts as done, not

@@ -49,4 +49,18 @@ public class GuideTests : Menu2Test
         Assert.Equal("SenceLoading", Engine.CurrentScene);
         Assert.Equal(9, GameSetting.s_iPowerNumber);
     }
+
+    [Fact]
+    public void QuittingAfterTheCoinGrantDoesNotGrantItAgain()
+    {
+        PlayerPrefs.SetInt(GameSetting.NEW_GUIDE, 0);                            // the first run is over, the UI guide is not
+        StartToMenu();
+        Run("frames 60");
+        Assert.Equal(25000, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
+        Relaunch();                                                             // quit before the walkthrough ends
+        StartToMenu();
+        Run("frames 60");
+        Assert.Equal(25000, PlayerPrefs.GetInt(GameSetting.GOLD_NUMBER));
+        Assert.Empty(Engine.Errors);
+    }
 }

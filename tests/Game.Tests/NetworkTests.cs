@@ -69,6 +69,7 @@ public class NetworkTests : GameTest
         }
         Assert.Equal("昵称不能为空!", Try(""));
         Assert.Equal("昵称不能包含敏感词汇,请重新输入!", Try("管理员"));
+        Assert.Equal("昵称不能包含敏感词汇,请重新输入!", Try("小管理员01"));
         Application.internetReachability = NetworkReachability.NotReachable;
         Assert.Equal("无法连接到互联网,请检查当前的网络设置!", Try("Runner"));
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -19,6 +19,11 @@ public class RoleTests : MenuTest
         Assert.Equal(new[] { "role_1", "role_2", "role_3", "role_4", "role_5" },
             Enumerable.Range(1, 5).Select(id => Find<Transform>(Role + "head/list").GetChild(id - 1).Find("head").GetComponent<UISprite>().spriteName));
         Assert.Equal(new[] { "500", "500", "500", "1000" }, new[] { 101, 102, 103, 104 }.Select(s => Label(Skills + s + "/price")));
+        Transform strip = Find<Transform>(Role + "head");
+        float x = strip.localPosition.x;
+        (GUIManager.GetInstance().GetGUI(123) as GUIRole).Show();       // shown again on the same screen: the strip stays put
+        Assert.Equal(x, strip.localPosition.x);
+        Assert.Equal(-x, strip.GetComponent<UIPanel>().clipOffset.x);
 
         // Shield skill of hero 1 from level 0 to its max 5: 500+1000+2000+4000+8000 gold.
         for (int i = 0; i < 5; i++) Run("click " + Skills + "101/btn_upgrade");

@@ -46,6 +46,18 @@ public class TablesTests : GameTest
     }
 
     [Fact]
+    public void HeroRowWithTrailingSeparatorsLeavesTheNextRowIntact()
+    {
+        HeroTableManager.GetInstance().LoadText("ID,TypeID,Name,Desc,Price,PriceType,SkillData,SkillCost,MaxLevelCost,CollectNum\n" +
+            "1,10|11|12|,a,d,0|200|,1|1|1|,101|5|6;,500|1000;,30|30|,0\n2,20|21|22,b,d,300|300|500,1|1|1,101|5|6,500|1000,30|30|30|30,30\n");
+        var heroes = HeroTableManager.GetInstance().GetHeroTableList();
+        Assert.Equal(new[] { "a", "b" }, heroes.Select(h => h.Name));
+        Assert.Equal(new[] { 0, 200, 0 }, heroes[0].Price);
+        Assert.Equal(new[] { 500, 1000 }, heroes[0].SkillCost[101]);
+        Assert.Equal(new[] { 0, 30 }, heroes.Select(h => h.CollectNum));
+    }
+
+    [Fact]
     public void MalformedTableTextIsCaughtAndReported()
     {
         AchieveTableManager.GetInstance().LoadText("ID,Desc,AimNumber,RewardType,RewardNumber\n1,a,100,2,1000\n2,b,lots,2,5000\n");
