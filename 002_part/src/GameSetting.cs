@@ -1322,15 +1322,15 @@ public class GameSetting
             s_fCountDown = 0;
             return;
         }
-        // A later year, a later month, or more than one calendar day after the offline stamp fills
-        // stamina at once. Each branch compares only its own field.
-        if (DateTime.Now.Year > s_arrUnderLineTime[0])
+        // More than one calendar day after the offline stamp fills stamina at once: the day before
+        // now is in a later year or month, or now is two or more days later in the same month.
+        if (DateTime.Now.AddDays(-1).Year > s_arrUnderLineTime[0])
         {
             s_fCountDown = 0;
             s_iPowerNumber = s_iPowerMax;
             return;
         }
-        else if (DateTime.Now.Month > s_arrUnderLineTime[1])
+        else if (DateTime.Now.AddDays(-1).Month > s_arrUnderLineTime[1])
         {
             s_fCountDown = 0;
             s_iPowerNumber = s_iPowerMax;
@@ -1344,9 +1344,9 @@ public class GameSetting
         }
         else
         {
-            // Elapsed seconds, assuming the same month. For example, offline at day 5 at 23:00:00
+            // Elapsed seconds, also over a month's end. For example, offline at day 5 at 23:00:00
             // and now day 6 at 00:30:00 gives (1*24 + 0 - 23)*3600 + 30*60 = 5400.
-            int intTemp = ((DateTime.Now.Day - s_arrUnderLineTime[2]) * 24
+            int intTemp = ((DateTime.Now.Date - new DateTime(s_arrUnderLineTime[0], s_arrUnderLineTime[1], s_arrUnderLineTime[2])).Days * 24
                 + DateTime.Now.Hour - s_arrUnderLineTime[3]) * 3600
                 + (DateTime.Now.Minute - s_arrUnderLineTime[4]) * 60
                 + DateTime.Now.Second - s_arrUnderLineTime[5];

@@ -96,9 +96,11 @@ public class Login : MonoBehaviour{
             try
             {
                 Debug.Log(" Escape 2" );
-                AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                jo.Call("onExitGameEx");
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jo.Call("onExitGameEx");
+                }
                 
             }
             catch (Exception e)

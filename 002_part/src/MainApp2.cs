@@ -1041,17 +1041,17 @@ public class MainApp2 : MonoBehaviour {
             if (m_cGUIManager != null)
                 m_cGUIManager.Update();
         }
-            if (GameSetting.s_iPowerNumber < GameSetting.s_iPowerMax)
+        if (GameSetting.s_iPowerNumber < GameSetting.s_iPowerMax)
+        {
+            if (GameSetting.s_fCountDown <= 0.0f)
             {
-                if (GameSetting.s_fCountDown <= 0.0f)
-                {
-                    GameSetting.s_fCountDown = 1800f;
-                    GameSetting.s_iPowerNumber++;
-                    GameSetting.SavePowerNumber();
-                }
-                GUITopMono.UpdateData();
-                GameSetting.s_fCountDown -= Time.deltaTime;
+                GameSetting.s_fCountDown = 1800f;
+                GameSetting.s_iPowerNumber++;
+                GameSetting.SavePowerNumber();
             }
+            GUITopMono.UpdateData();
+            GameSetting.s_fCountDown -= Time.deltaTime;
+        }
         if (Input.GetKey(KeyCode.Home))
 		{
             GameSetting.SaveUnderLineTime();

@@ -91,6 +91,7 @@ public class MenuTests : MenuTest
         Assert.Equal("0", Label("UI Root/UI_TOP/gold/num"));
         Assert.Equal("0", Label("UI Root/UI_TOP/diamond/num"));
         Assert.Equal("10", Label("UI Root/UI_TOP/power/num"));
+        Assert.Equal(Enumerable.Range(1, 30).ToDictionary(i => i, i => 0), GameSetting.s_dicMapData);   // the maps seeded again
         Assert.True(GameSetting.s_bUINewGuide);
     }
 

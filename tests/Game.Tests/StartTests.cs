@@ -169,6 +169,12 @@ public class StartTests : GameTest
         Run("frames 1", "key Escape");
         Assert.Contains("AndroidJavaObject.Call onExitGameEx()", Engine.Log);
         Assert.False(Engine.QuitRequested);
+        GameSetting.s_iPowerNumber = 6;                     // away 1100 s from the title with 1000 s to the next point
+        GameSetting.s_fCountDown = 1000;
+        Run("pause on");
+        PlayerPrefs.SetString(GameSetting.UNDERLINE_TIME, Stamp(DateTime.Now.AddSeconds(-1100)));
+        Run("pause off");
+        Assert.Equal(7, GameSetting.s_iPowerNumber);
 
         Run("click UI Root/btn", "frames 150");
         GameSetting.s_iPowerNumber = 6;
