@@ -14,7 +14,14 @@ public static class BundleManage
 		// Cached under version 1; an updated bundle needs a higher number to replace the cached
 		// copy.
 		WWW bundle = WWW.LoadFromCacheOrDownload(uri, 1);
-		return (GameObject)bundle.assetBundle.Load(strName);
+		// The load runs off the main thread; this call returns the loaded object, so it waits here.
+		while (!bundle.isDone) { }
+		GameObject obj = (GameObject)bundle.assetBundle.Load(strName);
+		// Unloading with false frees the bundle but keeps the loaded object, so the same bundle can
+		// be loaded again.
+		bundle.assetBundle.Unload(false);
+		bundle.Dispose();
+		return obj;
 	}
     /// <summary>
     /// 使用协程
@@ -29,6 +36,7 @@ public static class BundleManage
 		yield return Object.Instantiate(bundle.assetBundle.mainAsset);
 		//释放资源
 		bundle.assetBundle.Unload(false);
+		bundle.Dispose();
 	}
 	
 	public static void Clear()

@@ -38,12 +38,9 @@ public class ButtonEffect : MonoBehaviour
         m_tween.from = StartPosition;
         m_tween.to = OverPosition;
         m_tween.duration = Duration;
-        // A finish callback is added on every restart and OnEnable also calls Effect, so callbacks
-        // can pile up on the tween.
-        m_tween.AddOnFinished(delegate()
-        {
-            Effect();
-        });
+        // Effect itself is the finish callback: adding it again on a restart keeps the one entry,
+        // and OnDisable removes it by the same method.
+        m_tween.AddOnFinished(Effect);
         m_tween.ResetToBeginning();
         m_tween.enabled = true;
     }

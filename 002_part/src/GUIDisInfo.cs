@@ -66,6 +66,8 @@ public class GUIDisInfo : MonoBehaviour
 		m_tweenposition.ResetToBeginning();
 		m_tweenposition.enabled = true;
 
+		// The earlier hint's slide-out is dropped, so the new one stays its full two seconds.
+		StopAllCoroutines();
 		StartCoroutine(CallBack());
 	}
 	

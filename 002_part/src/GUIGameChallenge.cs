@@ -87,7 +87,7 @@ public class GUIGameChallenge : MonoBehaviour
 
 	public void UpdateTime(int value)
 	{
-		timeLab.text = value / 60 > 0 ? (value / 60 ).ToString() + ":" + (value % 60).ToString():(value % 60).ToString();
+		timeLab.text = value / 60 > 0 ? (value / 60 ).ToString() + ":" + (value % 60).ToString("00"):(value % 60).ToString();
 		
 		curTime = 1f * value;
 		
@@ -143,15 +143,15 @@ public class GUIGameChallenge : MonoBehaviour
 				scrollBarTrans.localPosition = new Vector3(0, 542 * scrollBarSpr.fillAmount - 275 , 0);
 			}
 			
-			// Only one star branch runs per call, so a jump past several thresholds lights the
-			// earlier stars in the later branch.
-			if (m_CurDataCount >= GameSetting.s_TaskChallengeRecord.DataCounts[0] && !dataStar[0].spriteName.Equals("xingxing_11"))
+			// Only one star branch runs per call, each below the next threshold, so a jump past
+			// several thresholds lights the earlier stars in the later branch.
+			if (m_CurDataCount >= GameSetting.s_TaskChallengeRecord.DataCounts[0] && m_CurDataCount < GameSetting.s_TaskChallengeRecord.DataCounts[1] && !dataStar[0].spriteName.Equals("xingxing_11"))
 			{
 				dataStar[0].spriteName = "xingxing_11";
 
 				dataStar[0].animation.Play();
 			}
-			else if (m_CurDataCount >= GameSetting.s_TaskChallengeRecord.DataCounts[1] && !dataStar[1].spriteName.Equals("xingxing_11"))
+			else if (m_CurDataCount >= GameSetting.s_TaskChallengeRecord.DataCounts[1] && m_CurDataCount < GameSetting.s_TaskChallengeRecord.DataCounts[2] && !dataStar[1].spriteName.Equals("xingxing_11"))
 			{
 				dataStar[0].spriteName = "xingxing_11";
 				dataStar[0].MakePixelPerfect();

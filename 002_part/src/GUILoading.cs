@@ -54,7 +54,7 @@ public class GUILoading : MonoBehaviour
                 m_sprFore.fillAmount = temp / 100.0f;
                 // The head marker starts at x = -219 and moves along the 438-unit bar with the
                 // fill; at 50% it sits at x = 0.
-                m_cHead.localPosition = new Vector3(-219 + m_fLength * m_sprFore.fillAmount, 70, 0);
+                m_cHead.localPosition = new Vector3(-219 + m_fLength * m_sprFore.fillAmount, 58, 0);
                 yield return new WaitForEndOfFrame();
             }
         }

@@ -398,16 +398,14 @@ public class GUIReward : GUIBase
 				break;
 			case GUI_STATE.HighScore1:
 				// The count-up starts from the old high score. If no record was set, the
-				// difference is 0, and this state ends on the next tick only once m_temp is above
-				// 0.
+				// difference is 0, so m_temp stays 0 and the next state ends on its first tick.
 				m_temp = (Time.time - m_stempTime) * (GameSetting.s_iMaxScore - m_OldHighScore )/m_duratime;
 				m_step++;
 				break;
 			case GUI_STATE.HighScore2:
 				m_labHighScore.text = (m_OldHighScore + (int)m_temp).ToString();
-				// The check is a strict greater-than, unlike the distance check. With a difference
-				// of 0 it needs some time to pass before it is true.
-				if (m_temp > GameSetting.s_iMaxScore - m_OldHighScore)
+				// Greater-or-equal, like the distance check, so a difference of 0 ends at once.
+				if (m_temp >= GameSetting.s_iMaxScore - m_OldHighScore)
 				{
 					m_labHighScore.text = GameSetting.s_iMaxScore.ToString();
 					m_temp = 0.0f;

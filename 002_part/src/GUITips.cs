@@ -84,9 +84,11 @@ public class GUITips : MonoBehaviour {
         SoundController.Play(0);
         m_cTips.SetActive(false);
         if (m_delCallBack != null) {
-            m_delCallBack(true);
-            // Cleared after the call so that a callback runs at most once.
+            CallBack callback = m_delCallBack;
+            // Cleared before the call so that a callback runs at most once and one that the
+            // call stores for a new tip stays.
             m_delCallBack = null;
+            callback(true);
         }
     }
 
@@ -94,8 +96,9 @@ public class GUITips : MonoBehaviour {
         SoundController.Play(0);
         m_cTips.SetActive(false);
         if (m_delCallBack != null) {
-            m_delCallBack(false);
+            CallBack callback = m_delCallBack;
             m_delCallBack = null;
+            callback(false);
         }
     }
 

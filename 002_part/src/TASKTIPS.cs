@@ -30,9 +30,10 @@ public class TASKTIPS : MonoBehaviour
         m_tweenposition.from = m_vecStart;
         m_tweenposition.to = m_vecEnd;
         // Resetting lets a new tip replay the tween even while an earlier one is running; the
-        // earlier coroutine still pulls the banner up after its own 3 seconds.
+        // earlier coroutine is stopped, so the banner goes up 3 seconds after the newest tip.
         m_tweenposition.ResetToBeginning();
         m_tweenposition.enabled = true;
+        StopAllCoroutines();
         StartCoroutine(CallBack());
     }
 

@@ -111,7 +111,8 @@ namespace UnityEngine
             {
                 string stem = Path.GetFileNameWithoutExtension(url.Replace('!', '/'));
                 m_bundle = new AssetBundle { name = stem };
-                m_done = true;
+                // As the engine reads a bundle: on another thread, done a moment later.
+                Task.Run(async () => { await Task.Delay(10); m_done = true; });
                 return;
             }
             Task.Run(async () =>
@@ -134,7 +135,7 @@ namespace UnityEngine
         public string error { get { return m_done ? m_error : null; } }
         public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
         public string text { get { return m_done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
-        public AssetBundle assetBundle { get { return m_bundle; } }
+        public AssetBundle assetBundle { get { return m_done ? m_bundle : null; } }
         public void Dispose() { }
     }
 

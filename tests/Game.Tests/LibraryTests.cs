@@ -46,10 +46,11 @@ public class LibraryTests : GameTest
         Assert.True(b == null);
         Assert.Equal(new object[] { coin, a }, pool.list.ToArray());
 
-        Assert.NotNull(BundleManage.LoadBundle("ui_main"));
+        Assert.NotNull(BundleManage.LoadBundle("ui_main"));   // the bundle is read on another thread: LoadBundle waits for it
         coin.AddComponent<Spirit>().StartCoroutine( // any script may run it; Spirit has no behaviour of its own
             BundleManage.LoadMainGameObject(BundleManage.PathURL + "menu.assetbundle"));
-        Engine.Frame();
+        var sw = System.Diagnostics.Stopwatch.StartNew();
+        while (Engine.FindExisting("menu(Clone)") == null && sw.ElapsedMilliseconds < 5000) Engine.Frame();
         Assert.NotNull(Engine.FindExisting("menu(Clone)"));
 
         int ticks = 0;
