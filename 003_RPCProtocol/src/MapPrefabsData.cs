@@ -262,20 +262,20 @@ public class MapPrefabsData : MonoBehaviour {
 
                 if (i <= 5)
                 {
-                    int cur = UnityEngine.Random.Range(0, mapIndex01.Count - 1);
+                    int cur = UnityEngine.Random.Range(0, mapIndex01.Count);
                     num = mapIndex01[cur];
                     mapIndex01.RemoveAt(cur);
                 }
                 else if (i > 5 && i <= 10)
                 {
-                    int cur = UnityEngine.Random.Range(0, mapIndex02.Count - 1);
+                    int cur = UnityEngine.Random.Range(0, mapIndex02.Count);
                     num = mapIndex02[cur];
                     mapIndex02.RemoveAt(cur);
                 }
                 else
                 {
 
-                    int cur = UnityEngine.Random.Range(0, mapIndex03.Count - 1);
+                    int cur = UnityEngine.Random.Range(0, mapIndex03.Count);
                     num = mapIndex03[cur];
                     mapIndex03.RemoveAt(cur);
                 }
@@ -487,7 +487,7 @@ public class MapPrefabsData : MonoBehaviour {
             {
                 RoleDis = RoleDis+2f;
             }
-            getDisTemp = RoleDis + Speed  - CurThroughDistance;
+            getDisTemp = RoleDis + Speed*Time.deltaTime - CurThroughDistance;
 
             CurRolePathDistance = float.Parse((getDisTemp / CurPathLength).ToString());
             CurPathPos = NextPathPos;
@@ -1091,7 +1091,7 @@ public class MapPrefabsData : MonoBehaviour {
                 else
                 {
 
-                    _prefabIndex = UnityEngine.Random.Range(0, mapIndex0.Count - 1);
+                    _prefabIndex = UnityEngine.Random.Range(0, mapIndex0.Count);
                     _prefabIndex = int.Parse(mapIndex0[_prefabIndex]);
                 }
             }
@@ -1115,7 +1115,7 @@ public class MapPrefabsData : MonoBehaviour {
                     //convert text to string array
                     mapIndex0 = new List<string>(MapData.mapIndex[CurMapModelID, 0].Split(','));
 
-                    _prefabIndex = UnityEngine.Random.Range(0, mapIndex0.Count - 1);
+                    _prefabIndex = UnityEngine.Random.Range(0, mapIndex0.Count);
                     _prefabIndex = int.Parse(mapIndex0[_prefabIndex]);
 
                 }

@@ -52,26 +52,27 @@ public class ObstacleData : MonoBehaviour {
 			
 			if(i<=10)
 			{
-				// The int Random.Range excludes its max, so with 32 entries rd falls in 0..30. A
-				// 22 is turned into 23.
+				// The int Random.Range excludes its max, so with 32 entries rd falls in 0..30. The
+				// piece is the pool value at rd, removed so it is not drawn again; piece 22 is
+				// passed over for the next one in the pool.
 				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="caodi_"+rd;
+				if(shanNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+shanNum[rd];
 				shanNum.RemoveAt(rd);
 			}
 			else if(i>10&&i<=20)
 			{
 				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
-				// Here the 22→23 swap only happens in challenge mode.
-				if(MapPrefabsData.isChallengeModle&&rd==22)rd=23;
-				mapUrl[num]="shantan_"+rd;
+				// Here piece 22 is passed over only in challenge mode.
+				if(MapPrefabsData.isChallengeModle&&caoNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+caoNum[rd];
 				caoNum.RemoveAt(rd);
 			}
 			else
 			{
 				int rd = UnityEngine.Random.Range(0, xueNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="xuedi_"+rd;
+				if(xueNum[rd]==22)rd++;
+				mapUrl[num]="xuedi_"+xueNum[rd];
 				xueNum.RemoveAt(rd);
 			}
 		}
@@ -106,22 +107,22 @@ public class ObstacleData : MonoBehaviour {
 			if(i<=10)
 			{
 				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="shantan_"+rd;
+				if(caoNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+caoNum[rd];
 				caoNum.RemoveAt(rd);
 			}
 			else if(i>10&&i<=20)
 			{
 				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(MapPrefabsData.isChallengeModle&&rd==22)rd=23;
-				mapUrl[num]="caodi_"+rd;
+				if(MapPrefabsData.isChallengeModle&&shanNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+shanNum[rd];
 				shanNum.RemoveAt(rd);
 			}
 			else
 			{
 				int rd = UnityEngine.Random.Range(0, xueNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="xuedi_"+rd;
+				if(xueNum[rd]==22)rd++;
+				mapUrl[num]="xuedi_"+xueNum[rd];
 				xueNum.RemoveAt(rd);
 			}
 		}
@@ -155,22 +156,22 @@ public class ObstacleData : MonoBehaviour {
 			if(i<=10)
 			{
 				int rd = UnityEngine.Random.Range(0, xueNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="xuedi_"+rd;
+				if(xueNum[rd]==22)rd++;
+				mapUrl[num]="xuedi_"+xueNum[rd];
 				xueNum.RemoveAt(rd);
 			}
 			else if(i>10&&i<=20)
 			{
 				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
-				if(MapPrefabsData.isChallengeModle&&rd==22)rd=23;
-				mapUrl[num]="shantan_"+rd;
+				if(MapPrefabsData.isChallengeModle&&caoNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+caoNum[rd];
 				caoNum.RemoveAt(rd);
 			}
 			else
 			{
 				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(rd==22)rd=23;
-				mapUrl[num]="caodi_"+rd;
+				if(shanNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+shanNum[rd];
 				shanNum.RemoveAt(rd);
 			}
 		}

@@ -31,6 +31,7 @@ public class ControllerScript : MonoBehaviour
 	public PlayerFrontColliderScript hPlayerFrontColliderScript;
 	private MapPrefabsData hMapPrefabsData;
 	private RaycastHit hitInfo;
+	private Vector3 v3GroundNormal;
 	private float fHorizontalDistance;
 	private float fCurrentForwardSpeed;
 	private float fCurrentDistance;
@@ -378,7 +379,7 @@ public class ControllerScript : MonoBehaviour
 	
 	private void setShadow()
 	{
-		tBlobShadowPlane.up = hitInfo.normal;
+		tBlobShadowPlane.up = v3GroundNormal;
 		float tempY = fContactPointY + 0.7f;
 		Vector3 tempShawdPos = tBlobShadowPlane.position;
 		tempShawdPos.y = tempY;
@@ -462,14 +463,15 @@ public class ControllerScript : MonoBehaviour
 		tempY = 0;
 		for (int i = 0; i < hitAearLenth; i++)
 		{
-			// hitInfo keeps the last element of hitArr, and setShadow reads its normal. If there
-			// are no hits, it keeps the previous frame's value.
+			// hitInfo keeps the last element of hitArr; setShadow reads the normal of the highest
+			// ground hit. If there is no ground hit, it keeps the previous frame's normal.
 			hitInfo = hitArr[i];
 			if (hitInfo.transform.gameObject.layer == 9)
 			{
 				if (tempY < hitInfo.point.y)
 				{
 					tempY = hitInfo.point.y;
+					v3GroundNormal = hitInfo.normal;
 				}
 			}
 			// Counts at most one challenge jump per reporting window, and only while airborne over
@@ -508,6 +510,9 @@ public class ControllerScript : MonoBehaviour
 		}
 		else if (bDiveFlag)
 		{
+			// The dive starts from where the player is: in the air that is the jump height, on the
+			// ground the ground under the player, not the height the last jump left behind.
+			fCurrentHeight = tPlayer.position.y;
 			me.setCurrentDiveHeight();
 			float tempY_4 = fCurrentHeight;
 			Vector3 tempAnimPos_5 = tPlayer.position;
@@ -746,7 +751,7 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void TestControl()
 	{
-		int keyIndex = Random.Range(0, 4);
+		int keyIndex = Random.Range(1, 5);
 		if (keyIndex == 1)
 		{
 			SwipControl(SwipeDirection.Jump);

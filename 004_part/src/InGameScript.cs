@@ -262,11 +262,15 @@ public class InGameScript : MonoBehaviour
 				AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject> ("currentActivity"); ;
 				// call some method
 				activity.Call ("onGamePause");
+				activity.Dispose ();
+				unity.Dispose ();
 			} else {
 				AndroidJavaObject unity = new AndroidJavaObject ("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject> ("currentActivity"); ;
 				// call some other method
 				activity.Call ("onGameResume");
+				activity.Dispose ();
+				unity.Dispose ();
 			}
 			// On return to the foreground during active play, the pause menu is shown before play
 			// continues.

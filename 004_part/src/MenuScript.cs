@@ -8,7 +8,7 @@ public class MenuScript : MonoBehaviour
     private ControllerScript hControllerScript;
     private InGameScript hInGameScript;
     public int iResumeGameState;
-    private int iResumeGameStartTime;
+    private float iResumeGameStartTime;
     
     public MenuScript()
     {
@@ -35,9 +35,9 @@ public class MenuScript : MonoBehaviour
         // seconds have passed, then drops back to idle state 0.
         if (this.iResumeGameState == 1)
         {
-            // Truncated to whole seconds, so the real wait lands between 3 and 4 seconds; with
-            // Time.time 12.7 the stamp is 12 and Resume fires at 15.0.
-            this.iResumeGameStartTime = (int)Time.time;
+            // The stamp keeps the fraction, so the wait is 3 seconds and PlayerEnemyAnim (2.8 s)
+            // comes first; with Time.time 12.7 Resume fires at 15.7.
+            this.iResumeGameStartTime = Time.time;
             this.iResumeGameState = 2;
         }
         else if (this.iResumeGameState == 2 && (double)(Time.time - (float)this.iResumeGameStartTime) >= 3)

@@ -85,12 +85,20 @@ public class LibraryTests : GameTest
             gc._V_INC_X_Bend_Size_GLOBAL = 2f;
             gc.enableFog = true;
             gc._V_INC_Fog_Density_GLOBAL = 1.5f;
+            gc.effectCameraBackground = true;                  // the camera takes the fog colour
+            SceneList.Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
+            SceneList.Obj("Main Camera").GetComponent<Camera>().backgroundColor = Color.black;
             SceneList.Obj("MapContian", typeof(ObstacleData), typeof(MapViewScript), typeof(MapPrefabsData), typeof(CurvedWorld_GlobalController)); // as in the run scene
         });
         Engine.Frame();
         Assert.Equal(2f, Shader.Globals["_V_INC_X_Bend_Size_GLOBAL"]);
         Assert.Equal(1f, Shader.Globals["_V_INC_Fog_Density_GLOBAL"]);
         Assert.Contains("V_INC_GLOBAL_FOG_ON", Shader.Keywords);
+        Camera cam = Find<Camera>("Main Camera");
+        Assert.Equal(Color.white, cam.backgroundColor);
+        gc.effectCameraBackground = false;                     // tinting off: the camera's own colour comes back
+        Engine.Frame();
+        Assert.Equal(Color.black, cam.backgroundColor);
         gc._V_INC_Y_Bend_Size_GLOBAL = 3f;
         gc.enableFog = false;
         Engine.Frame();

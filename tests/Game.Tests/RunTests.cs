@@ -152,13 +152,24 @@ public class RunRunningTests : RunTest
         Transform map = Engine.FindExisting("MapContian").transform, cam = Engine.FindExisting("Main Camera").transform;
         float x = Player.transform.position.x;
         Assert.Equal("mapBox_1_100", map.GetChild(0).name);
+        var url = Find<ObstacleData>("MapContian").mapUrl;
+        foreach (int first in new[] { 101, 201, 301 })          // each map's random pieces: from the pools (2 up), none twice
+        {
+            var names = Enumerable.Range(first, first == 301 ? 29 : 30).Select(k => url[k]).ToList();
+            Assert.Equal(names.Count, names.Distinct().Count());
+            Assert.All(names, n => Assert.InRange(int.Parse(n.Substring(n.IndexOf('_') + 1)), 2, 33));
+        }
         Run("frames 150");                                  // 5.6 s: on the first straight, faster and faster
         Assert.InRange(Player.transform.position.x - x, 300, 600);
         Assert.Equal(Player.transform.position + new Vector3(-35, 0, 0), new Vector3(cam.position.x, Player.transform.position.y, cam.position.z));
         Assert.Equal((Actor.disNumber * 10).ToString(), Label(C + "MeterLab"));
         Assert.True(Actor.disNumber > 20);
         Assert.Equal(10, PlayerPrefs.GetInt(GameSetting.POWER_NUMBER));   // the stamina timer ran out in the run
-        Run("frames 200");                                  // 9.6 s: the third piece brings the speed-up tip
+        var xs = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 200; i++) { Engine.Frame(); xs.Add(Player.transform.position.x); }   // 9.6 s: the third piece brings the speed-up tip
+        Assert.Contains(xs, p => p > 1000);
+        var steps = xs.Zip(xs.Skip(1), (a, b) => b - a).ToList();   // also where the runner passes from one piece to the next
+        Assert.All(steps.Zip(steps.Skip(1), (a, b) => b / a), r => Assert.InRange(r, 0.9f, 1.1f));
         Assert.True(Active(C + "HarderTip"));
         Assert.Null(Engine.FindExisting("MapContian/mapBox_1_100"));          // passed pieces go
         Assert.Equal(2, map.childCount);
@@ -229,6 +240,20 @@ public class RunSwipeTests : RunTest
         Run("frames 30");
         Assert.Equal(1, PlayerPrefs.GetInt(GameSetting.TASK_SQUAT));
         Assert.Equal(2, PlayerPrefs.GetInt(GameSetting.TASK_JUMP));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ADuckOnTheGroundAfterAHitInMidJumpStaysOnTheGround()
+    {
+        Save(props: new[] { 0, 0, 1, 0 });                  // a free-relive crystal
+        LoadRun();
+        float ground = Player.transform.position.y;
+        Run("swipe up", "frames 8", "collide PlayerFrontCollider Untagged tree", "frames 160");   // hit at the top of a jump
+        Run("click UI Root/UI_CONTI_SELECT(Clone)/heroshow/btn_back", "frames 50", "click UI_RELIVE(Clone)/window/bt_Itemrelive", "frames 100");
+        Assert.Equal(ground, Player.transform.position.y, 1);
+        Run("swipe down");
+        for (int i = 0; i < 10; i++) { Engine.Frame(); Assert.InRange(Player.transform.position.y, ground - 1, ground + 0.1f); }
         Assert.Empty(Engine.Errors);
     }
 }

@@ -534,10 +534,15 @@ namespace VacuumShaders.Inception
 
 
 
-			// This only tints the camera and does not capture its original colour. The original is
-			// captured only when Update sees the toggle change.
+			// The camera's own colour is captured before the first tint, and the cache is set so
+			// that Update does not capture the tinted colour as the original.
 			if(enableFog && effectCameraBackground && Camera.main != null)
 			{
+				if(!effectCameraBackground_current)
+				{
+					effectCameraBackground_current = true;
+					cameraBackgroundColor = Camera.main.backgroundColor;
+				}
 				Camera.main.backgroundColor = _V_INC_Fog_Color_GLOBAL;
 			}
 		}
