@@ -215,7 +215,7 @@ public class UnStaticObstacleControll : MonoBehaviour {
     void BulletFlyForward() {
         for (int i = 0; i < m_BulletList.Count; i++) {
             if (Vector3.Distance(m_BulletList[i].transform.position,m_PlayerTrans.position) < 800) {
-                m_BulletList[i].GetComponent<NpcBallControll>().StartMove(GetMoveDirection(transform.position, m_BulletList[i].transform.position));
+                m_BulletList[i].GetComponent<NpcBallControll>().StartMove(GetMoveDirection(m_PlayerTrans.position, m_BulletList[i].transform.position));
                 m_BulletList.Remove(m_BulletList[i]);
             }
         }
@@ -240,7 +240,7 @@ public class UnStaticObstacleControll : MonoBehaviour {
     void RockDropDown() {
         for (int i = 0; i < m_RockList.Count; i++) {
             if (Vector3.Distance(m_RockList[i].transform.position,m_PlayerTrans.position) < 800) {
-                m_RockList[i].GetComponent<NpcBallControll>().PlayBallAnim(GetMoveDirection(transform.position, m_RockList[i].transform.position));
+                m_RockList[i].GetComponent<NpcBallControll>().PlayBallAnim(GetMoveDirection(m_PlayerTrans.position, m_RockList[i].transform.position));
                 // Drops to ground level y 0 over 2 s, slow at first and then fast.
                 iTween.MoveTo(m_RockList[i].gameObject,iTween.Hash("position",new Vector3(m_RockList[i].transform.position.x, 0,m_RockList[i].transform.position.z),"time", 2f,
                                                                   "easetype",iTween.EaseType.easeInQuart));

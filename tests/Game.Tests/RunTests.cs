@@ -406,4 +406,21 @@ public class RunHazardTests : RunTest
         Assert.True(Game.isGamePaused());
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void BulletsAndRocksHeadForThePlayerWhereverTheirPieceStands()
+    {
+        Save();
+        LoadRun();
+        GameObject piece = Piece(("rock", ItemTypeC.rock, 1500, 0), ("bullet", ItemTypeC.bullet, 1600, 0));
+        Vector3 shift = Player.transform.position + new Vector3(2500, 0, 0) - piece.transform.position;
+        piece.transform.position += shift;                 // the piece's own origin lies beyond both; they stay put
+        foreach (Transform t in piece.transform) t.position -= shift;
+        Transform rock = piece.transform.Find("rock"), bullet = piece.transform.Find("bullet");
+        float rockX = rock.position.x, bulletX = bullet.position.x;
+        Run("frames 500");
+        Assert.True(bullet.position.x < bulletX);
+        Assert.True(rock.position.x < rockX);
+        Assert.Empty(Engine.Errors);
+    }
 }
