@@ -668,7 +668,7 @@ public class CACTORManager : MonoBehaviour
 			mainApp.NewPlayerGirdContinueGame();
 			playerGrid.gameObject.SetActive(false);
 			newPlayerGridType = (int)EPlayerState.HIDEN;
-			if (newPlayerGridType <= newPlayerGridLocalPos.Length)
+			if (newPlayerGridType < newPlayerGridLocalPos.Length)
 			{
 				m_IsNewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType];
 				m_IsNewplayer = true;
@@ -1062,7 +1062,7 @@ public class CACTORManager : MonoBehaviour
 	private void BaseBallAttackEnemy(GameObject baseBall)
 	{
 		// Hits after the seventh are ignored. The seventh hit ends the fight.
-		if (attackBossTimes > 7)//第7个是个柜子。
+		if (attackBossTimes >= 7)//第7个是个柜子。
 		{
 			return;
 		}

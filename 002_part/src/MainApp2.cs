@@ -245,7 +245,7 @@ public class MainApp2 : MonoBehaviour {
 
     public void IgnoreUseItem()
     {
-        if (null != m_PlayerObj)
+        if (null == m_PlayerObj)
         {
             m_PlayerObj = GameObject.Find("Player").gameObject;
         }
@@ -1312,6 +1312,7 @@ public class MainApp2 : MonoBehaviour {
         }
         if (null != skillGo)
         {
+            CancelInvoke("DestoryItem");
             Destroy(skillGo);
         }
         if(index!=3)

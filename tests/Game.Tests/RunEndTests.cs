@@ -84,6 +84,7 @@ public class BossTests : RunEndTest
         Assert.Equal("SOUND_BG", Music());
         BatBack(Thrown()[0]);                               // more hits than the fight needs count for nothing
         BatBack(Thrown()[0]);
+        UnityEngine.Random.seed = 0;                       // the shard is a coin toss: the draws from here on are fixed
         Run("frames 150");
         Assert.Equal(5000, Actor.killBossScore);
         Assert.True(Active(C + "ItemObjs"));
