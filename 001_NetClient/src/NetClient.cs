@@ -51,7 +51,7 @@ namespace NetClient
                 if (_tcpClient != null)
                 {
                     _netStream = _tcpClient.GetStream();
-                    _msgQueue = new Queue();
+                    _msgQueue = Queue.Synchronized(new Queue());
                     AsyncRecv(_tcpClient);
                 }
             }
@@ -63,7 +63,7 @@ namespace NetClient
 
         public void DisConnect()
         {
-            if (_tcpClient != null && _tcpClient.Connected)
+            if (_tcpClient != null)
             {
                 _netStream.Close();
                 _tcpClient.Close();
@@ -185,6 +185,17 @@ namespace NetClient
             {
                 try
                 {
+                    // 消息头没收全时，继续读满消息头
+                    while (iRd < StateObj.kMaxRecvSize)
+                    {
+                        int iHeadLen = netStream.Read(state._Buffer, iRd, StateObj.kMaxRecvSize - iRd);
+                        if (iHeadLen <= 0)
+                        {
+                            return;
+                        }
+                        iRd += iHeadLen;
+                    }
+
                     // 临时存放接收到的数据
                     byte[] tmpBuf = new byte[iRd];
                     Array.Copy(state._Buffer, 0, tmpBuf, 0, iRd);
@@ -201,6 +212,9 @@ namespace NetClient
                     int iMsgLen = BitConverter.ToInt32(tmpByte, 0);
                     if (iMsgLen < 8)
                     {
+                        // 丢弃这个消息头，继续接收
+                        netStream.BeginRead(state._Buffer, 0, StateObj.kMaxRecvSize,
+                            new AsyncCallback(RecvCallback), state);
                         return;
                     }
 
@@ -243,6 +257,8 @@ namespace NetClient
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message.ToString());
+                    // 出错后数据流已不可信：关闭连接，让调用方看到连接已断开
+                    state._Client.Close();
                 }
             }
         }

@@ -83,13 +83,18 @@ public class NetConnect
             return;
         }
         ms_Client.DisConnect();
+        ms_flag = false;
         ms_Thread = null;
     }
 
-    //循环开启监听网络返回消息
+    //循环开启监听网络返回消息（旧的监听线程还在时先停下它，新线程监听新的连接）
     private static void StartThread()
     {
-        if (ms_Thread != null) return;
+        if (ms_Thread != null && ms_Thread.IsAlive)
+        {
+            ms_flag = false;
+            ms_Thread.Join();
+        }
         ms_flag = true;
         ThreadStart ts = new ThreadStart(()=>{
             WaitRes(GetNetClient());

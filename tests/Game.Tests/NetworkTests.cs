@@ -132,6 +132,29 @@ public class NetworkTests : GameTest
     }
 
     [Fact]
+    public void ConnectingAgainListensToTheNewConnectionAndDisconnectingEndsTheListener()
+    {
+        m_server.CreateRole(m_device, "Me");
+        m_server.RunEnd(m_device, 300);
+        void ConnectAndWaitForTheRanking()
+        {
+            GameSetting.RankList = new System.Collections.Generic.List<RPC_Protocol.tagRankInfo>();
+            NetConnect.CreateConnect();
+            Until(() => GameSetting.RankList.Count == 1);
+        }
+        ConnectAndWaitForTheRanking();
+        NetConnect.StopThread();
+        ConnectAndWaitForTheRanking();
+        ConnectAndWaitForTheRanking();
+        Assert.Equal("Me", GameSetting.RankList[0].strName);
+
+        // Disconnecting alone ends the listener too.
+        var listener = (Thread)typeof(NetConnect).GetField("ms_Thread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        NetConnect.BreakConnect();
+        Assert.True(listener.Join(2000));
+    }
+
+    [Fact]
     public void SendFailureShowsTheCheckYourNetworkTip()
     {
         m_server.Stop();
