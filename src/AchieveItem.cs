@@ -196,7 +196,7 @@ public class AchieveItem : MonoBehaviour
         GameSetting.s_dicAchieveGain[m_iID] = 0;
         GameSetting.SaveAchieveGain();
 
-        GUIAchieve gui = GUIManager.GetInstance().GetGUI((int)GUIID.GUI_ACHIEVE) as GUIAchieve;
+        GUIAchieve gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ACHIEVE) as GUIAchieve;
 
         gui.UpdateList(AchieveTableManager.GetInstance().GetAchieveList());
     }

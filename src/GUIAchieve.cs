@@ -13,7 +13,7 @@ public class GUIAchieve : GUIBase
     private List<AchieveTable> m_lstAchieve = new List<AchieveTable>();
 
     public GUIAchieve(GUIManager gui)
-        : base(gui, (int)GUIID.GUI_ACHIEVE, GUILAYER.GUI_PANEL)
+        : base(gui, GUI_DEFINE.GUIID_ACHIEVE, GUILAYER.GUI_PANEL)
     {
     }
     public override void Show()

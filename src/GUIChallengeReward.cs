@@ -21,7 +21,7 @@ public class GUIChallengeReward : GUIBase
     Vector3 m_v3Right = new Vector3(125,-363,0);
     Vector3 m_v3Center = new Vector3(0, -363, 0);
 
-    public GUIChallengeReward(GUIManager gui) : base(gui , 124 , GUILAYER.GUI_PANEL)
+    public GUIChallengeReward(GUIManager gui) : base(gui , GUI_DEFINE.GUIID_CHALLENGEREWARD , GUILAYER.GUI_PANEL)
     {
 
     }
@@ -261,7 +261,7 @@ public class GUIChallengeReward : GUIBase
         {
             GUIMainMono.Hiden();
 
-            GUIMap Map = GUIManager.GetInstance().GetGUI(115) as GUIMap;
+            GUIMap Map = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MAP) as GUIMap;
             Map.Show();
             GUI_INPUT_INFO msg = new GUI_INPUT_INFO();
             msg.m_eType = GUI_INPUT_INFO.GUI_INPUT_TYPE.CLICK;
@@ -281,7 +281,7 @@ public class GUIChallengeReward : GUIBase
         {
             GUIMainMono.Hiden();
 
-            GUIMap Map = GUIManager.GetInstance().GetGUI(115) as GUIMap;
+            GUIMap Map = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MAP) as GUIMap;
             Map.Show();
         };
     }

@@ -21,7 +21,7 @@ public class GUIContinueRun:GUIBase
 
 	public GUIContinueRun(GUIManager gui)
 	:base(gui,
-	      (int)GUIINDEX.CONTINUERUN,
+	      GUI_DEFINE.GUIID_GUICONTINUERUN,
 	      GUILAYER.GUI_PANEL)
 	{
 	}

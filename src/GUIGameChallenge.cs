@@ -239,7 +239,7 @@ public class GUIGameChallenge : MonoBehaviour
 	/// </summary>
 	IEnumerator ShowReword(){
 		yield return new WaitForSeconds(2.5f);
-		challengeReward = GUIManager.GetInstance().GetGUI((int)GUIINDEX.CHALLENGE_REWARD) as GUIChallengeReward;
+		challengeReward = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_CHALLENGEREWARD) as GUIChallengeReward;
 		challengeReward.Show();
 		challengeReward.SetData(m_CurDataCount);
 	}

@@ -57,7 +57,7 @@ public class GUIGift : GUIBase
 
 
     public GUIGift(GUIManager gui)
-		: base(gui, 118, GUILAYER.GUI_PANEL)
+		: base(gui, GUI_DEFINE.GUIID_GUIGIFT, GUILAYER.GUI_PANEL)
     {
 
     }

@@ -13,7 +13,7 @@ public class GUIHighScore : GUIBase
     ParticleSystem[] m_arrPS;
 
     //初始化
-    public GUIHighScore(GUIManager gui) : base(gui , 121 , GUILAYER.GUI_PANEL)
+    public GUIHighScore(GUIManager gui) : base(gui , GUI_DEFINE.GUIID_HIGHSCORE , GUILAYER.GUI_PANEL)
     {
 
     }
@@ -93,13 +93,13 @@ public class GUIHighScore : GUIBase
             highScore = Mathf.FloorToInt(highScore * (1.0f + m_cCACTORManager.m_DeFenJiaCheng));
         }
 
-        GUIReward dae = GUIManager.GetInstance().GetGUI(106) as GUIReward;
+        GUIReward dae = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_REWARD) as GUIReward;
 
         // When a gift item is pending, the gift screen is shown first and passes the scores on to
         // the reward screen's SetData; the item is cleared so it is shown only once.
         if (m_cCACTORManager.GiftItem > 0)
         {
-            GUIGift dad = GUIManager.GetInstance().GetGUI(118) as GUIGift;
+            GUIGift dad = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT) as GUIGift;
             dad.Show(m_cCACTORManager.GiftItem, highScore, coinNumber, dae.SetData);
 
             m_cCACTORManager.GiftItem = 0;

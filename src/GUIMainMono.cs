@@ -723,7 +723,7 @@ public class GUIMainMono : MonoBehaviour
         }
         SoundController.Play(0);
         _Hiden();
-        GUIRole obj = GUIManager.GetInstance().GetGUI(123) as GUIRole;
+        GUIRole obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
         obj.Show();
     }
 
@@ -733,7 +733,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        GUIShop obj = GUIManager.GetInstance().GetGUI(108) as GUIShop;
+        GUIShop obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;
         obj.Show();
         if (GameSetting.s_bUINewGuide == true)
         {
@@ -750,7 +750,7 @@ public class GUIMainMono : MonoBehaviour
         }
         SoundController.Play(0);
         Hiden();
-        GUIMenu obj = GUIManager.GetInstance().GetGUI(109) as GUIMenu;
+        GUIMenu obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MENU) as GUIMenu;
         obj.Show(null);
     }
 
@@ -817,7 +817,7 @@ public class GUIMainMono : MonoBehaviour
             return;
         }
         _Hiden();
-        GUIMap obj = GUIManager.GetInstance().GetGUI(115) as GUIMap;
+        GUIMap obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MAP) as GUIMap;
         obj.Show();
     }
 
@@ -829,7 +829,7 @@ public class GUIMainMono : MonoBehaviour
         }
         SoundController.Play(0);
         Hiden();
-        GUIRank obj = GUIManager.GetInstance().GetGUI(112) as GUIRank;
+        GUIRank obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_RANK) as GUIRank;
         obj.Show();
     }
 
@@ -841,7 +841,7 @@ public class GUIMainMono : MonoBehaviour
         }
         SoundController.Play(0);
         Hiden();
-        GUIAchieve obj = GUIManager.GetInstance().GetGUI(113) as GUIAchieve;
+        GUIAchieve obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ACHIEVE) as GUIAchieve;
         obj.Show();
     }
 
@@ -853,7 +853,7 @@ public class GUIMainMono : MonoBehaviour
         }
         SoundController.Play(0);
         Hiden();
-        GUITask obj = GUIManager.GetInstance().GetGUI(116) as GUITask;
+        GUITask obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_TASK) as GUITask;
         obj.Show(true);
     }
 

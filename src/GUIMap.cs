@@ -28,7 +28,7 @@ public class GUIMap : GUIBase
     private List<MapAwardTable> m_lstMapTable = new List<MapAwardTable>();
 
     public GUIMap(GUIManager gui) :
-        base(gui, 115, GUILAYER.GUI_PANEL)
+        base(gui, GUI_DEFINE.GUIID_MAP, GUILAYER.GUI_PANEL)
     {
 
     }

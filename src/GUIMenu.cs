@@ -22,7 +22,7 @@ public class GUIMenu : GUIBase
     private UISprite m_sprMusicClose = null;
     private UISprite m_sprVoiceClose = null;
 
-    public GUIMenu(GUIManager gui) : base(gui, 109, GUILAYER.GUI_PANEL)
+    public GUIMenu(GUIManager gui) : base(gui, GUI_DEFINE.GUIID_MENU, GUILAYER.GUI_PANEL)
     {
 
     }

@@ -15,7 +15,7 @@ public class GUIPause : GUIBase
     UIButton bt_Backhome;
 
     public GUIPause(GUIManager mgr)
-		:base(mgr, 104, GUILAYER.GUI_PANEL)
+		:base(mgr, GUI_DEFINE.GUIID_PAUSE, GUILAYER.GUI_PANEL)
 	{
 
 	}
@@ -87,7 +87,7 @@ public class GUIPause : GUIBase
         // Pause's own Show is passed as the callback, so closing the menu brings the pause screen
         // back.
         Hiden();
-        GUIMenu menu = GUIManager.GetInstance().GetGUI(109) as GUIMenu;
+        GUIMenu menu = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MENU) as GUIMenu;
         menu.Show(Show);
     }
 

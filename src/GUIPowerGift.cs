@@ -54,9 +54,9 @@ public class GUIPowerGift : MonoBehaviour
 		{
 			GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0]-1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(true);
 		}
-		else if( (GUIManager.GetInstance().GetGUI((int)GUIINDEX.ROLE) as GUIRole).IsShow())
+		else if( (GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole).IsShow())
 		{
-			GUIMainMono.m_arrHero[(GUIManager.GetInstance().GetGUI((int)GUIINDEX.ROLE) as GUIRole).SelectRole-1, 0].SetActive(true);
+			GUIMainMono.m_arrHero[(GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole).SelectRole-1, 0].SetActive(true);
 		}
 	}
 

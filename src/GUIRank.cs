@@ -16,7 +16,7 @@ public class GUIRank : GUIBase
     UILabel m_labName;
     UILabel m_labScore;
 
-    public GUIRank(GUIManager gui) : base(gui , 112 , GUILAYER.GUI_PANEL)
+    public GUIRank(GUIManager gui) : base(gui , GUI_DEFINE.GUIID_RANK , GUILAYER.GUI_PANEL)
     {
 
     }

@@ -20,7 +20,7 @@ public class GUIReLive : GUIBase
     int costDiamond = GameInfo.ReLiveTimes > 6 ? 6 : GameInfo.ReLiveTimes;
     int costReliveRmb = 2;
 
-    public GUIReLive(GUIManager mgr) : base(mgr, (int)GUIEnum.GUI_RELIVE, GUILAYER.GUI_PANEL) { }
+    public GUIReLive(GUIManager mgr) : base(mgr, GUI_DEFINE.GUIID_RELIVE, GUILAYER.GUI_PANEL) { }
 
     public override void Initialize()
     {

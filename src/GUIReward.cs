@@ -46,7 +46,7 @@ public class GUIReward : GUIBase
 	private UILabel m_labGoldAdd;
 	private UILabel m_labScoreAdd;
 	
-	public GUIReward(GUIManager gui) : base(gui, 106, GUILAYER.GUI_PANEL)
+	public GUIReward(GUIManager gui) : base(gui, GUI_DEFINE.GUIID_REWARD, GUILAYER.GUI_PANEL)
 	{
 		
 	}

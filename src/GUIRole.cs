@@ -35,7 +35,7 @@ public class GUIRole : GUIBase
     SpringPanel m_cSpringPanel;
 
     public GUIRole(GUIManager gui)
-    : base(gui, 123, GUILAYER.GUI_PANEL)
+    : base(gui, GUI_DEFINE.GUIID_ROLE, GUILAYER.GUI_PANEL)
     { }
 
     public int SelectSkillItem{

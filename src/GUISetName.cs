@@ -4,7 +4,7 @@ public class GUISetName : GUIBase
 {
 	private UILabel m_labName;
 	
-	public GUISetName(GUIManager gui) : base(gui,122,GUILAYER.GUI_PANEL)
+	public GUISetName(GUIManager gui) : base(gui,GUI_DEFINE.GUIID_SETNAME,GUILAYER.GUI_PANEL)
 	{
 	}
 	

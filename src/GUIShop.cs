@@ -35,7 +35,7 @@ public class GUIShop : GUIBase
     private List<ShopItem> m_lstShopItem = new List<ShopItem>();
 
     public GUIShop(GUIManager gui)
-        : base(gui, GUIWindowID.GUI_SHOP_ID, GUILAYER.GUI_PANEL)
+        : base(gui, GUI_DEFINE.GUIID_SHOP, GUILAYER.GUI_PANEL)
     {
     }
 

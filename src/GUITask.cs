@@ -24,7 +24,7 @@ public class GUITask : GUIBase
     private GameObject m_cBlack;
 
     public GUITask(GUIManager gui)
-        : base(gui, GUIWindowID.GUI_TASK_ID, GUILAYER.GUI_PANEL)
+        : base(gui, GUI_DEFINE.GUIID_TASK, GUILAYER.GUI_PANEL)
     {
     }
 
@@ -231,7 +231,7 @@ public class GUITask : GUIBase
         // Disabled first so a second tap before the refresh cannot claim the reward twice.
         m_cBtnGift.isEnabled = false;
         SoundController.Play((int)SoundEffectType.SoundClick);
-        GUIGift cGUIGift = GUIManager.GetInstance().GetGUI((int)GUIWindowID.GUI_GIFT_ID) as GUIGift;
+        GUIGift cGUIGift = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT) as GUIGift;
         cGUIGift.Show(ConditionType.Task, 0, 0, null);
         GameSetting.s_bGainTaskReward = true;
         GameSetting.SaveGainTaskReward();

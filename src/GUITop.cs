@@ -17,7 +17,7 @@ public class GUITop : GUIBase {
     private UILabel m_cPower;                           // 体力数量显示
     private UILabel m_cTime;                            // 倒计时
 
-    public GUITop(GUIManager gui) : base(gui, (int)GUIEnum.GUI_TOP, GUILAYER.GUI_PANEL) { }
+    public GUITop(GUIManager gui) : base(gui, GUI_DEFINE.GUIID_TOP, GUILAYER.GUI_PANEL) { }
 
     /// <summary>
     /// Builds the prefab once and reuses it on later calls; the data is refreshed every time.
@@ -99,7 +99,7 @@ public class GUITop : GUIBase {
         }
         m_deleDestory();
         m_deleDestory = null;
-        GUIShop gui = GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_SHOP) as GUIShop;
+        GUIShop gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;
         gui.Show();
     }
 

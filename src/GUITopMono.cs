@@ -95,8 +95,8 @@ public class GUITopMono : MonoBehaviour {
         // full-stamina path shows it again here.
         if (m_cMain.activeSelf)
             GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(false);
-        else if (((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).IsShow())
-            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).SelectRole - 1, 0].SetActive(false);
+        else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())
+            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).SelectRole - 1, 0].SetActive(false);
         GUIOverFlowGift.Show(1, (flag) =>
         {
             if (flag)
@@ -117,8 +117,8 @@ public class GUITopMono : MonoBehaviour {
         SoundController.Play(0);
         if (m_cMain.activeSelf)
             GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(false);
-        else if (((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).IsShow())            
-            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).SelectRole - 1, 0].SetActive(false);
+        else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())            
+            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).SelectRole - 1, 0].SetActive(false);
         GUIOverFlowGift.Show(0, (flag) =>
         {
             if (flag)
@@ -142,22 +142,22 @@ public class GUITopMono : MonoBehaviour {
         {
             if (m_cMain.activeSelf)
                 GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(false);
-            else if (((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).IsShow())
-                GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).SelectRole - 1, 0].SetActive(false);
+            else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())
+                GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).SelectRole - 1, 0].SetActive(false);
             GUITips.ShowInfo("体力已满,快去跑一局吧!", 2, (flag) =>
             {
 
                 if (m_cMain.activeSelf)
                     GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(true);
-                else if (((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).IsShow())
-                    GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).SelectRole - 1, 0].SetActive(true);
+                else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())
+                    GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).SelectRole - 1, 0].SetActive(true);
             });
             return;
         }
         if (m_cMain.activeSelf)
             GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(false);
-        else if (((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).IsShow())
-            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_ROLE)).SelectRole - 1, 0].SetActive(false);
+        else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())
+            GUIMainMono.m_arrHero[((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).SelectRole - 1, 0].SetActive(false);
         GUIPowerGift.Show((flag) =>
         {
             if (flag)
@@ -202,7 +202,7 @@ public class GUITopMono : MonoBehaviour {
         SoundController.Play(0);
         m_deleDestory();
         m_deleDestory = null;
-        GUIShop gui = GUIManager.GetInstance().GetGUI((int)GUIEnum.GUI_SHOP) as GUIShop;
+        GUIShop gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;
         gui.Show();
     }
 

@@ -185,7 +185,7 @@ public class GUIUIGuide : MonoBehaviour
         // through the normal purchase path, so no gold check happens here.
         heroProerpty.MagnetLevel += 1;
         GameSetting.SaveHeroProperty();
-        GUIRole guiRole = GUIManager.GetInstance().GetGUI((int)UIID.ROLE) as GUIRole;
+        GUIRole guiRole = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
         guiRole.UIGrideUpdateSkill();
 
         GameSetting.s_iGoldNumber -= 5000;
@@ -222,7 +222,7 @@ public class GUIUIGuide : MonoBehaviour
         // Undoes the -30 label shift made in UIGuide4_A.
         m_GuideLab.transform.localPosition += new Vector3(30, 0, 0);
         DestoryInstantiatObj();
-        GUIRole guiRole = GUIManager.GetInstance().GetGUI((int)UIID.ROLE) as GUIRole;
+        GUIRole guiRole = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
         guiRole.OnBack();
         UIGuide5_A();
     }
@@ -266,7 +266,7 @@ public class GUIUIGuide : MonoBehaviour
     private void UIGuide6_B()
     {
         DestoryInstantiatObj();
-        GUIShop guiShop = GUIManager.GetInstance().GetGUI((int)UIID.SHOP) as GUIShop;
+        GUIShop guiShop = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;
         guiShop.OnChangeList();
         GameObject go = GameObject.Find(guidePatchs[7]).gameObject;
         curInstantiatObj = Instantiate(go) as GameObject; //用点变亮点
@@ -343,7 +343,7 @@ public class GUIUIGuide : MonoBehaviour
     {
         m_GrayBtn.onClick.Clear();
         ShowFinger(false);
-        GUIShop guiShop = GUIManager.GetInstance().GetGUI((int)UIID.SHOP) as GUIShop;
+        GUIShop guiShop = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;
         guiShop.OnBack();
         m_GuideTipsLab.text = guideStrangeText[4];
         DestoryInstantiatObj();

@@ -206,7 +206,7 @@ public class MainApp : MonoBehaviour
             //SetName
             Debug.Log("------------");
             // 122 is the GUI id of GUISetName; the cast gives null if another type is registered.
-            GUISetName gui = GUIManager.GetInstance().GetGUI(122) as GUISetName;
+            GUISetName gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SETNAME) as GUISetName;
             gui.Show();
             bLoginCallBack = false;
         }
@@ -217,7 +217,7 @@ public class MainApp : MonoBehaviour
             GUIMainMono.WaitShow(false);
             GUITips.ShowInfo("成功创建昵称!", 2, (flag) =>
             {
-                GUISetName gui = GUIManager.GetInstance().GetGUI(122) as GUISetName;
+                GUISetName gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SETNAME) as GUISetName;
                 gui.SaveName();
                 gui.Destory();
 
@@ -245,7 +245,7 @@ public class MainApp : MonoBehaviour
         {
             GUIMainMono.WaitShow(false);
 
-            GUIRank gui = GUIManager.GetInstance().GetGUI(112) as GUIRank;
+            GUIRank gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_RANK) as GUIRank;
             gui.Ranking();
 
             bRankCallback = false;

@@ -115,7 +115,7 @@ public class MainApp2 : MonoBehaviour {
         }
         else
             m_DoubleCoinObj.SetActive(false);
-        m_Task = m_cGUIManager.GetGUI(116) as GUITask;
+        m_Task = m_cGUIManager.GetGUI(GUI_DEFINE.GUIID_TASK) as GUITask;
         m_Task.Show(false);
         m_Task.Hiden();
         GameInfo.ReLiveTimes = 0;
@@ -1090,7 +1090,7 @@ public class MainApp2 : MonoBehaviour {
     //显示复活界面
     public void ShowContinueRun()
     {
-        continueRun = GUIManager.GetInstance().GetGUI(119) as GUIContinueRun;
+        continueRun = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUICONTINUERUN) as GUIContinueRun;
         continueRun.Show();
         StartContinueRunTimeDown();
         GC.Collect();
@@ -1114,7 +1114,7 @@ public class MainApp2 : MonoBehaviour {
     {
         if (!GameSetting.s_bUINewGuide)
         {
-            relive = GUIManager.GetInstance().GetGUI(105) as GUIReLive;
+            relive = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_RELIVE) as GUIReLive;
             relive.Show();
             StartTimeCutDown();
         }
@@ -1177,15 +1177,15 @@ public class MainApp2 : MonoBehaviour {
             GameSetting.AddAchieveTaskInfo(GameSetting.AchieveTaskType.task_Score, giveScore);
             if (giveScore > GameSetting.s_iMaxScore)
             {
-                GUIHighScore maxScoreGui = m_cGUIManager.GetGUI(121) as GUIHighScore;
+                GUIHighScore maxScoreGui = m_cGUIManager.GetGUI(GUI_DEFINE.GUIID_HIGHSCORE) as GUIHighScore;
                 maxScoreGui.Show(giveScore);
             }
             else
             {
-                reward = GUIManager.GetInstance().GetGUI(106) as GUIReward;
+                reward = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_REWARD) as GUIReward;
                 if (cactor.GiftItem > 0)
                 {
-                    GUIGift gift = GUIManager.GetInstance().GetGUI(118) as GUIGift;
+                    GUIGift gift = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT) as GUIGift;
                     gift.Show(cactor.GiftItem, giveScore, giveCoin, reward.SetData);
                     cactor.GiftItem = 0;
                 }

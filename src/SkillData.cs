@@ -78,7 +78,7 @@ public class SkillData : MonoBehaviour
 
         _child = _tf.FindChild("btn_upgrade/Sprite");
         m_sprBtn = _child ? _child.GetComponent<UISprite>() : null;
-        m_cGUIRole = GUIManager.GetInstance().GetGUI(123) as GUIRole;
+        m_cGUIRole = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
 
 
     }

@@ -118,7 +118,7 @@ public class AchieveTaskTests : Menu2Test
         Launch();
         int props = Props();
         int[] called = null;
-        var gift = (GUIGift)GUIManager.GetInstance().GetGUI(GUIWindowID.GUI_GIFT_ID);
+        var gift = (GUIGift)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT);
         gift.Show(2, 11, 22, (a, b) => called = new[] { a, b });
         Run("click " + Box + "btn", "frames 10");                               // tapped while the box opens: hidden, nothing
         Assert.False(Active(Box + "btn"));

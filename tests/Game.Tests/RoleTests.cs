@@ -21,7 +21,7 @@ public class RoleTests : MenuTest
         Assert.Equal(new[] { "500", "500", "500", "1000" }, new[] { 101, 102, 103, 104 }.Select(s => Label(Skills + s + "/price")));
         Transform strip = Find<Transform>(Role + "head");
         float x = strip.localPosition.x;
-        (GUIManager.GetInstance().GetGUI(123) as GUIRole).Show();       // shown again on the same screen: the strip stays put
+        (GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole).Show();       // shown again on the same screen: the strip stays put
         Assert.Equal(x, strip.localPosition.x);
         Assert.Equal(-x, strip.GetComponent<UIPanel>().clipOffset.x);
 

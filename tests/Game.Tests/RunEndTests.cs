@@ -413,7 +413,7 @@ public class PauseTests : RunEndTest
         Save();
         LoadRun(300);
         Run("click " + C + "PauseBtn");
-        GUIManager.GetInstance().GetGUI(104).Show();        // the pause screen (GUIPause)
+        GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_PAUSE).Show();        // the pause screen (GUIPause)
         Run("click " + Pause + "btn_meau", "frames 20");    // settings
         Assert.False(Active("UI_PAUSE(Clone)"));
         Run("click UI Root/UI_MENU(Clone)/window/voice/btn", "click UI Root/UI_MENU(Clone)/window/btn_back", "frames 20");
@@ -423,7 +423,7 @@ public class PauseTests : RunEndTest
         Run("click " + Pause + "bt_continue", "frames 200");
         Assert.False(Active("UI_PAUSE(Clone)"));
         Assert.False(Game.isGamePaused());
-        GUIManager.GetInstance().GetGUI(104).Show();
+        GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_PAUSE).Show();
         Run("click " + Pause + "bt_backhome");
         for (int i = 0; i < 20 && Engine.CurrentScene != "GUIScene"; i++) Run("frames 10");
         Assert.Equal("GUIScene", Engine.CurrentScene);

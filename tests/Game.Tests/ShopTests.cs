@@ -32,7 +32,7 @@ public class ShopTests : MenuTest
         Assert.Equal("1", Label(Shop + "list_1/10003/spr_head/lab_num"));
         Assert.Equal("15000", Label("UI Root/UI_TOP/gold/num"));
         Assert.Equal("10", Label("UI Root/UI_TOP/diamond/num"));
-        (GUIManager.GetInstance().GetGUI(GUIWindowID.GUI_SHOP_ID) as GUIShop).UpdatePropertyList();   // refilled in place
+        (GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop).UpdatePropertyList();   // refilled in place
         Assert.Equal(4, Rows("list_1").Length);
         Assert.Equal("1", Label(Shop + "list_1/10003/spr_head/lab_num"));
         Run("click " + Shop + "list_1/10002/btn_buy");                  // shield: 20000 gold > 15000
