@@ -36,7 +36,7 @@ namespace NetClient
 
         private String strIp;
         private int iPort;
-        private bool _bLook;
+        private bool _bLock;
         public NetClient(String strIp_, int iPort_)
         {
             strIp = strIp_;
@@ -122,10 +122,10 @@ namespace NetClient
                 byte[] cmdBuf = BitConverter.GetBytes(iCmd);
 
                 //lengeth  
-                byte[] height = BitConverter.GetBytes(size);
+                byte[] lengthBuf = BitConverter.GetBytes(size);
 
                 Array.Copy(cmdBuf, 0, sendBuf, 0, 4);
-                Array.Copy(height, 0, sendBuf, 4, 4);
+                Array.Copy(lengthBuf, 0, sendBuf, 4, 4);
                 Array.Copy(strBuf, 0, sendBuf, 8, iSize);
 
                 _netStream.Write(sendBuf, 0, size);
@@ -140,7 +140,7 @@ namespace NetClient
 
         public Object RecvMsg()
         {
-            if (_msgQueue == null || _msgQueue.Count <= 0 || _bLook)
+            if (_msgQueue == null || _msgQueue.Count <= 0 || _bLock)
             {
                 return null;
             }
