@@ -24,19 +24,19 @@ public class ObstacleData : MonoBehaviour {
 		
 		int i = 0;
 		int num = 0;
-		List<int> caoNum = new  List<int >();
 		List<int> shanNum = new  List<int >();
+		List<int> caoNum = new  List<int >();
 		List<int> xueNum = new  List<int >();
-		caoNum.Clear ();
 		shanNum.Clear ();
+		caoNum.Clear ();
 		xueNum.Clear ();
 		for(int j=2;j<34;j++)
 		{
-			caoNum.Add(j);
+			shanNum.Add(j);
 		}
 		for(int j=2;j<34;j++)
 		{
-			shanNum.Add(j);
+			caoNum.Add(j);
 		}
 		for(int j=2;j<33;j++)
 		{
@@ -55,18 +55,18 @@ public class ObstacleData : MonoBehaviour {
 				// The int Random.Range excludes its max, so with 32 entries rd falls in 0..30. The
 				// piece is the pool value at rd, removed so it is not drawn again; piece 22 is
 				// passed over for the next one in the pool.
-				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(shanNum[rd]==22)rd++;
-				mapUrl[num]="caodi_"+shanNum[rd];
-				shanNum.RemoveAt(rd);
+				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
+				if(caoNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+caoNum[rd];
+				caoNum.RemoveAt(rd);
 			}
 			else if(i>10&&i<=20)
 			{
-				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
+				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
 				// Here piece 22 is passed over only in challenge mode.
-				if(MapPrefabsData.isChallengeModle&&caoNum[rd]==22)rd++;
-				mapUrl[num]="shantan_"+caoNum[rd];
-				caoNum.RemoveAt(rd);
+				if(MapPrefabsData.isChallengeModle&&shanNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+shanNum[rd];
+				shanNum.RemoveAt(rd);
 			}
 			else
 			{
@@ -80,16 +80,16 @@ public class ObstacleData : MonoBehaviour {
 #endregion
 
 		// The previous map removed entries from each pool, so they are refilled before each map.
-		caoNum.Clear ();
 		shanNum.Clear ();
+		caoNum.Clear ();
 		xueNum.Clear ();
 		for(int j=2;j<34;j++)
 		{
-			caoNum.Add(j);
+			shanNum.Add(j);
 		}
 		for(int j=2;j<34;j++)
 		{
-			shanNum.Add(j);
+			caoNum.Add(j);
 		}
 		for(int j=2;j<33;j++)
 		{
@@ -106,17 +106,17 @@ public class ObstacleData : MonoBehaviour {
 
 			if(i<=10)
 			{
-				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
-				if(caoNum[rd]==22)rd++;
-				mapUrl[num]="shantan_"+caoNum[rd];
-				caoNum.RemoveAt(rd);
+				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
+				if(shanNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+shanNum[rd];
+				shanNum.RemoveAt(rd);
 			}
 			else if(i>10&&i<=20)
 			{
-				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(MapPrefabsData.isChallengeModle&&shanNum[rd]==22)rd++;
-				mapUrl[num]="caodi_"+shanNum[rd];
-				shanNum.RemoveAt(rd);
+				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
+				if(MapPrefabsData.isChallengeModle&&caoNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+caoNum[rd];
+				caoNum.RemoveAt(rd);
 			}
 			else
 			{
@@ -129,16 +129,16 @@ public class ObstacleData : MonoBehaviour {
 		mapIndex[2,0] = key_list;
 #endregion
 		
-		caoNum.Clear ();
 		shanNum.Clear ();
+		caoNum.Clear ();
 		xueNum.Clear ();
 		for(int j=2;j<34;j++)
 		{
-			caoNum.Add(j);
+			shanNum.Add(j);
 		}
 		for(int j=2;j<34;j++)
 		{
-			shanNum.Add(j);
+			caoNum.Add(j);
 		}
 		for(int j=2;j<33;j++)
 		{
@@ -162,17 +162,17 @@ public class ObstacleData : MonoBehaviour {
 			}
 			else if(i>10&&i<=20)
 			{
-				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
-				if(MapPrefabsData.isChallengeModle&&caoNum[rd]==22)rd++;
-				mapUrl[num]="shantan_"+caoNum[rd];
-				caoNum.RemoveAt(rd);
+				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
+				if(MapPrefabsData.isChallengeModle&&shanNum[rd]==22)rd++;
+				mapUrl[num]="shantan_"+shanNum[rd];
+				shanNum.RemoveAt(rd);
 			}
 			else
 			{
-				int rd = UnityEngine.Random.Range(0, shanNum.Count-1);
-				if(shanNum[rd]==22)rd++;
-				mapUrl[num]="caodi_"+shanNum[rd];
-				shanNum.RemoveAt(rd);
+				int rd = UnityEngine.Random.Range(0, caoNum.Count-1);
+				if(caoNum[rd]==22)rd++;
+				mapUrl[num]="caodi_"+caoNum[rd];
+				caoNum.RemoveAt(rd);
 			}
 		}
 		mapIndex[3,0] = key_list;
