@@ -28,7 +28,7 @@ public class MapViewScript : MonoBehaviour {
 	private Transform men_2;
 	private Transform tempTf;
 	private string url;
-	private Transform tf1;
+	private Transform gateTf;
 	private bool isDestroy;
 
 
@@ -183,24 +183,24 @@ public class MapViewScript : MonoBehaviour {
 		int type=(int)arr[1];
 		Vector3 pos= (Vector3)arr[2];
 		int mapdir = (int)arr[3];
-		double speed =(float)arr[4];
+		double key =(float)arr[4];
 
-		float passNum=0f;
+		float angleX=0f;
 		if(CurMapModelID == 3)
 		{
-			passNum = 0;
+			angleX = 0;
 		}
 		else if(CurMapModelID == 2 && modelId != 0)
 		{				
-			passNum=0;
+			angleX=0;
 		}
 
 		if(modelId==0)
 		{
 
 			// For model 5 the gap from the current map end is filled with whole blocks. For
-			// example, 390 units / 130 gives 3 blocks at 130, 260 and 390, keyed speed-260,
-			// speed-130 and speed.
+			// example, 390 units / 130 gives 3 blocks at 130, 260 and 390, with keys key-260,
+			// key-130 and key.
 			float m_Dis = Vector3.Distance(MapController.CurMapEndV3,pos);
 		    int newBlockDis=100;
 
@@ -217,18 +217,18 @@ public class MapViewScript : MonoBehaviour {
 			
 
 			if (CurMapModelID != 5) {
-				tf = createObj ("mapBox", type, speed);
+				tf = createObj ("mapBox", type, key);
 				tf.position = pos;
-				tf.rotation = Quaternion.Euler (passNum, getAngle(mapdir), 0);
+				tf.rotation = Quaternion.Euler (angleX, getAngle(mapdir), 0);
 				// The extra piece is parented to the track piece so it goes away with it, and it
 				// sits 1000 units along x from it.
 				if (MapController.mapNum == 5 || MapController.mapNum == 16 || MapController.mapNum == 10)
 				{
-				GameObject objj=null;
-				UnityEngine.Object Prefabbb = Resources.Load ("MapRes/caod_jief") as GameObject;
-				objj = Instantiate (Prefabbb) as GameObject;
-				objj.transform.parent=tf.transform;
-				objj.transform.position = new Vector3(pos.x+1000,pos.y,pos.z);
+				GameObject extraPiece=null;
+				UnityEngine.Object prefab = Resources.Load ("MapRes/caod_jief") as GameObject;
+				extraPiece = Instantiate (prefab) as GameObject;
+				extraPiece.transform.parent=tf.transform;
+				extraPiece.transform.position = new Vector3(pos.x+1000,pos.y,pos.z);
 				}
 			
 			}
@@ -237,32 +237,32 @@ public class MapViewScript : MonoBehaviour {
 				for(int i=0;i<Mathf.FloorToInt(m_Dis/newBlockDis);i++)
 				{
 					
-					tf = createObj ("mapBox", 0, speed-(Mathf.FloorToInt(m_Dis/newBlockDis)-1-i)*newBlockDis);
+					tf = createObj ("mapBox", 0, key-(Mathf.FloorToInt(m_Dis/newBlockDis)-1-i)*newBlockDis);
 					tf.position = MapController.getDirectionV3 (mapdir) * ((i + 1) * newBlockDis) + MapController.CurMapEndV3;
-					tf.rotation = Quaternion.Euler (passNum, getAngle(mapdir) + 180, 0);
+					tf.rotation = Quaternion.Euler (angleX, getAngle(mapdir) + 180, 0);
 				}
 			}
 		} else if(modelId==1){
-			tf = createObj ("mapBox", type, speed);
+			tf = createObj ("mapBox", type, key);
 			// The offset (800,0,800) is turned to the running direction before it is added.
 			pos += MapController.getRotation (new Vector3(800,0,800), 0, mapdir);
 			tf.position = pos;
-			tf.rotation = Quaternion.Euler (passNum, getAngle(mapdir)+90, 0f);
+			tf.rotation = Quaternion.Euler (angleX, getAngle(mapdir)+90, 0f);
 		}else if(modelId==5){
-			tf = createObj ("mapBox", type, speed);
+			tf = createObj ("mapBox", type, key);
 
 			tf.position = pos;
 			tf.rotation = Quaternion.AngleAxis(getAngle(mapdir), Vector3.up);
-			tf.rotation = Quaternion.Euler (passNum, getAngle(mapdir), 0);
+			tf.rotation = Quaternion.Euler (angleX, getAngle(mapdir), 0);
 			// pos moves after the piece is placed, so only the map end advances by this offset.
 			pos += MapController.getRotation (new Vector3(800,0,-800), 0, mapdir);
 
 		}else if(modelId==9){
-			tf = createObj ("mapBox", type, speed);
+			tf = createObj ("mapBox", type, key);
 
 			tf.position = pos;
 			tf.rotation = Quaternion.AngleAxis(getAngle(mapdir), Vector3.up);
-			tf.rotation = Quaternion.Euler (passNum, getAngle(mapdir), 0f);
+			tf.rotation = Quaternion.Euler (angleX, getAngle(mapdir), 0f);
 			// The map end advances 1200 units along the direction.
 			pos = MapController.getDirectionPos(mapdir,1200,0)+pos ;
 		
@@ -275,12 +275,12 @@ public class MapViewScript : MonoBehaviour {
 		Debug.LogError ("creat");
 		if (MapController.mapNum == 5 || MapController.mapNum == 15 || MapController.mapNum == 10)
 		{
-		GameObject objj=null;
-		UnityEngine.Object Prefabbb = Resources.Load ("MapRes/caod_jief") as GameObject;
-		objj = Instantiate (Prefabbb) as GameObject;
-		objj.transform.parent=GameObject.Find("MapCollider").transform;
+		GameObject extraPiece=null;
+		UnityEngine.Object prefab = Resources.Load ("MapRes/caod_jief") as GameObject;
+		extraPiece = Instantiate (prefab) as GameObject;
+		extraPiece.transform.parent=GameObject.Find("MapCollider").transform;
 		// For example, CurbossNum 2 gives x = 3000.
-		objj.transform.position = new Vector3(MapController.CurbossNum*1000+1000,0,0);
+		extraPiece.transform.position = new Vector3(MapController.CurbossNum*1000+1000,0,0);
 		}
 	}
 
@@ -322,11 +322,11 @@ public class MapViewScript : MonoBehaviour {
 		}	
 	}
 
-	public void setMen(Vector3 pos,float a)
+	public void setMen(Vector3 pos,float angle)
 	{
 		// Only one figure exists at a time; call ClearMen before placing a new one.
 		if(!men_1){
-			men_1 = (Instantiate(MapData.Men,pos,Quaternion.Euler(new Vector3(0,a,0))) as GameObject).transform;
+			men_1 = (Instantiate(MapData.Men,pos,Quaternion.Euler(new Vector3(0,angle,0))) as GameObject).transform;
 		}
 	}
 	
@@ -392,9 +392,9 @@ public class MapViewScript : MonoBehaviour {
 		// A gate is attached to the piece created while the new-piece count is exactly 36.
 		if(MapController.CurNewMapBoxNum == 36 )
 		{	
-			tf1 = (Instantiate(MapData.Gate,new Vector3(0,-10,0),Quaternion.Euler(new Vector3(-90,0,0))) as GameObject).transform;
-			tf1.parent = tf ;
-			tf1 = null;
+			gateTf = (Instantiate(MapData.Gate,new Vector3(0,-10,0),Quaternion.Euler(new Vector3(-90,0,0))) as GameObject).transform;
+			gateTf.parent = tf ;
+			gateTf = null;
 		}	
 
 		// Collision example: a taken key 500 becomes about 500.001-500.009.
