@@ -232,7 +232,7 @@ public class MapPrefabsData : MonoBehaviour {
         s_RandomVec = new int[(MapModelEndNum / 2) + 2];
         s_RandomVec[0] = 0;
         s_RandomVec[1] = 0;
-        int num = 0;
+        int slot = 0;
         if (s_RandomVec.Length <= 5)
         {
             s_RandomVec[2] = 1;
@@ -263,24 +263,24 @@ public class MapPrefabsData : MonoBehaviour {
                 if (i <= 5)
                 {
                     int cur = UnityEngine.Random.Range(0, mapIndex01.Count);
-                    num = mapIndex01[cur];
+                    slot = mapIndex01[cur];
                     mapIndex01.RemoveAt(cur);
                 }
                 else if (i > 5 && i <= 10)
                 {
                     int cur = UnityEngine.Random.Range(0, mapIndex02.Count);
-                    num = mapIndex02[cur];
+                    slot = mapIndex02[cur];
                     mapIndex02.RemoveAt(cur);
                 }
                 else
                 {
 
                     int cur = UnityEngine.Random.Range(0, mapIndex03.Count);
-                    num = mapIndex03[cur];
+                    slot = mapIndex03[cur];
                     mapIndex03.RemoveAt(cur);
                 }
 
-                s_RandomVec[i] = num;
+                s_RandomVec[i] = slot;
             }
         }
     }
@@ -511,8 +511,8 @@ public class MapPrefabsData : MonoBehaviour {
         if (!isCurMapModelEnd && CurAllPathLength - RoleDis < 800f)
         {
             
-             object[] obj_1 = getNewRoute();
-             int _mapIndex = (int)obj_1[0];
+             object[] newRoute = getNewRoute();
+             int _mapIndex = (int)newRoute[0];
    
              // CurbossNum counts pieces added outside boss mode. initMapModel turns boss mode on
              // once it reaches 40.
@@ -543,7 +543,7 @@ public class MapPrefabsData : MonoBehaviour {
 
              }
     
-             MapView.addMapBox(obj_1); 
+             MapView.addMapBox(newRoute); 
 
         }
 
@@ -669,8 +669,7 @@ public class MapPrefabsData : MonoBehaviour {
     /// <summary>
     /// Position for a route distance, moved sideways by Offset. Offset-free data is cached by exact
     /// distance, so one entry serves every Offset until the theme changes. Returned slots are
-    /// position, heading angle (held in disPathLength), fraction along the piece (held in angle),
-    /// and piece key.
+    /// position, heading angle, fraction along the piece and piece key.
     /// </summary>
     private object[] getMapPos(float dis, int Offset)
     {
@@ -679,20 +678,20 @@ public class MapPrefabsData : MonoBehaviour {
         int _mapType = 0;
         Vector3 v3 = Vector3.zero;
 
-        Vector3 V3;
         Vector3 perV3;
+        Vector3 pointV3;
 
+        float percentDis;
         float angle;
-        float disPathLength;
 
         int _dir;
 
         if (DisPosList.ContainsKey(dis))
         {
             _getobj = DisPosList[dis];
-            disPathLength = float.Parse(string.Empty + _getobj[5]);
+            angle = float.Parse(string.Empty + _getobj[5]);
             _mapType = (int)_getobj[0];
-            angle = float.Parse(string.Empty + _getobj[4]);
+            percentDis = float.Parse(string.Empty + _getobj[4]);
 
 
             // Corner slots are tangent, unit perpendicular and curve point, in the order
@@ -701,9 +700,9 @@ public class MapPrefabsData : MonoBehaviour {
             if (_mapType > 0 && _mapType < 9)
             {
                 v3 = (Vector3)_getobj[1];
-                V3 = (Vector3)_getobj[2];
-                perV3 = (Vector3)_getobj[3];
-                v3 = v3 + V3 * Offset + perV3;
+                perV3 = (Vector3)_getobj[2];
+                pointV3 = (Vector3)_getobj[3];
+                v3 = v3 + perV3 * Offset + pointV3;
 
             }
             else if (_mapType == 0)
@@ -724,31 +723,31 @@ public class MapPrefabsData : MonoBehaviour {
             
 
             // Entry 0 of the position info is the heading angle.
-            disPathLength = float.Parse(string.Empty + _getobj[0]);
+            angle = float.Parse(string.Empty + _getobj[0]);
 
 
             _mapType = ((int)_getobj[3]);
 
-            _obj[5] = disPathLength;
+            _obj[5] = angle;
             _obj[0] = _mapType;
 
             // Entry 2 is the distance info, whose entry 1 is the fraction along the piece.
-            angle = float.Parse(string.Empty+((object[])_getobj[2])[1]);
-            _obj[4] = angle;
+            percentDis = float.Parse(string.Empty+((object[])_getobj[2])[1]);
+            _obj[4] = percentDis;
 
             if (_mapType > 0 && _mapType < 9)
             {
                 v3 = (Vector3)_getobj[4];
-                V3 = (Vector3)_getobj[5];
-                perV3 = (Vector3)_getobj[6];
+                perV3 = (Vector3)_getobj[5];
+                pointV3 = (Vector3)_getobj[6];
 
                 
 
                 _obj[1] = v3;
-                _obj[2] = V3;
-                _obj[3] = perV3;
+                _obj[2] = perV3;
+                _obj[3] = pointV3;
 
-                v3 = v3 + V3 * Offset + perV3;
+                v3 = v3 + perV3 * Offset + pointV3;
 
             }
             else
@@ -766,7 +765,7 @@ public class MapPrefabsData : MonoBehaviour {
             DisPosList.Add(dis, _obj);
         }
 
-        return new object[] { v3, disPathLength,angle,_mapType };
+        return new object[] { v3, angle,percentDis,_mapType };
     }
 
     /// <summary>
@@ -1045,11 +1044,11 @@ public class MapPrefabsData : MonoBehaviour {
             return _obj;
         }
 
-        int pos = getRandom(1, 1);
+        int kind = getRandom(1, 1);
 
-        // pos picks the piece kind: 1-4 straight, 5-8 a mirrored corner, 9-12 an unmirrored
+        // kind picks the piece: 1-4 straight, 5-8 a mirrored corner, 9-12 an unmirrored
         // corner, 13-16 a slope.
-        if (pos > 0 && pos < 5)
+        if (kind > 0 && kind < 5)
         {
             if (!isBossModel && !isNewPlayer)
             {
@@ -1136,7 +1135,7 @@ public class MapPrefabsData : MonoBehaviour {
        
             _obj[4] = CurAllPathLength;
         }
-        else if (pos > 4 && pos < 9)
+        else if (kind > 4 && kind < 9)
         {
 
             _removepathIndex = -1;
@@ -1173,7 +1172,7 @@ public class MapPrefabsData : MonoBehaviour {
             CurAllPathLength += NextPathLength;
             _obj[4] = CurAllPathLength;
         }
-        else if (pos > 8 && pos < 13)
+        else if (kind > 8 && kind < 13)
         {
 
             _removepathIndex = 1;
@@ -1208,7 +1207,7 @@ public class MapPrefabsData : MonoBehaviour {
             CurAllPathLength += NextPathLength;
             _obj[4] = CurAllPathLength;
         }
-        else if (pos > 12 && pos < 17)
+        else if (kind > 12 && kind < 17)
         {
 
             NextPathPos = CurMapEndV3;
@@ -1295,7 +1294,7 @@ public class MapPrefabsData : MonoBehaviour {
 
         // Entry 1 of v1 is the origin, so every rotated copy starts where the piece is placed.
         Vector3[] v1 = new Vector3[53];
-        float[] ff1 ={
+        float[] coords ={
 		        -24.92104f, 0              ,3.313596f ,
                 0           , 0            ,0,
                 24.92104f  , 0             ,-3.313596f,
@@ -1356,7 +1355,7 @@ public class MapPrefabsData : MonoBehaviour {
         
         for(int i = 0; i < count; i+=3)
         {
-            v1[index] = new Vector3((float)ff1[i], (float)ff1[i+1], (float)ff1[i+2]);
+            v1[index] = new Vector3((float)coords[i], (float)coords[i+1], (float)coords[i+2]);
 			index++;
 
         }
@@ -1377,7 +1376,7 @@ public class MapPrefabsData : MonoBehaviour {
         MapBoxPathList.Add(7, getRotationData(v1, -1, 3));
         MapBoxPathList.Add(8, getRotationData(v1, -1, 4));
 
-        ff1 = new float[]{
+        coords = new float[]{
                 -24.14412f,-4.911875f ,0 ,
                 0,0,0,
                 24.14412f   ,4.911875f 	   ,0  ,
@@ -1439,7 +1438,7 @@ public class MapPrefabsData : MonoBehaviour {
         Vector3[] v2 = new Vector3[53];
         for (int i = 0; i < count; i += 3)
         {
-            v2[index] = new Vector3((float)ff1[i], (float)ff1[i + 1], (float)ff1[i + 2]);
+            v2[index] = new Vector3((float)coords[i], (float)coords[i + 1], (float)coords[i + 2]);
             index++;
         }
 
@@ -1459,28 +1458,28 @@ public class MapPrefabsData : MonoBehaviour {
 
     }
 
-    public Vector3[] getRotationData(Vector3[] vs,int Offset,int Direction)
+    public Vector3[] getRotationData(Vector3[] vs,int Mirror,int Direction)
     {
         int i;
         int _count=vs.Length;
         Vector3[] _v3 = new Vector3[_count];
         for (i = 0; i < _count; i++)
         {
-            _v3[i] = getRotation(vs[i],  Offset,  Direction);
+            _v3[i] = getRotation(vs[i],  Mirror,  Direction);
         }
         return _v3;
     }
     
 
 	/// <summary>
-	/// Offset 1 mirrors z. Each step past Direction 1 then turns (x, z) into (z, -x), a quarter
+	/// Mirror 1 mirrors z. Each step past Direction 1 then turns (x, z) into (z, -x), a quarter
 	/// turn. So (1,0,0) becomes (0,0,-1) at Direction 2, (-1,0,0) at 3 and (0,0,1) at 4, the same
 	/// headings as getDirectionV3.
 	/// </summary>
-	public Vector3 getRotation(Vector3 vs,int Offset,int Direction)
+	public Vector3 getRotation(Vector3 vs,int Mirror,int Direction)
     {
 		Vector3 v3 = new Vector3 (vs.x, vs.y,vs.z);
-        if (Offset == 1)
+        if (Mirror == 1)
         {
             v3.z = -1f * v3.z;
         }
@@ -1536,8 +1535,8 @@ public class MapPrefabsData : MonoBehaviour {
         int times = path.Length * 20;
         for (int i = 1; i <= times; i++)
         {
-            float num2 = ((float)i) / ((float)times);
-            Vector3 pos2 = Interp(newPath, num2, Vector3.zero);
+            float t = ((float)i) / ((float)times);
+            Vector3 pos2 = Interp(newPath, t, Vector3.zero);
              distLen+=Vector3.Distance(pos1, pos2);
             pos1 = pos2;
         }
