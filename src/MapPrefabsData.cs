@@ -501,10 +501,9 @@ public class MapPrefabsData : MonoBehaviour {
             }
 
         }
-        int currentdirection = 1;
         // Position advances along +x from the current straight's start by length times fraction.
         // At 0.25 of 1000 it is 250 ahead.
-        Direction_Pos = getDirectionPos(currentdirection, (CurPathLength * CurRolePathDistance), 0) + MapBoxPathList[0][0];
+        Direction_Pos = getDirectionPos(1, (CurPathLength * CurRolePathDistance), 0) + MapBoxPathList[0][0];
 
         
         // A new piece is built whenever less than 800 of built route lies ahead.
@@ -1267,7 +1266,7 @@ public class MapPrefabsData : MonoBehaviour {
         else
         {
 
-            return (int)(min + (float)UnityEngine.Random.value * (max - min));
+            return (int)(min + UnityEngine.Random.value * (max - min));
         }
     }
 
@@ -1355,7 +1354,7 @@ public class MapPrefabsData : MonoBehaviour {
         
         for(int i = 0; i < count; i+=3)
         {
-            v1[index] = new Vector3((float)coords[i], (float)coords[i+1], (float)coords[i+2]);
+            v1[index] = new Vector3(coords[i], coords[i+1], coords[i+2]);
 			index++;
 
         }
@@ -1438,7 +1437,7 @@ public class MapPrefabsData : MonoBehaviour {
         Vector3[] v2 = new Vector3[53];
         for (int i = 0; i < count; i += 3)
         {
-            v2[index] = new Vector3((float)coords[i], (float)coords[i + 1], (float)coords[i + 2]);
+            v2[index] = new Vector3(coords[i], coords[i + 1], coords[i + 2]);
             index++;
         }
 
