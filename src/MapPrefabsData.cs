@@ -981,7 +981,7 @@ public class MapPrefabsData : MonoBehaviour {
 
         int _prefabIndex = 0;
 
-        int _removepathIndex = 0;
+        int _turnStep = 0;
 
         object[] _obj = new object[5];
 
@@ -1137,7 +1137,7 @@ public class MapPrefabsData : MonoBehaviour {
         else if (kind > 4 && kind < 9)
         {
 
-            _removepathIndex = -1;
+            _turnStep = -1;
             NextPathPos = CurMapEndV3;
 
             // Rows 1, 2 and 3 are drawn without repeats. Each list is reloaded from mapIndex only
@@ -1163,7 +1163,7 @@ public class MapPrefabsData : MonoBehaviour {
 
             // Heading 1 through the mirrored corner ends toward +z, which is heading 4.
             // getDirection wraps 1 - 1 to 4.
-            NextDistance = getDirection(CurDirection + _removepathIndex);
+            NextDistance = getDirection(CurDirection + _turnStep);
 
             NextMapBoxPathIndex = CurDirection;
             NextPathLength = this.BentPathLength;
@@ -1174,7 +1174,7 @@ public class MapPrefabsData : MonoBehaviour {
         else if (kind > 8 && kind < 13)
         {
 
-            _removepathIndex = 1;
+            _turnStep = 1;
             NextPathPos = CurMapEndV3;
 
             if (mapIndex5.Count == 0)
@@ -1198,7 +1198,7 @@ public class MapPrefabsData : MonoBehaviour {
 
 
             // Heading 1 through the unmirrored corner ends toward -z, which is heading 2.
-            NextDistance = getDirection(CurDirection + _removepathIndex);
+            NextDistance = getDirection(CurDirection + _turnStep);
             // Keys 5-8 are the unmirrored corners, one per entry heading.
             NextMapBoxPathIndex = CurDirection + 4;
             NextPathLength = this.BentPathLength;
