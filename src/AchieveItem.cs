@@ -174,7 +174,7 @@ public class AchieveItem : MonoBehaviour
     /// </summary>
     private void GainReward()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         if (m_iType == 2)
         {
             GameSetting.s_iGoldNumber += m_iNumber;

@@ -78,7 +78,7 @@ public class GUIAchieve : GUIBase
 
     private void OnBack()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         // This reuses the opening tween, played from one down to zero. Destory runs in the
         // finished callback so the shrink is seen before the window goes.

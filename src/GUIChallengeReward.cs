@@ -221,7 +221,7 @@ public class GUIChallengeReward : GUIBase
         // With no power left, the power gift popup is shown instead; accepting sets power to 10.
         if (GameSetting.s_iPowerNumber < 1)
         {
-            SoundController.Play(2);
+            SoundController.Play((int)SoundEffectType.SoundError);
             GUIPowerGift.Show((bool flag) =>
             {
                 if (flag)
@@ -234,7 +234,7 @@ public class GUIChallengeReward : GUIBase
             return;
         }
 
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         // The regeneration countdown restarts only when spending from a full bar, since it is
         // assumed idle while power is at max.
@@ -250,7 +250,7 @@ public class GUIChallengeReward : GUIBase
 
     void OnNext()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         GameInfo.ScenceName = "GUIScene";
         UnityEngine.Application.LoadLevel("SenceLoading");
@@ -271,7 +271,7 @@ public class GUIChallengeReward : GUIBase
 
     void OnBack()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         GameInfo.ScenceName = "GUIScene";
         UnityEngine.Application.LoadLevel("SenceLoading");

@@ -218,7 +218,7 @@ public class GUIGift : GUIBase
             SoundController.Play(3);
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         if (m_eState == Gift_State.end)
         {
             Destory();

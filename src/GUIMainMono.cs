@@ -197,7 +197,7 @@ public class GUIMainMono : MonoBehaviour
         {
             EventDelegate.Add(button.onClick, delegate()
             {
-                SoundController.Play(0);
+                SoundController.Play((int)SoundEffectType.SoundClick);
                 m_cNewPlayerGift.SetActive(true);
                 m_sprBuyNewPlayerGift.spriteName = GameSetting.s_bBuyNewPlayerGift == true ? "yigoumai" : "goumai";
                 m_sprBuyNewPlayerGift.MakePixelPerfect();
@@ -211,7 +211,7 @@ public class GUIMainMono : MonoBehaviour
         {
             EventDelegate.Add(button.onClick, delegate()
             {
-                SoundController.Play(0);
+                SoundController.Play((int)SoundEffectType.SoundClick);
                 m_cRunGift.SetActive(true);
                 m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_selectItem].SetActive(false);
             });
@@ -230,7 +230,7 @@ public class GUIMainMono : MonoBehaviour
         {
             EventDelegate.Add(button.onClick, delegate()
             {
-                SoundController.Play(0);
+                SoundController.Play((int)SoundEffectType.SoundClick);
                 m_cNewPlayerGift.SetActive(false);
                 m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_selectItem].SetActive(true);
             });
@@ -269,7 +269,7 @@ public class GUIMainMono : MonoBehaviour
         {
             EventDelegate.Add(button.onClick, delegate()
             {
-                SoundController.Play(0);
+                SoundController.Play((int)SoundEffectType.SoundClick);
                 m_cRunGift.SetActive(false);
                 m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_selectItem].SetActive(true);
             });
@@ -463,7 +463,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_selectItem].SetActive(false);
         GUITips.ShowInfo("暂未开启,敬请期待!", 2,delegate(bool flag)
         {
@@ -479,7 +479,7 @@ public class GUIMainMono : MonoBehaviour
             {
                 return;
             }
-            SoundController.Play(0);
+            SoundController.Play((int)SoundEffectType.SoundClick);
             if (args == null) return;
             int index = (int)args[0];
             if (m_selectItem == index) return;
@@ -721,7 +721,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         _Hiden();
         GUIRole obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
         obj.Show();
@@ -748,7 +748,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Hiden();
         GUIMenu obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_MENU) as GUIMenu;
         obj.Show(null);
@@ -760,7 +760,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         HeroProperty hp = GameSetting.GetHeroProperty(new int[]{GameSetting.s_arrHeroSelect[0],m_selectItem});
         if (hp.Unlock==false)
         {
@@ -805,7 +805,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         HeroProperty hp = GameSetting.GetHeroProperty(new int[] { GameSetting.s_arrHeroSelect[0], m_selectItem });
         if (hp.Unlock == false)
         {
@@ -827,7 +827,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Hiden();
         GUIRank obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_RANK) as GUIRank;
         obj.Show();
@@ -839,7 +839,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Hiden();
         GUIAchieve obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ACHIEVE) as GUIAchieve;
         obj.Show();
@@ -851,7 +851,7 @@ public class GUIMainMono : MonoBehaviour
         {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Hiden();
         GUITask obj = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_TASK) as GUITask;
         obj.Show(true);

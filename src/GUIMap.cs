@@ -91,7 +91,7 @@ public class GUIMap : GUIBase
             {
                 EventDelegate.Add(btn.onClick, () =>
                 {
-                    SoundController.Play(0);
+                    SoundController.Play((int)SoundEffectType.SoundClick);
                     m_cMapInfo.SetActive(false);
                     m_bShowGateInfo = false;
                 });
@@ -125,7 +125,7 @@ public class GUIMap : GUIBase
                 EventDelegate.Add(btn.onClick, () =>
                 {
                     Destory();
-                    SoundController.Play(0);
+                    SoundController.Play((int)SoundEffectType.SoundClick);
                     GUIMainMono.Show();
                 });
             }
@@ -219,7 +219,7 @@ public class GUIMap : GUIBase
             // args[0] is the gate number 1 to 30 set when the listener was added.
             int gateid = (int)args[0];
             m_iSelectGate = gateid;
-            SoundController.Play(0);
+            SoundController.Play((int)SoundEffectType.SoundClick);
             m_bShowGateInfo = true;
             m_cMapInfo.SetActive(true);
             m_cSelect.parent = m_cGate.FindChild(gateid.ToString());
@@ -273,7 +273,7 @@ public class GUIMap : GUIBase
 
     private void OnChallenge()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         // Rule uses gate % 10: gates 5, 6 and 7 of each ten need a specific hero in slot 0, gate 8
         // needs a hero with every skill at max, gate 10, 20 or 30 needs every achievement done.

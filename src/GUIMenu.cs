@@ -128,7 +128,7 @@ public class GUIMenu : GUIBase
 
     void OnBack()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         // This reuses the same tween in reverse, 1 to 0. ResetToBeginning plus enabled is needed
         // to replay a tween that has already finished.
         TweenScale tween = NGUITools.AddMissingComponent<TweenScale>(m_cGUIObject.transform.FindChild("window").gameObject);
@@ -157,7 +157,7 @@ public class GUIMenu : GUIBase
 
     void OnChangeMusic()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         // The flag is flipped and saved before any sprite or audio update, so the stored setting
         // changes even if a later step fails.
         GameSetting.s_bMusicSet = !GameSetting.s_bMusicSet;
@@ -189,7 +189,7 @@ public class GUIMenu : GUIBase
 
     void OnChangeVoice()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         GameSetting.s_bVoiceSet = !GameSetting.s_bVoiceSet;
         GameSetting.SaveMusicAndVoice();
         m_sprVoice.spriteName = GameSetting.s_bVoiceSet ? "btn_kaiqi" : "btn_guanbi";

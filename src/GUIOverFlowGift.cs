@@ -66,7 +66,7 @@ public class GUIOverFlowGift : MonoBehaviour
 	void OnBack()
 	{
 		// 音效
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		
 		if(MainApp.s_bPay)
 		{

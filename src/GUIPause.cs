@@ -61,7 +61,7 @@ public class GUIPause : GUIBase
 
     public void OnContinue()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Debug.Log("游戏继续");
         // DontRequireReceiver keeps a missing handler silent, but a scene with no "Player" object
         // makes Find return null here.
@@ -72,7 +72,7 @@ public class GUIPause : GUIBase
     }
     public void OnBackHome()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         Debug.Log("返回主界面");
         // Running iTweens are stopped before the level load.
         iTween.Stop();
@@ -83,7 +83,7 @@ public class GUIPause : GUIBase
 
     void OnMenuShow()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         // Pause's own Show is passed as the callback, so closing the menu brings the pause screen
         // back.
         Hiden();

@@ -42,7 +42,7 @@ public class GUIPowerGift : MonoBehaviour
 	void OnBack()
 	{
 		// 音效
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		
 		// While a payment is pending, the back button does nothing.
 		if(MainApp.s_bPay)

@@ -103,7 +103,7 @@ public class GUIRank : GUIBase
 
     void OnBack()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
 
         // Reuses the TweenScale added in Show and plays it in reverse (one to zero); the panel is
         // destroyed and the main screen shown only once the shrink finishes.

@@ -188,7 +188,7 @@ public class GUIReward : GUIBase
 	{
 		// While a purchase is pending, the buttons on this screen do nothing.
 		if (MainApp.s_bPay) return;
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		GUITopMono.Hiden();
 		m_cHero.SetActive(false);
 		TweenScale ts = NGUITools.AddMissingComponent<TweenScale>(m_cGUIObject.transform.FindChild("window").gameObject);
@@ -265,7 +265,7 @@ public class GUIReward : GUIBase
 			});
 			return;
 		}
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		
 		// The countdown is reset only when stamina goes down from full, so a countdown that is
 		// already running is not restarted.

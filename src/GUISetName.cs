@@ -44,7 +44,7 @@ public class GUISetName : GUIBase
 	/// </summary>
 	private void SetName()
 	{
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		
 		// An empty name is rejected before the word list and network checks.
 		if (string.IsNullOrEmpty(m_labName.text))
@@ -87,7 +87,7 @@ public class GUISetName : GUIBase
 	/// </summary>
 	private void OnBack()
 	{
-		SoundController.Play(0);
+		SoundController.Play((int)SoundEffectType.SoundClick);
 		Destory();
 	}
 	

@@ -81,7 +81,7 @@ public class GUITips : MonoBehaviour {
     }
 
     private void OnSure() {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         m_cTips.SetActive(false);
         if (m_delCallBack != null) {
             CallBack callback = m_delCallBack;
@@ -93,7 +93,7 @@ public class GUITips : MonoBehaviour {
     }
 
     private void OnCancel() {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         m_cTips.SetActive(false);
         if (m_delCallBack != null) {
             CallBack callback = m_delCallBack;

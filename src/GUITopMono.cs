@@ -90,7 +90,7 @@ public class GUITopMono : MonoBehaviour {
     /// </summary>
     private void ShowGoldGift()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         // Hides the 3D hero model so it does not draw over the offer popup. Only ShowPowerGift's
         // full-stamina path shows it again here.
         if (m_cMain.activeSelf)
@@ -114,7 +114,7 @@ public class GUITopMono : MonoBehaviour {
     /// </summary>
     private void ShowDiamondGift()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         if (m_cMain.activeSelf)
             GUIMainMono.m_arrHero[GameSetting.s_arrHeroSelect[0] - 1, m_cMain.GetComponent<GUIMainMono>().SelectItem].SetActive(false);
         else if (((GUIRole)GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE)).IsShow())            
@@ -136,7 +136,7 @@ public class GUITopMono : MonoBehaviour {
     /// </summary>
     private void ShowPowerGift()
     {
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         // At full stamina only a notice is shown, and the hero is restored on either button.
         if (GameSetting.s_iPowerNumber >= GameSetting.s_iPowerMax)
         {
@@ -199,7 +199,7 @@ public class GUITopMono : MonoBehaviour {
         if (m_deleDestory == null) {
             return;
         }
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         m_deleDestory();
         m_deleDestory = null;
         GUIShop gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SHOP) as GUIShop;

@@ -229,7 +229,7 @@ public class SkillData : MonoBehaviour
     {
         if (info.m_eType == GUI_INPUT_INFO.GUI_INPUT_TYPE.CLICK)
         {
-            SoundController.Play(0);
+            SoundController.Play((int)SoundEffectType.SoundClick);
             m_bState = !m_bState;
 
             if (m_cGUIRole.SelectSkillItem != m_iIndex)
