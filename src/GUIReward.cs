@@ -300,7 +300,7 @@ public class GUIReward : GUIBase
 			m_effect.Shark();
 		}
 		m_step = GUI_STATE.Start1;
-		if (GameSetting.s_arrHeroSelect[0] == 4)
+		if (GameSetting.s_arrHeroSelect[0] == (int)EPlayerHero.NINJA)
 		{//珊瑚娃娃角色
 			m_cGoldAdd.SetActive(true);
 			// For hero type 4 the coin bonus is 5% per form index plus one. Example: index 2 gives
@@ -312,7 +312,7 @@ public class GUIReward : GUIBase
 		}
 		// The bonus is read from the hero's form-0 property, whatever form is selected.
 		HeroProperty heroP = GameSetting.GetHeroProperty(new int[2]{GameSetting.s_arrHeroSelect[0],0});
-		if (GameSetting.s_arrHeroSelect[0] == 5)
+		if (GameSetting.s_arrHeroSelect[0] == (int)EPlayerHero.THIEF)
 		{//柚子娃娃比较另类 
 			if (GameSetting.s_arrHeroSelect[1] == 0)
 			{

@@ -79,7 +79,7 @@ public class GUISetName : GUIBase
 			NetConnect.CreateConnect();
 		}
 		object[] objParams = new object[2]{1,m_labName.text};
-		Net.SendReq(10004, NetRequest.CreateRoleReq,objParams);
+		Net.SendReq((int)EM_CSCOMMAND.C2S_CREATEROLEREQ, NetRequest.CreateRoleReq,objParams);
 	}
 	
 	/// <summary>

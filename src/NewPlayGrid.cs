@@ -27,7 +27,7 @@ public class NewPlayGrid : MonoBehaviour {
         }
         switch (type)
         {
-            case 1:
+            case (int)EPlayerState.UP:
                 NewPlayGridUp();
                 btnAnim.Play("Up");
                 break;
@@ -43,7 +43,7 @@ public class NewPlayGrid : MonoBehaviour {
                 NewPlayGridRight();
                 btnAnim.Play("Right");
                 break;
-            case 5:
+            case (int)EPlayerState.USESKILL:
                 NewPlayGridUp();
                 btnAnim.Play("Up");
                 break;

@@ -39,11 +39,11 @@ public class ShopItem : MonoBehaviour {
     {
         switch (sd.PriceType)
         {
-            case 0:
+            case (int)PayType.Money:
                 m_labPrice.text = sd.Price.ToString() + ".00";
                 m_sprPriceType.spriteName = "RMB";
                 break;
-            case 1:
+            case (int)PayType.Diamond:
                 m_labPrice.text = sd.Price.ToString();
                 m_sprPriceType.spriteName = "diamond";
                 break;
@@ -60,13 +60,13 @@ public class ShopItem : MonoBehaviour {
 
         switch (sd.GoodsType)
         {
-            case 1:
+            case (int)GoodsType.Gold:
                 m_labDesc.text = sd.GoodsNumber.ToString() + "金币";
                 break;
-            case 2:
+            case (int)GoodsType.Diamond:
                 m_labDesc.text = sd.GoodsNumber.ToString() + "钻石";
                 break;
-            case 3:
+            case (int)GoodsType.Energy:
                 // An energy amount of exactly 10 gets its own wording; any other amount shows as
                 // the number plus the energy word.
                 if (sd.GoodsNumber == 10)
@@ -78,19 +78,19 @@ public class ShopItem : MonoBehaviour {
                     m_labDesc.text = sd.GoodsNumber.ToString() + "体力";
                 }
                 break;
-            case 4:
+            case (int)GoodsType.Revive:
                 m_labDesc.text = "1个绿蘑菇";
                 break;
-            case 5:
+            case (int)GoodsType.Life:
                 m_labDesc.text = "4个红蘑菇";
                 break;
-            case 6:
+            case (int)GoodsType.Magnet:
                 m_labDesc.text = "5个磁铁";
                 break;
-            case 7:
+            case (int)GoodsType.DoubleGold:
                 m_labDesc.text = "游戏内获得金币加倍";
                 break;
-            case 8:
+            case (int)GoodsType.Random:
                 m_labDesc.text = "随机获得20~90钻石";
                 break;
             default:

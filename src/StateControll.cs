@@ -22,14 +22,14 @@ public class StateControll : MonoBehaviour {
 		// Indexes 3 and 4 share a sprite. Any other index keeps the last sprite shown.
 		switch(index)
 		{
-		case 1:
+		case (int)EStatusIndex.SPRINT:
             stateObj.GetComponent<UISprite>().spriteName = "icon_1";
             break;
-        case 2:
+        case (int)EStatusIndex.HARDER:
             //状态显示
             stateObj.GetComponent<UISprite>().spriteName = "icon_3";
             break;
-        case 3:
+        case (int)EStatusIndex.DOUBLECOIN:
             //状态显示
             stateObj.GetComponent<UISprite>().spriteName = "icon_2";
             break;
@@ -37,7 +37,7 @@ public class StateControll : MonoBehaviour {
             //状态显示
             stateObj.GetComponent<UISprite>().spriteName = "icon_2";
             break;
-        case 5:
+        case (int)EStatusIndex.MAGNET:
             //状态显示
             stateObj.GetComponent<UISprite>().spriteName = "icon_4";
             break;

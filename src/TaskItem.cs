@@ -64,7 +64,7 @@ public class TaskItem : MonoBehaviour {
                     m_cFore.fillAmount = GameSetting.s_iTaskRunTims / (float)td.AimNumber;
                 }
                 break;
-            case 2:
+            case (int)EStatisticsTask.COLLECT_GOLD_NUM:
                 if (td.AimNumber <= GameSetting.s_iTaskGold) {
                     m_cFinish.SetActive(true);
                     m_cNotFinish.SetActive(false);
@@ -77,7 +77,7 @@ public class TaskItem : MonoBehaviour {
                     m_cFore.fillAmount = GameSetting.s_iTaskGold / (float)td.AimNumber;
                 }
                 break;
-            case 3:
+            case (int)EStatisticsTask.PAOBU_DIS:
                 if (td.AimNumber <= GameSetting.s_iTaskDistance) {
                     m_cFinish.SetActive(true);
                     m_cNotFinish.SetActive(false);
@@ -90,7 +90,7 @@ public class TaskItem : MonoBehaviour {
                     m_cFore.fillAmount = GameSetting.s_iTaskDistance / (float)td.AimNumber;
                 }
                 break;
-            case 4:
+            case (int)EStatisticsTask.KILL_BOSS_TIMES:
                 if (td.AimNumber <= GameSetting.s_iTaskBOSS) {
                     m_cFinish.SetActive(true);
                     m_cNotFinish.SetActive(false);
@@ -142,7 +142,7 @@ public class TaskItem : MonoBehaviour {
                     m_cFore.fillAmount = GameSetting.s_iTaskMagnet / (float)td.AimNumber;
                 }
                 break;
-            case 8:
+            case (int)EStatisticsTask.JUMP_TIMES:
                 if (td.AimNumber <= GameSetting.s_iTaskJump) {
                     m_cFinish.SetActive(true);
                     m_cNotFinish.SetActive(false);
@@ -155,7 +155,7 @@ public class TaskItem : MonoBehaviour {
                     m_cFore.fillAmount = GameSetting.s_iTaskJump / (float)td.AimNumber;
                 }
                 break;
-            case 9:
+            case (int)EStatisticsTask.COULDOWN:
                 if (td.AimNumber <= GameSetting.s_iTaskSquat) {
                     m_cFinish.SetActive(true);
                     m_cNotFinish.SetActive(false);
