@@ -50,7 +50,7 @@ public class GUIGameChallenge : MonoBehaviour
 		
 		// One below the top threshold, so reaching DataCounts[2]-1 already counts as full success
 		// in UpdateInfo.
-		m_MaxDataCount = (int)(GameSetting.s_TaskChallengeRecord.DataCounts[2]) - 1;
+		m_MaxDataCount = GameSetting.s_TaskChallengeRecord.DataCounts[2] - 1;
 		
 		m_CurDataCount = 0;
 		
@@ -104,7 +104,7 @@ public class GUIGameChallenge : MonoBehaviour
 	/// </summary>
 	public void UpdateInfo(int dataCount, int type)
 	{
-		if (m_CurDataCount < (int)(m_MaxDataCount))
+		if (m_CurDataCount < m_MaxDataCount)
 		{
 			if (type == 1)
 			{

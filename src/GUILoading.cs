@@ -23,8 +23,8 @@ public class GUILoading : MonoBehaviour
         UITexture _tex = _tf.parent.FindChild("bg").GetComponent<UITexture>();
         if (_tex)
         {
-            _tex.width = (int)UIData.ScreenWidth;
-            _tex.height = (int)UIData.ScrrenHeight;
+            _tex.width = UIData.ScreenWidth;
+            _tex.height = UIData.ScrrenHeight;
         }
         _tf = null;
         _tex = null;

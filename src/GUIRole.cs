@@ -109,7 +109,7 @@ public class GUIRole : GUIBase
                 EventDelegate.Add (button.onClick, OnSkillCost);
             }
             m_cHeadList = ts.FindChild ("head/list");
-            UICenterOnChild cenOnChild = m_cHeadList.GetComponent<UICenterOnChild> () as UICenterOnChild;
+            UICenterOnChild cenOnChild = m_cHeadList.GetComponent<UICenterOnChild> ();
             cenOnChild.onCenter = OnDragFinished;
             m_cSkillList = ts.FindChild ("skillbg/Panel/list");
             m_cHeadGrid = m_cHeadList.GetComponent<UIGrid> ();
