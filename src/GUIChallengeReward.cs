@@ -46,8 +46,8 @@ public class GUIChallengeReward : GUIBase
             guiTrans.localScale = Vector3.one;
             guiTrans.localPosition = Vector3.zero;
 
-            Transform treasureTexture = guiTrans.FindChild("btn_back");
-            UIButton btn = treasureTexture ? treasureTexture.GetComponent<UIButton>() : null;
+            Transform btnBack = guiTrans.FindChild("btn_back");
+            UIButton btn = btnBack ? btnBack.GetComponent<UIButton>() : null;
             if (btn)
             {
                 EventDelegate.Add(btn.onClick, OnBack);

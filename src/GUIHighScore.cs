@@ -35,11 +35,11 @@ public class GUIHighScore : GUIBase
             guiTrans.localPosition = Vector3.zero;
             guiTrans.localScale = Vector3.one;
 
-            Transform treasureTexture = guiTrans.FindChild("window/title/Label");
-            m_labHighScore = treasureTexture ? treasureTexture.GetComponent<UILabel>() : null;
+            Transform trans = guiTrans.FindChild("window/title/Label");
+            m_labHighScore = trans ? trans.GetComponent<UILabel>() : null;
 
-            treasureTexture = guiTrans.FindChild("window/btn_back");
-            UIButton btn = treasureTexture ? treasureTexture.GetComponent<UIButton>() : null;
+            trans = guiTrans.FindChild("window/btn_back");
+            UIButton btn = trans ? trans.GetComponent<UIButton>() : null;
             if (btn)
             {
                 EventDelegate.Add(btn.onClick, OnBack);

@@ -56,7 +56,7 @@ public class GUIMainMono : MonoBehaviour
     {
         ms_this = this;
         s_bFlag = true;
-        float iSpace = (UIData.ScreenWidth - 560.0f) / 6.0f;
+        float fSpace = (UIData.ScreenWidth - 560.0f) / 6.0f;
         Transform trans=null;
         UIButton button = null;
         Transform trans_shop = null;
@@ -81,7 +81,7 @@ public class GUIMainMono : MonoBehaviour
         }
 
         trans = this.transform.FindChild("btn_menu");
-        trans.localPosition = new Vector3(UIData.ScreenWidth / 2f - iSpace - 56, 100 - UIData.ScrrenHeight / 2f, 0);
+        trans.localPosition = new Vector3(UIData.ScreenWidth / 2f - fSpace - 56, 100 - UIData.ScrrenHeight / 2f, 0);
         button = trans != null ? trans.GetComponent<UIButton>() : null;
         if (button != null)
         {
@@ -113,7 +113,7 @@ public class GUIMainMono : MonoBehaviour
         }
 
         trans = this.transform.FindChild("btn_rank");
-        trans.localPosition = new Vector3(UIData.ScreenWidth / 2f - iSpace * 2 - 56 * 3, 100 - UIData.ScrrenHeight / 2f, 0);
+        trans.localPosition = new Vector3(UIData.ScreenWidth / 2f - fSpace * 2 - 56 * 3, 100 - UIData.ScrrenHeight / 2f, 0);
         button = trans != null ? trans.GetComponent<UIButton>() : null;
         if (button != null)
         {
@@ -301,7 +301,7 @@ public class GUIMainMono : MonoBehaviour
         }
             
         trans = this.transform.FindChild("btn_achievement");
-        trans.localPosition = new Vector3(iSpace + 56 - UIData.ScreenWidth / 2f, 100 - UIData.ScrrenHeight / 2f, 0);
+        trans.localPosition = new Vector3(fSpace + 56 - UIData.ScreenWidth / 2f, 100 - UIData.ScrrenHeight / 2f, 0);
         button = trans != null ? trans.GetComponent<UIButton>() : null;
         if (button != null)
         {
@@ -309,7 +309,7 @@ public class GUIMainMono : MonoBehaviour
         }
 
         trans = this.transform.FindChild("btn_task");
-        trans.localPosition = new Vector3(iSpace * 2 + 56 + 112 - UIData.ScreenWidth / 2f, 100 - UIData.ScrrenHeight / 2f, 0);
+        trans.localPosition = new Vector3(fSpace * 2 + 56 + 112 - UIData.ScreenWidth / 2f, 100 - UIData.ScrrenHeight / 2f, 0);
         button = trans != null ? trans.GetComponent<UIButton>() : null;
         if (button != null)
         {

@@ -41,10 +41,10 @@ public class GUIPause : GUIBase
 
             EventDelegate.Add(bt_Continue.onClick, OnContinue);
 
-            UIButton music = m_UIPause.transform.FindChild("window/btn_meau").GetComponent<UIButton>();
-            if(music)
+            UIButton btnMenu = m_UIPause.transform.FindChild("window/btn_meau").GetComponent<UIButton>();
+            if(btnMenu)
             {
-                EventDelegate.Add(music.onClick, OnMenuShow);
+                EventDelegate.Add(btnMenu.onClick, OnMenuShow);
             }
 
             bt_Backhome = m_UIPause.transform.FindChild("window/bt_backhome").GetComponent<UIButton>();

@@ -142,17 +142,17 @@ public class GUIReward : GUIBase
 			trans3.GetComponent<Animator>().applyRootMotion = false;
 			m_cHero.SetActive(false);	
 			trans = m_cGUIObject.transform.FindChild("bg");
-			UITexture tt = trans ? trans.GetComponent<UITexture>() : null;
-			if (tt)
+			UITexture bgTexture = trans ? trans.GetComponent<UITexture>() : null;
+			if (bgTexture)
 			{
-				tt.width = UIData.ScreenWidth;
-				tt.height = UIData.ScrrenHeight;
+				bgTexture.width = UIData.ScreenWidth;
+				bgTexture.height = UIData.ScrrenHeight;
 			}
 			tran = null;
 			trans = null;
 			button = null;
 			objHero = null;
-			tt = null;
+			bgTexture = null;
 		}
 		m_cGUIObject.SetActive(true);
 		GUITopMono.TopShow(Show, Hiden);

@@ -59,8 +59,8 @@ public class GUIRole : GUIBase
         base.Show();
         if (m_cGUIObject == null)
         {
-            Object go = Resources.Load("UI/UI_ROLE");
-            m_cGUIObject = GameObject.Instantiate(go) as GameObject;
+            Object prefab = Resources.Load("UI/UI_ROLE");
+            m_cGUIObject = GameObject.Instantiate(prefab) as GameObject;
             m_cRoleItem = Resources.Load ("UI/UI_ROLE_ITEM");
             m_cSkillItem = Resources.Load ("UI/UI_SKILL_ITEM");
 

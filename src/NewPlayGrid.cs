@@ -12,8 +12,8 @@ public class NewPlayGrid : MonoBehaviour {
 
     int curIndex = 0;
 
-    float normalSize = 1;
-    float graySize = 0.3f;
+    float normalAlpha = 1;
+    float grayAlpha = 0.3f;
 
     /// <summary>
     /// Types 1 and 5 both point up, and any other value changes nothing. The arrow transform and
@@ -61,11 +61,11 @@ public class NewPlayGrid : MonoBehaviour {
             {
                 if (i == curIndex)
                 {
-                    jianTouStr[i].alpha = normalSize;
+                    jianTouStr[i].alpha = normalAlpha;
                 }
                 else
                 {
-                    jianTouStr[i].alpha = graySize;
+                    jianTouStr[i].alpha = grayAlpha;
                 }
             }
 

@@ -27,7 +27,7 @@ public class SkillData : MonoBehaviour
 
     UILabel m_labPrice;
 
-    GameObject m_cNetLevel;
+    GameObject m_cNextLevel;
 
     bool m_bState = false;
     int m_iSkillID;
@@ -62,7 +62,7 @@ public class SkillData : MonoBehaviour
         m_labPrice = _child ? _child.GetComponent<UILabel>() : null;
 
         _child = _tf.FindChild("detail_1");
-        m_cNetLevel = _child ? _child.gameObject : null;
+        m_cNextLevel = _child ? _child.gameObject : null;
 
         m_labNextLevel = _child ? _child.GetComponent<UILabel>() : null;
         _child = _tf.FindChild("detail_1/Sprite");
@@ -116,7 +116,7 @@ public class SkillData : MonoBehaviour
                     m_iPrice = ht.SkillCost[skillID][hp.Shieldlevel];
                     m_labPrice.gameObject.SetActive(true);
                     m_labPrice.text = m_iPrice.ToString();
-                    m_cNetLevel.SetActive(true);
+                    m_cNextLevel.SetActive(true);
                 }
                 else
                 {
@@ -126,7 +126,7 @@ public class SkillData : MonoBehaviour
                     m_labPrice.gameObject.SetActive(false);
                     m_sprBtn.spriteName = "yimanji";
                     m_sprBtn.MakePixelPerfect();
-                    m_cNetLevel.SetActive(false);
+                    m_cNextLevel.SetActive(false);
                 }
                 break;
             case 102:
@@ -146,14 +146,14 @@ public class SkillData : MonoBehaviour
                     m_iPrice = ht.SkillCost[skillID][hp.MagnetLevel];
                     m_labPrice.gameObject.SetActive(true);
                     m_labPrice.text = m_iPrice.ToString();
-                    m_cNetLevel.SetActive(true);
+                    m_cNextLevel.SetActive(true);
                 }
                 else
                 {
                     m_labPrice.gameObject.SetActive(false);
                     m_sprBtn.spriteName = "yimanji";
                     m_sprBtn.MakePixelPerfect();
-                    m_cNetLevel.SetActive(false);
+                    m_cNextLevel.SetActive(false);
                 }
                 break;
             case 103:
@@ -174,14 +174,14 @@ public class SkillData : MonoBehaviour
                     m_iPrice = ht.SkillCost[skillID][hp.SprintLevel];
                     m_labPrice.gameObject.SetActive(true);
                     m_labPrice.text = m_iPrice.ToString();
-                    m_cNetLevel.SetActive(true);
+                    m_cNextLevel.SetActive(true);
                 }
                 else
                 {
                     m_labPrice.gameObject.SetActive(false);
                     m_sprBtn.spriteName = "yimanji";
                     m_sprBtn.MakePixelPerfect();
-                    m_cNetLevel.SetActive(false);
+                    m_cNextLevel.SetActive(false);
                 }
                 break;
             case 104:
@@ -201,14 +201,14 @@ public class SkillData : MonoBehaviour
                     m_iPrice = ht.SkillCost[skillID][hp.ScoreLevel];
                     m_labPrice.gameObject.SetActive(true);
                     m_labPrice.text = m_iPrice.ToString();
-                    m_cNetLevel.SetActive(true);
+                    m_cNextLevel.SetActive(true);
                 }
                 else
                 {
                     m_labPrice.gameObject.SetActive(false);
                     m_sprBtn.spriteName = "yimanji";
                     m_sprBtn.MakePixelPerfect();
-                    m_cNetLevel.SetActive(false);
+                    m_cNextLevel.SetActive(false);
                 }
                 break;
             default:
@@ -408,7 +408,7 @@ public class SkillData : MonoBehaviour
         m_cGUIRole = null;
         m_cHeroProperty = null;
         m_cHeroTable = null;
-        m_cNetLevel = null;
+        m_cNextLevel = null;
 
         m_sprBtn = null;
         m_sprDesc = null;
