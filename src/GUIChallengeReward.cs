@@ -105,25 +105,25 @@ public class GUIChallengeReward : GUIBase
     {
         // Stars count how many aims the result reaches; with aims 100, 200, 300 a result of 250
         // gives 2 stars and 300 or more gives 3.
-        int tm = 0;
+        int iStars = 0;
         if (result < m_lstMapTable[GameSetting.s_iSelectGateID-1].Aim[0])
         {
-            tm = 0;
+            iStars = 0;
         }
         else if (result < m_lstMapTable[GameSetting.s_iSelectGateID - 1].Aim[1] && result >=  m_lstMapTable[GameSetting.s_iSelectGateID - 1].Aim[0])
         {
-            tm = 1;
+            iStars = 1;
         }
         else if(result < m_lstMapTable[GameSetting.s_iSelectGateID - 1].Aim[2] && result >=  m_lstMapTable[GameSetting.s_iSelectGateID - 1].Aim[1])
         {
-            tm = 2;
+            iStars = 2;
         }
         else
         {
-            tm = 3;
+            iStars = 3;
         }
 
-        m_sprResult.spriteName = tm > 0 ? "tiaozhanchenggong" : "tiaozhanshibai";
+        m_sprResult.spriteName = iStars > 0 ? "tiaozhanchenggong" : "tiaozhanshibai";
         m_sprResult.MakePixelPerfect();
         // Replaying an already unlocked gate always offers Next; at the newest gate, Next is
         // offered and the next gate unlocked only if at least one star was earned.
@@ -139,7 +139,7 @@ public class GUIChallengeReward : GUIBase
         }
         else
         {
-            if (tm < 1)
+            if (iStars < 1)
             {
                 m_cNextGate.SetActive(false);
                 m_cPlayAgain.transform.localPosition = m_v3Center;
@@ -158,8 +158,8 @@ public class GUIChallengeReward : GUIBase
         int i = 0;
         foreach (UISprite item in m_arrStar)
         {
-            // The first tm stars get star_0 and the rest star_1.
-            item.spriteName = i < tm ? "star_0" : "star_1";
+            // The first iStars stars get star_0 and the rest star_1.
+            item.spriteName = i < iStars ? "star_0" : "star_1";
             i++;
         }
 
@@ -179,7 +179,7 @@ public class GUIChallengeReward : GUIBase
             item.text = m_lstMapTable[GameSetting.s_iSelectGateID - 1].AwardNumber[i+3].ToString();
             // Only stars above the best stored for this gate pay out: with 1 star stored and 3
             // earned, rewards 2 and 3 are added, and replaying for 3 again adds nothing.
-            if (tm > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 <= tm)
+            if (iStars > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 <= iStars)
             {
                 GameSetting.s_iDiamondNumber += m_lstMapTable[GameSetting.s_iSelectGateID - 1].AwardNumber[i + 3];
             }
@@ -191,7 +191,7 @@ public class GUIChallengeReward : GUIBase
         foreach (UILabel item in m_arrAwardGold)
         {
             item.text = m_lstMapTable[GameSetting.s_iSelectGateID - 1].AwardNumber[i].ToString();
-            if (tm > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 <= tm)
+            if (iStars > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 > GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] && i + 1 <= iStars)
             {
                 GameSetting.s_iGoldNumber += m_lstMapTable[GameSetting.s_iSelectGateID - 1].AwardNumber[i];
             }
@@ -203,15 +203,15 @@ public class GUIChallengeReward : GUIBase
         // Marks as gained every star up to the better of this run and the stored best.
         foreach (GameObject item in m_arrGain)
         {
-            item.SetActive(i < (tm>GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] ? tm : GameSetting.s_dicMapData[GameSetting.s_iSelectGateID]));
+            item.SetActive(i < (iStars>GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] ? iStars : GameSetting.s_dicMapData[GameSetting.s_iSelectGateID]));
             i++;
         }
 
         // The stored best is updated only after rewards are counted; if it changed first, every
         // reward check would fail.
-        if(tm >= GameSetting.s_dicMapData[GameSetting.s_iSelectGateID])
+        if(iStars >= GameSetting.s_dicMapData[GameSetting.s_iSelectGateID])
         {
-            GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] = tm;
+            GameSetting.s_dicMapData[GameSetting.s_iSelectGateID] = iStars;
             GameSetting.SaveMapDatas();
         }
     }

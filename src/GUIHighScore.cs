@@ -93,21 +93,21 @@ public class GUIHighScore : GUIBase
             highScore = Mathf.FloorToInt(highScore * (1.0f + m_cCACTORManager.m_DeFenJiaCheng));
         }
 
-        GUIReward dae = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_REWARD) as GUIReward;
+        GUIReward reward = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_REWARD) as GUIReward;
 
         // When a gift item is pending, the gift screen is shown first and passes the scores on to
         // the reward screen's SetData; the item is cleared so it is shown only once.
         if (m_cCACTORManager.GiftItem > 0)
         {
-            GUIGift dad = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT) as GUIGift;
-            dad.Show(m_cCACTORManager.GiftItem, highScore, coinNumber, dae.SetData);
+            GUIGift gift = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_GUIGIFT) as GUIGift;
+            gift.Show(m_cCACTORManager.GiftItem, highScore, coinNumber, reward.SetData);
 
             m_cCACTORManager.GiftItem = 0;
         }
         else
         {
-            dae.Show();
-            dae.SetData(highScore, coinNumber);
+            reward.Show();
+            reward.SetData(highScore, coinNumber);
         }
     }
 

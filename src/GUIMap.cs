@@ -20,7 +20,7 @@ public class GUIMap : GUIBase
     private List<MapItem> m_lstMapItem=new List<MapItem>();
 
     private int m_iSelectGate;
-    private float m_ftemp;
+    private float m_fPressY;
     private bool m_bSlip;
     private Vector3 m_v3Localposition;
     private Vector3 m_v3SelectPostion=new Vector3(0,110,0);
@@ -52,8 +52,8 @@ public class GUIMap : GUIBase
             m_arrAwardGold = new UILabel[3];
             m_arrAwardDiamond = new UILabel[3];
 
-            UnityEngine.Object @object = Resources.Load("UI/UI_MAP");
-            m_cGUIObject = UnityEngine.Object.Instantiate(@object) as GameObject;
+            UnityEngine.Object prefab = Resources.Load("UI/UI_MAP");
+            m_cGUIObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
 
             Transform t = m_cGUIObject.transform;
             t.parent = GameObject.Find("UI Root").transform;
@@ -187,12 +187,12 @@ public class GUIMap : GUIBase
                 if (!m_bSlip)
                 {
                     m_bSlip = true;
-                    m_ftemp = Input.mousePosition.y;
+                    m_fPressY = Input.mousePosition.y;
                     m_v3Localposition = m_cMap.localPosition;
                 }
                 // The drag follows only the vertical pointer movement from where the press
                 // started, limited to y from -2810 to 0.
-                m_cMap.localPosition = m_v3Localposition + new Vector3(0, Input.mousePosition.y - m_ftemp, 0);
+                m_cMap.localPosition = m_v3Localposition + new Vector3(0, Input.mousePosition.y - m_fPressY, 0);
                 if (m_cMap.localPosition.y > 0f)
                 {
                     m_cMap.localPosition = Vector3.zero;
@@ -206,7 +206,7 @@ public class GUIMap : GUIBase
             else if (Input.GetMouseButtonUp(0))
             {
                 m_bSlip = false;
-                m_ftemp = 0;
+                m_fPressY = 0;
             }
         }
         return base.Update();
@@ -295,9 +295,9 @@ public class GUIMap : GUIBase
         else if (m_iSelectGate % 10 == 8)
         {
             // Hero ids start at 1, so the table index is id - 1.
-            HeroTable t = Singleton<HeroTableManager>.GetInstance().GetHeroTableList()[GameSetting.s_arrHeroSelect[0] - 1];
-            HeroProperty t1 = GameSetting.GetHeroProperty(new int[] { GameSetting.s_arrHeroSelect[0], 0 });
-            if (t1.Shieldlevel == t.SkillMaxLevel[0] && t1.MagnetLevel == t.SkillMaxLevel[1] && t1.SprintLevel == t.SkillMaxLevel[2] && t1.ScoreLevel == t.SkillMaxLevel[3])
+            HeroTable heroTable = Singleton<HeroTableManager>.GetInstance().GetHeroTableList()[GameSetting.s_arrHeroSelect[0] - 1];
+            HeroProperty heroProperty = GameSetting.GetHeroProperty(new int[] { GameSetting.s_arrHeroSelect[0], 0 });
+            if (heroProperty.Shieldlevel == heroTable.SkillMaxLevel[0] && heroProperty.MagnetLevel == heroTable.SkillMaxLevel[1] && heroProperty.SprintLevel == heroTable.SkillMaxLevel[2] && heroProperty.ScoreLevel == heroTable.SkillMaxLevel[3])
             {
                 //OK
             }
@@ -309,7 +309,7 @@ public class GUIMap : GUIBase
         }
         else if (m_iSelectGate % 10 == 0)
         {
-            bool flag = true;
+            bool bAllDone = true;
             List<AchieveTable> lstTable = Singleton<AchieveTableManager>.GetInstance().GetAchieveList();
             foreach (AchieveTable item in lstTable)
             {
@@ -325,56 +325,56 @@ public class GUIMap : GUIBase
                         case 1:
                             if (GameSetting.s_iGameGetGold < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 2:
                             if (GameSetting.s_iUnlockHero < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 3:
                             if (GameSetting.s_iMaxScore < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 4:
                             if (GameSetting.s_iDeathTimes < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 5:
                             if (GameSetting.s_iMagnetNumber < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 6:
                             if (GameSetting.s_iGameGetShield < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 7:
                             if (GameSetting.s_iGameGetGreenMushroom < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
                         case 8:
                             if (GameSetting.s_iRandomGold < item.AimNumber)
                             {
-                                flag = false;
+                                bAllDone = false;
 
                             }
                             break;
@@ -389,7 +389,7 @@ public class GUIMap : GUIBase
 
                 }
                 // Checked after each item, so the first unmet achievement stops the loop.
-                if (!flag)
+                if (!bAllDone)
                 {
                     GUITips.ShowInfo("成就全部达成才能挑战本关卡", 2, null);
                     return;
