@@ -16,7 +16,7 @@ public class ButtonEffect : MonoBehaviour
     TweenPosition m_tween;
 
     bool m_flag;
-    float m_temp;
+    float m_fFillStart;
 
     void Start()
     {
@@ -31,7 +31,7 @@ public class ButtonEffect : MonoBehaviour
 
     void Effect()
     {
-        m_temp = Time.time;
+        m_fFillStart = Time.time;
         m_spr.fillAmount = 0;
 
         m_tf.localPosition = StartPosition;
@@ -54,13 +54,13 @@ public class ButtonEffect : MonoBehaviour
                 if (m_spr.invert)
                 {
                     m_spr.fillAmount = 0;
-                    m_temp = Time.time;
+                    m_fFillStart = Time.time;
                     m_spr.invert = false;
                 }
                 // The fill grows at the tween's speed divided by the sprite width, so it tracks
                 // the sprite's movement; a 200-unit path over 2 s on a 100-wide sprite fills at 1
                 // per second.
-                m_spr.fillAmount = (OverPosition.x - StartPosition.x) / (m_spr.width * Duration) * (Time.time - m_temp);
+                m_spr.fillAmount = (OverPosition.x - StartPosition.x) / (m_spr.width * Duration) * (Time.time - m_fFillStart);
             }
             else if (m_tf.localPosition.x > 45)
             {

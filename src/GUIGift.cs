@@ -147,9 +147,9 @@ public class GUIGift : GUIBase
             m_callback = callback;
         }
 
-        // Unity's integer Random.Range excludes the max, giving 1 to 3. It is used as list[num1 -
+        // Unity's integer Random.Range excludes the max, giving 1 to 3. It is used as list[pick -
         // 1], so the list needs at least three entries; the check below only rejects an empty one.
-        int num1 = UnityEngine.Random.Range(1, 4);
+        int pick = UnityEngine.Random.Range(1, 4);
         List<GiftTable> list = Singleton<GiftTableManager>.GetInstance().GetGiftList();
 
         // With an empty list nothing is shown, but m_num is already set.
@@ -160,7 +160,7 @@ public class GUIGift : GUIBase
 
         UnityEngine.Object pfbTemp;
         Transform cTemp;
-        switch (num1)
+        switch (pick)
         {
             case 1:
                 pfbTemp = Resources.Load("PROP/CiTie");
@@ -190,7 +190,7 @@ public class GUIGift : GUIBase
                 cTemp.localScale = new Vector3(0.1f, 0.1f, 0.1f);
                 break;
             default:
-                Debug.LogError("id error = " + num1);
+                Debug.LogError("id error = " + pick);
                 return;
         }
 
@@ -200,13 +200,13 @@ public class GUIGift : GUIBase
 
         // Only IDs from 10000 to 19999 (ID / 10000 == 1) are added to the inventory. The
         // dictionary must already hold that ID, or the += throws.
-        if (list[num1 - 1].ID / 10000 == 1)
+        if (list[pick - 1].ID / 10000 == 1)
         {
-            GameSetting.s_dicPropertyInfo[list[num1 - 1].ID] += list[num1 - 1].Number;
+            GameSetting.s_dicPropertyInfo[list[pick - 1].ID] += list[pick - 1].Number;
             GameSetting.SavePropertyInfo();
         }
 
-        m_name = list[num1 - 1].Name + " x" + list[num1 - 1].Number.ToString();
+        m_name = list[pick - 1].Name + " x" + list[pick - 1].Number.ToString();
     }
 
     void OnClickButton()

@@ -35,7 +35,7 @@ public class GUILoading : MonoBehaviour
     IEnumerator Loading()
     {
         int progress = 0;
-        int temp = 0;
+        int shown = 0;
 
         async = Application.LoadLevelAsync(GameInfo.ScenceName);
 
@@ -47,11 +47,11 @@ public class GUILoading : MonoBehaviour
         if (async.progress < 0.9F)
         {
             progress = (int)(async.progress * 100);
-            while (temp < progress)
+            while (shown < progress)
             {
-                temp++;
-                m_labProgress.text = temp.ToString() + "%";
-                m_sprFore.fillAmount = temp / 100.0f;
+                shown++;
+                m_labProgress.text = shown.ToString() + "%";
+                m_sprFore.fillAmount = shown / 100.0f;
                 // The head marker starts at x = -219 and moves along the 438-unit bar with the
                 // fill; at 50% it sits at x = 0.
                 m_cHead.localPosition = new Vector3(-219 + m_fLength * m_sprFore.fillAmount, 58, 0);
@@ -60,11 +60,11 @@ public class GUILoading : MonoBehaviour
         }
         progress = 100;
 
-        while (temp < progress)
+        while (shown < progress)
         {
-            temp++;
-            m_labProgress.text = temp.ToString() + "%";
-            m_sprFore.fillAmount = temp / 100.0f;
+            shown++;
+            m_labProgress.text = shown.ToString() + "%";
+            m_sprFore.fillAmount = shown / 100.0f;
             m_cHead.localPosition = new Vector3(-219 + m_fLength * m_sprFore.fillAmount, 58, 0);
             yield return null;
         }

@@ -10,7 +10,7 @@ public class GUIReLive : GUIBase
     UIButton bt_Relive;
     UIButton bt_Close;
     public UIButton bt_ItemRelive;
-    UnityEngine.GameObject mianAppObj;
+    UnityEngine.GameObject mainAppObj;
     public bool isFirstPress;
 
     /// <summary>
@@ -71,7 +71,7 @@ public class GUIReLive : GUIBase
             }
 
             tiemCutDownLab = m_cGUIObject.transform.FindChild("window/count3").GetComponent<UILabel>();
-            mianAppObj = GameObject.Find("UI Root");
+            mainAppObj = GameObject.Find("UI Root");
         }
 
         m_cGUIObject.SetActive(true);
@@ -88,8 +88,8 @@ public class GUIReLive : GUIBase
 
     void CloseRelive()
     {
-        iTween.Stop(mianAppObj);
-        mianAppObj.GetComponent<MainApp2>().HidenThisObj();
+        iTween.Stop(mainAppObj);
+        mainAppObj.GetComponent<MainApp2>().HidenThisObj();
     }
 
     //Beta测试时，复活的链接
@@ -108,7 +108,7 @@ public class GUIReLive : GUIBase
 
 
         GameObject.Find("Player").SendMessage("IgnoreUseItem", SendMessageOptions.DontRequireReceiver);
-        iTween.Stop(mianAppObj);
+        iTween.Stop(mainAppObj);
 
         GameObject.Find("UI Root").SendMessage("BugItemStopGame", (int)MainApp2.AchivementType.quitgame, SendMessageOptions.DontRequireReceiver);
     }

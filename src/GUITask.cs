@@ -152,13 +152,13 @@ public class GUITask : GUIBase
     /// true means opened from menus with a back button; false means opened in a run, showing
     /// continue, quit and the dimmed backdrop.
     /// </summary>
-    public void  Show(bool flag)
+    public void  Show(bool bFromMenu)
     {
         Show();
-        m_cBtnBack.SetActive(flag);
-        m_cBtnQuit.SetActive(!flag);
-        m_cBtnContinue.SetActive(!flag);
-        m_cBlack.SetActive(!flag);
+        m_cBtnBack.SetActive(bFromMenu);
+        m_cBtnQuit.SetActive(!bFromMenu);
+        m_cBtnContinue.SetActive(!bFromMenu);
+        m_cBlack.SetActive(!bFromMenu);
     }
     /// <summary>
     /// A task is current when its ID is a key in s_dicTask and the stored value equals its TypeID.
@@ -188,14 +188,14 @@ public class GUITask : GUIBase
         }
         int index = 0;
         int count = 0;
-        bool flag = true;
+        bool bAllDone = true;
         foreach (var item in list)
         {
-            // UpdateData returns whether the task is done; flag stays true only if every listed
+            // UpdateData returns whether the task is done; bAllDone stays true only if every listed
             // task is done.
             if (!m_arrItems[index].UpdateData(item))
             {
-                flag = false;
+                bAllDone = false;
             }
             else
             {
@@ -205,12 +205,12 @@ public class GUITask : GUIBase
         }
         // All done and not yet claimed enables the gift; already claimed shows the claimed sprite;
         // otherwise the gift stays disabled.
-        if (flag && !GameSetting.s_bGainTaskReward)
+        if (bAllDone && !GameSetting.s_bGainTaskReward)
         {
             m_cBtnGift.isEnabled = true;
             m_cBtnSpr.spriteName = "dakailihe";
         }
-        else if (flag && GameSetting.s_bGainTaskReward)
+        else if (bAllDone && GameSetting.s_bGainTaskReward)
         {
             m_cBtnGift.isEnabled = false;
             m_cBtnSpr.spriteName = "yilingqu";

@@ -72,10 +72,10 @@ public class GUITopMono : MonoBehaviour {
         // The free width is the screen less the 5-unit margins each side and the three sprite
         // widths. The diamond sits half of that gap after the gold sprite; power is right-aligned.
         int iWidth = UIData.ScreenWidth - 10 - iGoldWidth - iDiamondWidth - iPowerWidth;
-        float LengthJian = iWidth / 2f;
+        float fHalfGap = iWidth / 2f;
         // Example: screen 960, gold width 200 puts gold centre at -480 + 100 + 5 = -375.
         tfmGold.localPosition = new Vector3(-UIData.ScreenWidth / 2f + iGoldWidth / 2f + 5,m_fHight,0);
-        tfmDiamond.localPosition = new Vector3(-UIData.ScreenWidth / 2f + iGoldWidth + 5 + LengthJian + iDiamondWidth / 2f,m_fHight,0);
+        tfmDiamond.localPosition = new Vector3(-UIData.ScreenWidth / 2f + iGoldWidth + 5 + fHalfGap + iDiamondWidth / 2f,m_fHight,0);
         tfmPower.localPosition = new Vector3(UIData.ScreenWidth / 2f - 5 - iPowerWidth / 2f, m_fHight, 0);
         tfm = null;
         tfmTemp = null;

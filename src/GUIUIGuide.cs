@@ -180,10 +180,10 @@ public class GUIUIGuide : MonoBehaviour
     {
         DestoryInstantiatObj();
         m_GuideLab.transform.localPosition += new Vector3(30, 0, 0);
-        HeroProperty heroProerpty = GameSetting.GetHeroProperty(GameSetting.s_arrHeroSelect);
+        HeroProperty heroProperty = GameSetting.GetHeroProperty(GameSetting.s_arrHeroSelect);
         // The upgrade is applied directly: magnet level +1 and a fixed 5000 coins. It does not go
         // through the normal purchase path, so no gold check happens here.
-        heroProerpty.MagnetLevel += 1;
+        heroProperty.MagnetLevel += 1;
         GameSetting.SaveHeroProperty();
         GUIRole guiRole = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_ROLE) as GUIRole;
         guiRole.UIGrideUpdateSkill();
@@ -426,12 +426,12 @@ public class GUIUIGuide : MonoBehaviour
     {
         // The overlay prefab is instantiated under this object. The finger's label is a child of
         // the finger, so moving the finger also moves the text.
-        GameObject UIGRIDEGUIDE = Instantiate(Resources.Load("UI/UI_UIGuide")) as GameObject;
-        UIGRIDEGUIDE.transform.parent = transform;
-        UIGRIDEGUIDE.transform.localPosition = Vector3.zero;
-        UIGRIDEGUIDE.transform.localScale = Vector3.one;
-        UIGRIDEGUIDE.name = "UI_UIGuide";
-        m_UIGuideBox = UIGRIDEGUIDE.transform;
+        GameObject guideBox = Instantiate(Resources.Load("UI/UI_UIGuide")) as GameObject;
+        guideBox.transform.parent = transform;
+        guideBox.transform.localPosition = Vector3.zero;
+        guideBox.transform.localScale = Vector3.one;
+        guideBox.name = "UI_UIGuide";
+        m_UIGuideBox = guideBox.transform;
         m_FingerSpr = m_UIGuideBox.FindChild("FingerSpr").GetComponent<UISprite>();
         m_GrayBgSpr = m_UIGuideBox.FindChild("GrayBgSpr").GetComponent<UISprite>();
         m_GuideLab = m_FingerSpr.transform.FindChild("Lab").GetComponent<UILabel>();

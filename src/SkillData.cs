@@ -256,9 +256,9 @@ public class SkillData : MonoBehaviour
     void SetLevel(int level)
     {
         int i = 0;
-        foreach (UISprite cons in m_arrStar)
+        foreach (UISprite star in m_arrStar)
         {
-            cons.spriteName = i < level ? "xingxing_1" : "xingxing_0";
+            star.spriteName = i < level ? "xingxing_1" : "xingxing_0";
             i++;
         }
     }
@@ -348,30 +348,30 @@ public class SkillData : MonoBehaviour
     /// </summary>
     public bool IsMaxLevel()
     {
-        bool flag = false;
+        bool bMax = false;
         switch (m_iSkillID)
         {
             case 101:
                 if (m_cHeroProperty.Shieldlevel >= m_cHeroTable.SkillMaxLevel[0])
-                    flag = true;
+                    bMax = true;
                 break;
             case 102:
                 if (m_cHeroProperty.MagnetLevel >= m_cHeroTable.SkillMaxLevel[1])
-                    flag = true;
+                    bMax = true;
                 break;
             case 103:
                 if (m_cHeroProperty.SprintLevel >= m_cHeroTable.SkillMaxLevel[2])
-                    flag = true;
+                    bMax = true;
                 break;
             case 104:
                 if (m_cHeroProperty.ScoreLevel >= m_cHeroTable.SkillMaxLevel[3])
-                    flag = true;
+                    bMax = true;
                 break;
             default:
                 Debug.LogError("Skill Id error.");
                 break;
         }
-        return flag;
+        return bMax;
     }
 
     /// <summary>

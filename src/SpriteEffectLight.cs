@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SpriteEffectLight : MonoBehaviour 
 {
-	private bool m_flag = true;
+	private bool m_bFadeOut = true;
 	
 	void Start () 
 	{
@@ -19,9 +19,9 @@ public class SpriteEffectLight : MonoBehaviour
 		TweenAlpha ta = NGUITools.AddMissingComponent<TweenAlpha>(gameObject);
 		// The fade direction flips on each call, and the finish callback calls this again, so the
 		// alpha keeps going 1 to 0 to 1.
-		m_flag = !m_flag;
-		ta.from = m_flag ? 1 : 0;
-		ta.to = m_flag ? 0 : 1;
+		m_bFadeOut = !m_bFadeOut;
+		ta.from = m_bFadeOut ? 1 : 0;
+		ta.to = m_bFadeOut ? 0 : 1;
 		ta.duration = 0.5f;
 		// The same tween is reused across calls, and AddOnFinished is called again on each one.
 		ta.AddOnFinished(delegate() 
