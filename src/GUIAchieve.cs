@@ -106,7 +106,7 @@ public class GUIAchieve : GUIBase
 
     /// <summary>
     /// Expects the list ordered by ID, with the three entries of each tier next to each other. The
-    /// counter i1 tracks the position within a tier, not the ID. A null list leaves the rows
+    /// counter iTierPos tracks the position within a tier, not the ID. A null list leaves the rows
     /// unchanged.
     /// </summary>
     public void UpdateList(List<AchieveTable> list)
@@ -120,10 +120,10 @@ public class GUIAchieve : GUIBase
 
         // This makes sure there is one row per full tier. For example, 24 entries need 8 rows.
         // Existing rows are reused and never removed.
-        int num = m_cList.childCount;
+        int iRowCount = m_cList.childCount;
         for (int i = 0; i < list.Count / 3; i++)
         {
-            if (i >= num)
+            if (i >= iRowCount)
             {
                 GameObject go = Object.Instantiate(m_cItem) as GameObject;
                 Transform tf = go.transform;
@@ -133,15 +133,15 @@ public class GUIAchieve : GUIBase
                 tf.localScale = Vector3.one;
             }
         }
-        num = m_cList.childCount;
+        iRowCount = m_cList.childCount;
 
-        bool flag = true;
-        int i1 = 1;
+        bool bNotShown = true;
+        int iTierPos = 1;
         foreach (var item in list)
         {
             AchieveItem ai;
             // Row index of the tier. ID 7 gives (9 / 3) - 1 = 2.
-            if (((item.ID + 2) / 3 - 1) < num)
+            if (((item.ID + 2) / 3 - 1) < iRowCount)
             {
                 m_cList.GetChild((item.ID + 2) / 3 - 1).gameObject.SetActive(true);
                 ai = m_cList.GetChild((item.ID + 2) / 3 - 1).GetComponent<AchieveItem>();
@@ -151,19 +151,20 @@ public class GUIAchieve : GUIBase
                 ai = new AchieveItem();
             }
             // Each tier feeds a different progress counter. Within a tier, the first unclaimed
-            // entry is shown and flag then blocks the rest. If all three are claimed, the third is
-            // shown as finished. For example, flags [0, 1, 1] show the second entry, and [0, 0, 0]
-            // show the third. After every third entry, flag and i1 reset for the next tier.
+            // entry is shown and clears bNotShown, which blocks the rest. If all three are claimed,
+            // the third is shown as finished. For example, flags [0, 1, 1] show the second entry,
+            // and [0, 0, 0] show the third. After every third entry, bNotShown and iTierPos reset
+            // for the next tier.
             switch (item.ID)
                 {
                     case 1:
                     case 2:
                     case 3:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iGameGetGold);
                                     newList.Add(ai);
@@ -171,17 +172,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iGameGetGold);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -189,11 +190,11 @@ public class GUIAchieve : GUIBase
                     case 4:
                     case 5:
                     case 6:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iUnlockHero);
                                     newList.Add(ai);
@@ -201,17 +202,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iUnlockHero);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -219,11 +220,11 @@ public class GUIAchieve : GUIBase
                     case 7:
                     case 8:
                     case 9:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iMaxScore);
                                     newList.Add(ai);
@@ -231,17 +232,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iMaxScore);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -249,11 +250,11 @@ public class GUIAchieve : GUIBase
                     case 10:
                     case 11:
                     case 12:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iDeathTimes);
                                     newList.Add(ai);
@@ -261,17 +262,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iDeathTimes);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -279,11 +280,11 @@ public class GUIAchieve : GUIBase
                     case 13:
                     case 14:
                     case 15:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iMagnetNumber);
                                     newList.Add(ai);
@@ -291,17 +292,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iMagnetNumber);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -309,11 +310,11 @@ public class GUIAchieve : GUIBase
                     case 16:
                     case 17:
                     case 18:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iGameGetShield);
                                     newList.Add(ai);
@@ -321,17 +322,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iGameGetShield);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -339,11 +340,11 @@ public class GUIAchieve : GUIBase
                     case 19:
                     case 20:
                     case 21:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iGameGetGreenMushroom);
                                     newList.Add(ai);
@@ -351,17 +352,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iGameGetGreenMushroom);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
@@ -369,11 +370,11 @@ public class GUIAchieve : GUIBase
                     case 22:
                     case 23:
                     case 24:
-                        if (flag)
+                        if (bNotShown)
                         {
                             if (GameSetting.s_dicAchieveGain[item.ID] == 0)
                             {
-                                if (i1 == 3)
+                                if (iTierPos == 3)
                                 {
                                     ai.SetData(item, GameSetting.s_iRandomGold);
                                     newList.Add(ai);
@@ -381,17 +382,17 @@ public class GUIAchieve : GUIBase
                             }
                             else
                             {
-                                flag = false;
+                                bNotShown = false;
                                 ai.SetData(item, GameSetting.s_iRandomGold);
                                 newList.Add(ai);
                             }
                         }
 
-                        i1++;
-                        if (i1 == 4)
+                        iTierPos++;
+                        if (iTierPos == 4)
                         {
-                            flag = true;
-                            i1 = 1;
+                            bNotShown = true;
+                            iTierPos = 1;
                         }
 
                         break;
