@@ -25,7 +25,7 @@ public class GUIGift : GUIBase
     /// <summary>
     /// This is the box's rest position. The sink step keeps z at 42 to match it.
     /// </summary>
-    Vector3 m_localposirion = new Vector3(0f, 0f, 42f);
+    Vector3 m_localPosition = new Vector3(0f, 0f, 42f);
 
     private Animation m_ani;
 
@@ -120,7 +120,7 @@ public class GUIGift : GUIBase
             m_cGiftBox = GameObject.Instantiate(pfbTemp) as GameObject;
             cTemp = m_cGiftBox.transform;
             cTemp.parent = GameObject.Find("3D").transform;
-            cTemp.localPosition = m_localposirion;
+            cTemp.localPosition = m_localPosition;
             cTemp.localRotation = Quaternion.Euler(new Vector3(-28, 27f, -16f));
             cTemp.localScale = new Vector3(1, 1, 1);
             m_ani = cTemp.GetComponent<Animation>();
@@ -262,7 +262,7 @@ public class GUIGift : GUIBase
             {
                 case Gift_State.normal:
                     // The box bobs ±2 units on a sine curve for one second after Show.
-                    m_cGiftBox.transform.localPosition = m_localposirion + new Vector3(0f, Mathf.Sin(Time.time - m_temp) * 2, 0f);
+                    m_cGiftBox.transform.localPosition = m_localPosition + new Vector3(0f, Mathf.Sin(Time.time - m_temp) * 2, 0f);
                     if (Time.time - m_temp > 1.0f)
                     {
                         m_eState++;

@@ -513,12 +513,12 @@ public class GUIRole : GUIBase
     /// false.
     /// </summary>
     bool IsShowSkillBtn(){
-        bool flag = false;
+        bool bShow = false;
         foreach (SkillData sd in m_lstSkillData) {
             if (!sd.IsMaxLevel ())
-                flag = true;
+                bShow = true;
         }
-        return flag;
+        return bShow;
     }
 
     //购买技能
