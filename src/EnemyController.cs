@@ -53,10 +53,10 @@ public class EnemyController : MonoBehaviour
 	{
 		tPlayer = GameObject.Find ("Player").transform;
 		tEnemy = transform;
-		hInGameScript = (InGameScript)GameObject.Find ("Player").GetComponent (typeof(InGameScript)) as InGameScript;
-		hControllerScript = (ControllerScript) GameObject.Find ("Player").GetComponent (typeof(ControllerScript)) as ControllerScript;
-		hSoundManager = (SoundManager) GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
-		aEnemyMecAnim = (Animator)((transform.FindChild ("longgui")).gameObject.GetComponent (typeof(Animator))) as Animator;
+		hInGameScript = GameObject.Find ("Player").GetComponent (typeof(InGameScript)) as InGameScript;
+		hControllerScript = GameObject.Find ("Player").GetComponent (typeof(ControllerScript)) as ControllerScript;
+		hSoundManager = GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
+		aEnemyMecAnim = (transform.FindChild ("longgui")).gameObject.GetComponent (typeof(Animator)) as Animator;
 		isBossModle = false;
 		bossLeave = false;
 	}

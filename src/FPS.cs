@@ -20,7 +20,7 @@ public class FPS : MonoBehaviour
 
 	public void Start ()
 	{
-		this.lastInterval = (double)Time.realtimeSinceStartup;
+		this.lastInterval = Time.realtimeSinceStartup;
 		this.frames = 0;
 	}
 
@@ -38,10 +38,10 @@ public class FPS : MonoBehaviour
 	{
 		this.frames++;
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		if ((double)realtimeSinceStartup > this.lastInterval + (double)this.updateInterval) {
-			this.fps = (float)((double)this.frames / ((double)realtimeSinceStartup - this.lastInterval));
+		if (realtimeSinceStartup > this.lastInterval + this.updateInterval) {
+			this.fps = (float)(this.frames / (realtimeSinceStartup - this.lastInterval));
 			this.frames = 0;
-			this.lastInterval = (double)realtimeSinceStartup;
+			this.lastInterval = realtimeSinceStartup;
 		}
 	}
 }

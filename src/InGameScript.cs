@@ -48,9 +48,9 @@ public class InGameScript : MonoBehaviour
 	{
 		Application.targetFrameRate = 50;
 		RenderSettings.fog = true;
-		hSoundManager = (SoundManager)GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
-		hControllerScript = (ControllerScript)GetComponent (typeof(ControllerScript)) as ControllerScript;
-		hPowerupsMainController = (PowerupsMainController)GetComponent (typeof(PowerupsMainController)) as PowerupsMainController;
+		hSoundManager = GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
+		hControllerScript = GetComponent (typeof(ControllerScript)) as ControllerScript;
+		hPowerupsMainController = GetComponent (typeof(PowerupsMainController)) as PowerupsMainController;
 		CurrentEnergy = 100;
 		iPauseStatus = 0;
 		iMenuStatus = 1;

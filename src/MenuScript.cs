@@ -20,9 +20,9 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        this.HUDCamera = (Camera)GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
-        this.hControllerScript = (ControllerScript)this.gameObject.GetComponent(typeof(ControllerScript)) as ControllerScript;
-        this.hInGameScript = (InGameScript)this.gameObject.GetComponent(typeof(InGameScript)) as InGameScript;
+        this.HUDCamera = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
+        this.hControllerScript = this.gameObject.GetComponent(typeof(ControllerScript)) as ControllerScript;
+        this.hInGameScript = this.gameObject.GetComponent(typeof(InGameScript)) as InGameScript;
     }
     
     public void FixedUpdate()
@@ -40,7 +40,7 @@ public class MenuScript : MonoBehaviour
             this.iResumeGameStartTime = Time.time;
             this.iResumeGameState = 2;
         }
-        else if (this.iResumeGameState == 2 && (double)(Time.time - (float)this.iResumeGameStartTime) >= 3)
+        else if (this.iResumeGameState == 2 && Time.time - this.iResumeGameStartTime >= 3)
         {
             this.hInGameScript.processClicksPauseMenu(PauseMenuEvents.Resume);
             this.iResumeGameStartTime = 0;

@@ -20,12 +20,12 @@ public class PlayerFrontColliderScript : MonoBehaviour
 	
 	public void Start ()
 	{
-		soundManager = (SoundManager) GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
+		soundManager = GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
 		hPlayer = GameObject.Find ("Player").gameObject;
 		hMainApp = GameObject.Find ("UI Root").gameObject;
-		hInGameScript = (InGameScript) hPlayer.GetComponent (typeof(InGameScript)) as InGameScript;
-		hCamerControl = (CameraController) GameObject.Find ("Main Camera").GetComponent (typeof(CameraController)) as CameraController;
-		hBoxCollider = (BoxCollider)GetComponent (typeof(BoxCollider)) as BoxCollider;
+		hInGameScript = hPlayer.GetComponent (typeof(InGameScript)) as InGameScript;
+		hCamerControl = GameObject.Find ("Main Camera").GetComponent (typeof(CameraController)) as CameraController;
+		hBoxCollider = GetComponent (typeof(BoxCollider)) as BoxCollider;
 	}
 	
 	public void PlayCoinSound ()
@@ -79,7 +79,7 @@ public class PlayerFrontColliderScript : MonoBehaviour
 			// The Parmar obstacle keeps its collider and gets no NpcMoveController; its child
 			// animation is switched and reset by ResetAnim after 3 seconds.
 			if (collision.transform.name.Equals ("Parmar")) {		
-				anim = (Animation)collision.transform.parent.FindChild ("C_shirenhua").gameObject.GetComponent (typeof(Animation)) as Animation;
+				anim = collision.transform.parent.FindChild ("C_shirenhua").gameObject.GetComponent (typeof(Animation)) as Animation;
 				anim.Play ("daiji ");
 				Invoke ("ResetAnim", 3f);
 				hInGameScript.hControllerScript.PlayerStartMove (false);

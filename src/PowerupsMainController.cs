@@ -17,9 +17,9 @@ public class PowerupsMainController : MonoBehaviour
 
 	public void Start ()
 	{
-		hControllerScript = (ControllerScript)GetComponent (typeof(ControllerScript)) as ControllerScript;
-		hSoundManager = (SoundManager)GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
-		hPlayerFrontColliderScript = (PlayerFrontColliderScript)GameObject.Find ("PlayerFrontCollider").GetComponent (typeof(PlayerFrontColliderScript)) as PlayerFrontColliderScript;
+		hControllerScript = GetComponent (typeof(ControllerScript)) as ControllerScript;
+		hSoundManager = GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
+		hPlayerFrontColliderScript = GameObject.Find ("PlayerFrontCollider").GetComponent (typeof(PlayerFrontColliderScript)) as PlayerFrontColliderScript;
 		iCurrencyUnits = 0;
 	}
 	
