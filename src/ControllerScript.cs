@@ -202,7 +202,7 @@ public class ControllerScript : MonoBehaviour
 		playerType = cactorType[0];
 		string localPath = "ACTOR/" + cactorType[0] + "_" + cactorType[1] + "_1";
 		aPlayerMecAnimObj = Instantiate(Resources.Load(localPath)) as GameObject;
-		aPlayerMecAnimObj.transform.parent = transform.Find("PlayerRotation/PlayerMesh").transform;
+		aPlayerMecAnimObj.transform.parent = transform.Find("PlayerRotation/PlayerMesh");
 		aPlayerMecAnimObj.transform.localScale = Vector3.one;
 		aPlayerMecAnimObj.transform.name = "Prisoner(MecAnim)";
 		aPlayerMecAnimObj.transform.localPosition = new Vector3(0, 0, 0);

@@ -275,7 +275,7 @@ public class InGameScript : MonoBehaviour
 			// On return to the foreground during active play, the pause menu is shown before play
 			// continues.
 			if (!bGamePaused && !pause) {   
-				GameObject.Find ("UI Root").gameObject.SendMessage ("ShowPauseMenu", SendMessageOptions.DontRequireReceiver);
+				GameObject.Find ("UI Root").SendMessage ("ShowPauseMenu", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

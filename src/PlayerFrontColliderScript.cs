@@ -21,8 +21,8 @@ public class PlayerFrontColliderScript : MonoBehaviour
 	public void Start ()
 	{
 		soundManager = GameObject.Find ("SoundManager").GetComponent (typeof(SoundManager)) as SoundManager;
-		hPlayer = GameObject.Find ("Player").gameObject;
-		hMainApp = GameObject.Find ("UI Root").gameObject;
+		hPlayer = GameObject.Find ("Player");
+		hMainApp = GameObject.Find ("UI Root");
 		hInGameScript = hPlayer.GetComponent (typeof(InGameScript)) as InGameScript;
 		hCamerControl = GameObject.Find ("Main Camera").GetComponent (typeof(CameraController)) as CameraController;
 		hBoxCollider = GetComponent (typeof(BoxCollider)) as BoxCollider;
@@ -67,7 +67,7 @@ public class PlayerFrontColliderScript : MonoBehaviour
 		} else if (collision.transform.tag.Equals ("out")) {
 			hInGameScript.InGameJumpIntoNextType (2);
 		} else if (collision.transform.tag.Equals ("Gift")) {
-			collision.transform.parent.transform.localPosition = new Vector3 (0, 200, 0);
+			collision.transform.parent.localPosition = new Vector3 (0, 200, 0);
 			hPlayer.SendMessage ("AddGiftItem", SendMessageOptions.DontRequireReceiver);
 		} else if (collision.transform.tag.Equals ("CiTie")) {	
 			collision.transform.parent.gameObject.SetActive (false);
@@ -98,7 +98,7 @@ public class PlayerFrontColliderScript : MonoBehaviour
 			hInGameScript.collidedWithObstacle ();
 		} else {
 			if (!collision.transform.name.Equals ("ColliderTT")) {
-				hPlayer.SendMessage ("BiggerCollison", collision.transform.parent.transform, SendMessageOptions.DontRequireReceiver);
+				hPlayer.SendMessage ("BiggerCollison", collision.transform.parent, SendMessageOptions.DontRequireReceiver);
 			} else {
 				collision.collider.enabled = false;
 				hPlayer.SendMessage ("InvinceCollisonTT", SendMessageOptions.DontRequireReceiver);
