@@ -237,9 +237,8 @@ public class ControllerScript : MonoBehaviour
 		{
 			// Stands the player 0.6 above the contact height. In Start this runs before any ground
 			// is found, so y becomes 0.6.
-			float tempY = fContactPointY + 0.6f;
 			Vector3 tempAnimPos = tPlayer.position;
-			tempAnimPos.y = tempY;
+			tempAnimPos.y = fContactPointY + 0.6f;
 			tPlayer.position = tempAnimPos;
 		}
 	}
@@ -303,9 +302,7 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool tempFlag = true;
-		ControllerScript me = this;
-		if (hInGameScript.isGamePaused() == tempFlag)
+		if (hInGameScript.isGamePaused())
 		{
 			return;
 		}
@@ -321,9 +318,9 @@ public class ControllerScript : MonoBehaviour
 		}
 		if (bLaunchGameStartMove)
 		{
-			me.setForwardSpeed();
+			setForwardSpeed();
 			SetTransform();
-			me.setShadow();
+			setShadow();
 		}
 		if (!bInAir)
 		{
@@ -333,7 +330,7 @@ public class ControllerScript : MonoBehaviour
 				JumpAnimationFirstTime = true;
 			}
 		}
-		else if (JumpAnimationFirstTime && bInJump == tempFlag)
+		else if (JumpAnimationFirstTime && bInJump)
 		{
 			JumpAnimationFirstTime = false;
 			bInDuck = false;
@@ -343,7 +340,7 @@ public class ControllerScript : MonoBehaviour
 		}
 		// Taken last in Update, so the jump's height change first applies in the next frame's
 		// SetTransform. Height starts from the current position.
-		if (bJumpFlag == tempFlag)
+		if (bJumpFlag)
 		{
 			bJumpFlag = false;
 			bExecuteLand = true;
@@ -380,13 +377,11 @@ public class ControllerScript : MonoBehaviour
 	private void setShadow()
 	{
 		tBlobShadowPlane.up = v3GroundNormal;
-		float tempY = fContactPointY + 0.7f;
 		Vector3 tempShawdPos = tBlobShadowPlane.position;
-		tempShawdPos.y = tempY;
+		tempShawdPos.y = fContactPointY + 0.7f;
 		tBlobShadowPlane.position = tempShawdPos;
-		float tempRotate = tPlayerRotation.localEulerAngles.y;
 		Vector3 tempEulerAngles = tBlobShadowPlane.localEulerAngles;
-		tempEulerAngles.y = tempRotate;
+		tempEulerAngles.y = tPlayerRotation.localEulerAngles.y;
 		tBlobShadowPlane.localEulerAngles = tempEulerAngles;
 		// The front collider sits 7 above the player and turns with the shadow.
 		tFrontCollider.position = (tPlayer.position + new Vector3(0, 7, 0));
@@ -448,20 +443,18 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void SetTransform()
 	{
-		ControllerScript me = this;
 		int tempStrafePosition = iLanePosition;
 		fCurrentDistanceOnPath += fCurrentForwardSpeed;
 		fCurrentDistance = (fCurrentDistanceOnPath + fScoreDistanceOnPath);
 		// Mileage is total distance divided by 12.
 		fCurrentMileage = (fCurrentDistance / 12);
-		me.PosAngleofVector();
-		Vector3 newPosition = me.calculateHorizontalPosition(tempStrafePosition);
+		PosAngleofVector();
+		Vector3 newPosition = calculateHorizontalPosition(tempStrafePosition);
 		// The ray starts 130 above the lane point and reaches 230 down, so ground from 130 above
 		// to 100 below is found. Only layer 9 hits set the contact height.
 		hitArr = Physics.RaycastAll((newPosition + new Vector3(5, 130, 0)), new Vector3(0, (-(100)), 0), 230);
-		int hitAearLenth = hitArr.Length;
 		tempY = 0;
-		for (int i = 0; i < hitAearLenth; i++)
+		for (int i = 0; i < hitArr.Length; i++)
 		{
 			// hitInfo keeps the last element of hitArr; setShadow reads the normal of the highest
 			// ground hit. If there is no ground hit, it keeps the previous frame's normal.
@@ -503,9 +496,8 @@ public class ControllerScript : MonoBehaviour
 		}
 		if (!bInAir && !bDiveFlag)
 		{
-			float tempY_1 = fContactPointY + 0.6f;
 			Vector3 tempAnimPos = tPlayer.position;
-			tempAnimPos.y = tempY_1;
+			tempAnimPos.y = fContactPointY + 0.6f;
 			tPlayer.position = tempAnimPos;
 		}
 		else if (bDiveFlag)
@@ -513,34 +505,29 @@ public class ControllerScript : MonoBehaviour
 			// The dive starts from where the player is: in the air that is the jump height, on the
 			// ground the ground under the player, not the height the last jump left behind.
 			fCurrentHeight = tPlayer.position.y;
-			me.setCurrentDiveHeight();
-			float tempY_4 = fCurrentHeight;
+			setCurrentDiveHeight();
 			Vector3 tempAnimPos_5 = tPlayer.position;
-			tempAnimPos_5.y = tempY_4;
+			tempAnimPos_5.y = fCurrentHeight;
 			tPlayer.position = tempAnimPos_5;
 		}
 		else
 		{
-			me.setCurrentJumpHeight();
-			float tempY_7 = fCurrentHeight;
+			setCurrentJumpHeight();
 			Vector3 tempAnimPos_8 = tPlayer.position;
-			tempAnimPos_8.y = tempY_7;
+			tempAnimPos_8.y = fCurrentHeight;
 			tPlayer.position = tempAnimPos_8;
 		}
-		float tempX = newPosition.x;
 		Vector3 tempAnimPos_10 = tPlayer.position;
-		tempAnimPos_10.x = tempX;
+		tempAnimPos_10.x = newPosition.x;
 		tPlayer.position = tempAnimPos_10;
-		float tempZ = newPosition.z;
 		Vector3 tempAnimPos_11 = tPlayer.position;
-		tempAnimPos_11.z = tempZ;
+		tempAnimPos_11.z = newPosition.z;
 		tPlayer.position = tempAnimPos_11;
 	}
 	
 	private void setCurrentJumpHeight()
 	{
-		ControllerScript me = this;
-		fCurrentUpwardVelocity -= Time.fixedDeltaTime * me.getAccleration();
+		fCurrentUpwardVelocity -= Time.fixedDeltaTime * getAccleration();
 		fCurrentUpwardVelocity = Mathf.Clamp(fCurrentUpwardVelocity, -fJumpPush, fJumpPush);
 		// With fixedDeltaTime = 0.02 the velocity drops by 10 per frame from 185. The jump peaks
 		// after about 18 frames at roughly 185² / (2 * 500) / 1.4 ≈ 24 units above the take-off
@@ -620,10 +607,9 @@ public class ControllerScript : MonoBehaviour
 	
 	private Vector3 calculateHorizontalPosition(int iStrafeDirection)
 	{
-		ControllerScript me = this;
 		// Perpendicular to the path direction, in the x/z plane. If the two path samples coincide,
 		// CurrentDirection is zero, Normalize leaves it zero, and the lane offset drops out.
-		Vector2 samplePosition = me.rotateAlongZAxis(new Vector2(CurrentDirection.x, CurrentDirection.z), 90);
+		Vector2 samplePosition = rotateAlongZAxis(new Vector2(CurrentDirection.x, CurrentDirection.z), 90);
 		samplePosition.Normalize();
 		// Any change of target lane, including a swipe back mid-move, restarts the ramp at -0.2.
 		if (beforeChangeLine != iStrafeDirection)
@@ -640,7 +626,7 @@ public class ControllerScript : MonoBehaviour
 				{
 					fCurrentStrafePosition = -1.6f;
 					iChangeFrameCount = -0.2f;
-					me.switchStrafeToSprint();
+					switchStrafeToSprint();
 				}
 			}
 		}
@@ -654,7 +640,7 @@ public class ControllerScript : MonoBehaviour
 				{
 					fCurrentStrafePosition = 1.6f;
 					iChangeFrameCount = -0.2f;
-					me.switchStrafeToSprint();
+					switchStrafeToSprint();
 				}
 			}
 		}
@@ -668,7 +654,7 @@ public class ControllerScript : MonoBehaviour
 				{
 					fCurrentStrafePosition = 0;
 					iChangeFrameCount = -0.2f;
-					me.switchStrafeToSprint();
+					switchStrafeToSprint();
 				}
 			}
 			else if (fCurrentStrafePosition > 0)
@@ -679,7 +665,7 @@ public class ControllerScript : MonoBehaviour
 				{
 					fCurrentStrafePosition = 0;
 					iChangeFrameCount = -0.2f;
-					me.switchStrafeToSprint();
+					switchStrafeToSprint();
 				}
 			}
 		}
@@ -772,7 +758,6 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void SwipControl(SwipeDirection direction)
 	{
-		bool tempFlag = true;
 		// Tutorial mode accepts only the swipe that matches the current step and reports the step
 		// number through GetSwipeControl. Clearing isNewPlayer means each step takes one swipe.
 		// Pause and energy checks and the task counters are skipped here.
@@ -835,7 +820,7 @@ public class ControllerScript : MonoBehaviour
 		}
 		else
 		{
-			if (hInGameScript.isGamePaused() == tempFlag || hInGameScript.isEnergyZero())
+			if (hInGameScript.isGamePaused() || hInGameScript.isEnergyZero())
 			{
 				return;
 			}
@@ -908,18 +893,15 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void SwipeMovementControl()
 	{
-		bool tempBool = true;
 		// Ends a duck when the animator leaves Slide for Run, or when DuckAnim was cleared while
 		// still ducking. While diving, the animator flags are left alone.
-		if (aPlayerMecAnim.GetAnimatorTransitionInfo(0).nameHash == Animator.StringToHash("Base.Slide -> Base.Run") || (!isPlayingDuck() && bInDuck == tempBool))
+		if (aPlayerMecAnim.GetAnimatorTransitionInfo(0).nameHash == Animator.StringToHash("Base.Slide -> Base.Run") || (!isPlayingDuck() && bInDuck))
 		{
-			int tempRotateZ = 0;
 			Vector3 tempEulers = tPlayerRotation.localEulerAngles;
-			tempEulers.z = tempRotateZ;
+			tempEulers.z = 0;
 			tPlayerRotation.localEulerAngles = tempEulers;
-			int tempShadowPosX = 0;
 			Vector3 tempTranslatePosition = tBlobShadowPlane.localPosition;
-			tempTranslatePosition.x = tempShadowPosX;
+			tempTranslatePosition.x = 0;
 			tBlobShadowPlane.localPosition = tempTranslatePosition;
 			bInDuck = false;
 			tFrontCollider.localScale = v3BNCDefaultScale;

@@ -211,8 +211,7 @@ public class EnemyController : MonoBehaviour
 		}
 		
 		// Lerp at 0.25 toward x+1000 places the boss 250 units ahead of the player on X.
-		float tempY = Mathf.Lerp (tPlayer.localPosition.x, tPlayer.localPosition.x + 1000, 0.25f);
-		tEnemy.localPosition = new Vector3 (tempY, tEnemy.localPosition.y, tEnemy.localPosition.z);
+		tEnemy.localPosition = new Vector3 (Mathf.Lerp (tPlayer.localPosition.x, tPlayer.localPosition.x + 1000, 0.25f), tEnemy.localPosition.y, tEnemy.localPosition.z);
 		
 		
 	}

@@ -139,8 +139,7 @@ public class InGameScript : MonoBehaviour
 		// Score grows by the whole-unit distance covered in the previous window of at least 0.1 s;
 		// fractions are dropped each window, so 3.9 units adds 3.
 		if (fCurrentTime - fPreviousTime >= 0.1f) {
-			float iCurrentFrameScore = fCurrentDistance - fPreviousDistance;
-			incrementLevelScore ((int)iCurrentFrameScore);
+			incrementLevelScore ((int)(fCurrentDistance - fPreviousDistance));
 			fPreviousDistance = fCurrentDistance;
 			fCurrentDistance = hControllerScript.getCurrentMileage ();
 			fPreviousTime = fCurrentTime;
