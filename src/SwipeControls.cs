@@ -92,8 +92,7 @@ public class SwipeControls : MonoBehaviour {
 		// Make sure it was a legit swipe, not a tap
 		if( (currentSwipe.endTime-currentSwipe.startTime) < swipe.timeMin){
 			ss1 = " <timeMin";
-			// 0 is SwipeDirection.Null.
-			return (0);
+			return SwipeDirection.Null;
 		}
 		
 		// Equal z keeps the distance two-dimensional.
