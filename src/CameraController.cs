@@ -5,14 +5,14 @@ using UnityEngine;
 public class CameraController : MonoBehaviour {
         Transform tPlayer;
         Transform tCamera;
-        ControllerScript tcontrollerS;
+        ControllerScript hControllerScript;
 
         bool isHighTag;
         float fnormalHigh;
         float curNormalHigh;
         float fChangSpeed;
         float fDropDonwSpeed;
-        int fIsHighDownTime; 
+        int iHighDownCount; 
 
         public bool playerDead;
 
@@ -20,12 +20,12 @@ public class CameraController : MonoBehaviour {
         public void Start () {
             tCamera = Camera.main.transform;
             tPlayer = GameObject.Find("Player").transform;
-            tcontrollerS = tPlayer.GetComponent(typeof(ControllerScript)) as ControllerScript;
+            hControllerScript = tPlayer.GetComponent(typeof(ControllerScript)) as ControllerScript;
             isHighTag = false;
             curNormalHigh = 0;
             fChangSpeed = 45; 
             fDropDonwSpeed = 20;
-            fIsHighDownTime = 0;
+            iHighDownCount = 0;
         }
 	
         // Update is called once per frame
@@ -37,31 +37,31 @@ public class CameraController : MonoBehaviour {
                 // Entering high mode resets the target to 24 and restarts the climb from zero, so
                 // the camera always rises from its base height rather than from wherever it had
                 // sunk to.
-                if( (tcontrollerS.tempY >= 0.6f) && (!isHighTag))
+                if( (hControllerScript.tempY >= 0.6f) && (!isHighTag))
                 {
                     isHighTag = true;
                     fnormalHigh = 24;
                     curNormalHigh = 0;
-                    fIsHighDownTime = 0;
+                    iHighDownCount = 0;
                 }
                 else if (isHighTag)
                 {
-                    if (tcontrollerS.tempY < 0.6f)
+                    if (hControllerScript.tempY < 0.6f)
                     {
                         // Sinking back needs the counter to reach 3 and the player to be grounded;
                         // the counter only grows while the player is below 0.6, so three low
                         // frames are needed before leaving high mode.
-                        if((fIsHighDownTime >= 3) && (!tcontrollerS.isInAir()))
+                        if((iHighDownCount >= 3) && (!hControllerScript.isInAir()))
                         {
       
                             isHighTag = false;
                             // The new target is the player's current tempY, so the camera descends
                             // at 20 units per second until it is no higher than that.
-                            fnormalHigh = tcontrollerS.tempY;
+                            fnormalHigh = hControllerScript.tempY;
                         }
                         else
                         {
-                            fIsHighDownTime += 1;
+                            iHighDownCount += 1;
                         }
                     }
 
