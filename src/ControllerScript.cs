@@ -54,7 +54,7 @@ public class ControllerScript : MonoBehaviour
 	private float fJumpPush;
 	private float fCurrentDistanceOnPath;
 	private float fScoreDistanceOnPath;
-	private GameObject fMainApp;
+	private GameObject hMainApp;
 	private bool bIsShowHarderTips;
 	public GameObject mIsShowHarderObj;
 	private int iTaskDiveTimes;
@@ -68,7 +68,7 @@ public class ControllerScript : MonoBehaviour
 	private RaycastHit[] hitArr;
 	private float fCurrentStrafePosition;
 	private float fSpeedMultiplier;
-	private float iChangeFrameCount;
+	private float fChangeLineCount;
 	private int beforeChangeLine;
 	private float changLineTime;
 	
@@ -82,7 +82,7 @@ public class ControllerScript : MonoBehaviour
 		fEndingWalkSpeed = 280;
 		fJumpPush = 185;
 		playerType = 1;
-		iChangeFrameCount = -0.25f;
+		fChangeLineCount = -0.25f;
 		changLineTime = 0.2f;
 	}
 	
@@ -98,7 +98,7 @@ public class ControllerScript : MonoBehaviour
 		hInGameScript = GetComponent(typeof(InGameScript)) as InGameScript;
 		hEnemyController = GameObject.Find("Enemy").GetComponent(typeof(EnemyController)) as EnemyController;
 		hMapPrefabsData = GameObject.Find("MapContian").GetComponent(typeof(MapPrefabsData)) as MapPrefabsData;
-		fMainApp = GameObject.Find("UI Root");
+		hMainApp = GameObject.Find("UI Root");
 		hCameraController = Camera.main.gameObject.GetComponent(typeof(CameraController)) as CameraController;
 		swipeLogic = transform.GetComponent(typeof(SwipeControls)) as SwipeControls;
 		tPlayer = transform;
@@ -406,7 +406,7 @@ public class ControllerScript : MonoBehaviour
 		fScoreDistanceOnPath += fCurrentDistanceOnPath;
 		fCurrentDistanceOnPath = 0;
 		hInGameScript.pauseGame();
-		fMainApp.SendMessage("ShireBackToNormal", SendMessageOptions.DontRequireReceiver);
+		hMainApp.SendMessage("ShireBackToNormal", SendMessageOptions.DontRequireReceiver);
 		// Type 1 shows effect 0 and type 3 shows effect 1; any other type hides both. sruondEff
 		// needs at least two entries.
 		if (modleType == 1)
@@ -614,7 +614,7 @@ public class ControllerScript : MonoBehaviour
 		// Any change of target lane, including a swipe back mid-move, restarts the ramp at -0.2.
 		if (beforeChangeLine != iStrafeDirection)
 		{
-			iChangeFrameCount = -0.2f;
+			fChangeLineCount = -0.2f;
 		}
 		if (iStrafeDirection == -1)
 		{
@@ -625,7 +625,7 @@ public class ControllerScript : MonoBehaviour
 				if (fCurrentStrafePosition <= -1.6f)
 				{
 					fCurrentStrafePosition = -1.6f;
-					iChangeFrameCount = -0.2f;
+					fChangeLineCount = -0.2f;
 					switchStrafeToSprint();
 				}
 			}
@@ -639,7 +639,7 @@ public class ControllerScript : MonoBehaviour
 				if (fCurrentStrafePosition >= 1.6f)
 				{
 					fCurrentStrafePosition = 1.6f;
-					iChangeFrameCount = -0.2f;
+					fChangeLineCount = -0.2f;
 					switchStrafeToSprint();
 				}
 			}
@@ -653,7 +653,7 @@ public class ControllerScript : MonoBehaviour
 				if (fCurrentStrafePosition >= 0)
 				{
 					fCurrentStrafePosition = 0;
-					iChangeFrameCount = -0.2f;
+					fChangeLineCount = -0.2f;
 					switchStrafeToSprint();
 				}
 			}
@@ -664,7 +664,7 @@ public class ControllerScript : MonoBehaviour
 				if (fCurrentStrafePosition <= 0)
 				{
 					fCurrentStrafePosition = 0;
-					iChangeFrameCount = -0.2f;
+					fChangeLineCount = -0.2f;
 					switchStrafeToSprint();
 				}
 			}
@@ -680,15 +680,15 @@ public class ControllerScript : MonoBehaviour
 	
 	public virtual void ControlChangeLineSpeed()
 	{
-		if (iChangeFrameCount < changLineTime)
+		if (fChangeLineCount < changLineTime)
 		{
-			iChangeFrameCount += Time.fixedDeltaTime * 2;
+			fChangeLineCount += Time.fixedDeltaTime * 2;
 			// Ramp for the lane-change step: the counter runs from -0.2 up to changLineTime (0.2)
 			// in steps of 2 * fixedDeltaTime, and then the last step size is kept. At count 0 the
 			// step is sqrt(15) / 3 * 0.15 ≈ 0.194, and at ±0.2 it is sqrt(11) / 3 * 0.15 ≈ 0.166,
 			// so the move is fastest mid-way. The root stays real while |count| < sqrt(0.15) ≈
 			// 0.39.
-			fSpeedMultiplier = Mathf.Sqrt(15 - Mathf.Pow(iChangeFrameCount, 2.0f) * 100) / 3 * 0.15f;
+			fSpeedMultiplier = Mathf.Sqrt(15 - Mathf.Pow(fChangeLineCount, 2.0f) * 100) / 3 * 0.15f;
 		}
 	}
 	
