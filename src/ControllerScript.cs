@@ -155,11 +155,11 @@ public class ControllerScript : MonoBehaviour
 		newPlayGridType++;
 	}
 	
-	public virtual void DisNewPlayerControll(bool isNewP)
+	public virtual void DisNewPlayerControll(bool enableControls)
 	{
-		bControlsEnabled = isNewP;
-		isNewPlayer = !isNewP;
-		if (!isNewP)
+		bControlsEnabled = enableControls;
+		isNewPlayer = !enableControls;
+		if (!enableControls)
 		{
 			newPlayGridType = 1;
 		}
@@ -353,13 +353,13 @@ public class ControllerScript : MonoBehaviour
 		}
 	}
 	
-	public virtual void ControllRunSpeed(float curSpeed)
+	public virtual void ControllRunSpeed(float speedStep)
 	{
 		// Adds only while below 280, so one step can go past it. The starting speed follows, so a
 		// sprint ends at the raised speed.
 		if (fCurrentWalkSpeed < fEndingWalkSpeed)
 		{
-			fCurrentWalkSpeed += curSpeed;
+			fCurrentWalkSpeed += speedStep;
 			fStartingWalkSpeed = fCurrentWalkSpeed;
 		}
 	}
@@ -506,23 +506,23 @@ public class ControllerScript : MonoBehaviour
 			// ground the ground under the player, not the height the last jump left behind.
 			fCurrentHeight = tPlayer.position.y;
 			setCurrentDiveHeight();
-			Vector3 tempAnimPos_5 = tPlayer.position;
-			tempAnimPos_5.y = fCurrentHeight;
-			tPlayer.position = tempAnimPos_5;
+			Vector3 tempAnimPos = tPlayer.position;
+			tempAnimPos.y = fCurrentHeight;
+			tPlayer.position = tempAnimPos;
 		}
 		else
 		{
 			setCurrentJumpHeight();
-			Vector3 tempAnimPos_8 = tPlayer.position;
-			tempAnimPos_8.y = fCurrentHeight;
-			tPlayer.position = tempAnimPos_8;
+			Vector3 tempAnimPos = tPlayer.position;
+			tempAnimPos.y = fCurrentHeight;
+			tPlayer.position = tempAnimPos;
 		}
-		Vector3 tempAnimPos_10 = tPlayer.position;
-		tempAnimPos_10.x = newPosition.x;
-		tPlayer.position = tempAnimPos_10;
-		Vector3 tempAnimPos_11 = tPlayer.position;
-		tempAnimPos_11.z = newPosition.z;
-		tPlayer.position = tempAnimPos_11;
+		Vector3 tempAnimPosX = tPlayer.position;
+		tempAnimPosX.x = newPosition.x;
+		tPlayer.position = tempAnimPosX;
+		Vector3 tempAnimPosZ = tPlayer.position;
+		tempAnimPosZ.z = newPosition.z;
+		tPlayer.position = tempAnimPosZ;
 	}
 	
 	private void setCurrentJumpHeight()
@@ -609,8 +609,8 @@ public class ControllerScript : MonoBehaviour
 	{
 		// Perpendicular to the path direction, in the x/z plane. If the two path samples coincide,
 		// CurrentDirection is zero, Normalize leaves it zero, and the lane offset drops out.
-		Vector2 samplePosition = rotateAlongZAxis(new Vector2(CurrentDirection.x, CurrentDirection.z), 90);
-		samplePosition.Normalize();
+		Vector2 sideDirection = rotateAlongZAxis(new Vector2(CurrentDirection.x, CurrentDirection.z), 90);
+		sideDirection.Normalize();
 		// Any change of target lane, including a swipe back mid-move, restarts the ramp at -0.2.
 		if (beforeChangeLine != iStrafeDirection)
 		{
@@ -674,7 +674,7 @@ public class ControllerScript : MonoBehaviour
 		// goes against the rotated direction.
 		fHorizontalDistance = -(fCurrentStrafePosition) * 25;
 		fHorizontalDistance = Mathf.Clamp(fHorizontalDistance, -40, 40);
-		Vector2 vectorFromWPtoPlayer = (samplePosition * fHorizontalDistance) + new Vector2(CurPointVector3.x, CurPointVector3.z);
+		Vector2 vectorFromWPtoPlayer = (sideDirection * fHorizontalDistance) + new Vector2(CurPointVector3.x, CurPointVector3.z);
 		return new Vector3(vectorFromWPtoPlayer.x, tPlayerRotation.position.y, vectorFromWPtoPlayer.y);
 	}
 	
@@ -710,10 +710,10 @@ public class ControllerScript : MonoBehaviour
 		}
 	}
 	
-	public virtual bool ControlTrunLeftDead(int turnLeft)
+	public virtual bool ControlTrunLeftDead(int turnDirection)
 	{
 		Vector3 tempTurnPos = ((this.transform.position));
-		if (turnLeft == -1)
+		if (turnDirection == -1)
 		{
 			// The probe is shifted 35 along world z, not along the path direction: left (-1) goes
 			// to +z.
@@ -729,7 +729,7 @@ public class ControllerScript : MonoBehaviour
 		Physics.Linecast((tempTurnPos + new Vector3(0, 130, 0)), (tempTurnPos + new Vector3(0, (-(100)), 0)), out hitInfoTemp, 512);
 		if ((hitInfoTemp.point.y - (this.transform.position.y)) >= 8)
 		{
-			gameObject.SendMessage("CollderWallShakeCamera", turnLeft, SendMessageOptions.DontRequireReceiver);
+			gameObject.SendMessage("CollderWallShakeCamera", turnDirection, SendMessageOptions.DontRequireReceiver);
 			return true;
 		}
 		return false;
