@@ -8,7 +8,7 @@ public class EnemyController : MonoBehaviour
 
 	private Transform tPlayer;
 
-	private int tPlayerType = 1;
+	private int iPlayerType = 1;
 
 	private float fDeathRotation;
 
@@ -79,9 +79,9 @@ public class EnemyController : MonoBehaviour
 			aEnemyMecAnim.SetBool ("Fly", false);
 			aEnemyMecAnim.SetBool ("Run", true);
 		}
-		// tPlayerType is the value saved when the boss last picked up the player, so launching
+		// iPlayerType is the value saved when the boss last picked up the player, so launching
 		// clears that same PickUp flag.
-		aEnemyMecAnim.SetBool ("PickUp" + tPlayerType, false);
+		aEnemyMecAnim.SetBool ("PickUp" + iPlayerType, false);
 	}
 	
 	public void EnterBossModle ()
@@ -150,7 +150,7 @@ public class EnemyController : MonoBehaviour
 		aEnemyMecAnim.SetBool ("Run", false);
 		transform.localEulerAngles = Vector3.zero;
 		hControllerScript.PlayerPickedUpByEnemy ();
-		tPlayerType = hControllerScript.playerType;
+		iPlayerType = hControllerScript.playerType;
 		aEnemyMecAnim.SetBool ("PickUp" + hControllerScript.playerType, true);
 	}
 	
