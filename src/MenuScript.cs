@@ -4,11 +4,11 @@ using UnityEngine;
 [Serializable]
 public class MenuScript : MonoBehaviour
 {
-    private Camera HUDCamera;
+    private Camera mainCamera;
     private ControllerScript hControllerScript;
     private InGameScript hInGameScript;
     public int iResumeGameState;
-    private float iResumeGameStartTime;
+    private float fResumeGameStartTime;
     
     public MenuScript()
     {
@@ -20,7 +20,7 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        this.HUDCamera = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
+        this.mainCamera = GameObject.Find("Main Camera").GetComponent(typeof(Camera)) as Camera;
         this.hControllerScript = this.gameObject.GetComponent(typeof(ControllerScript)) as ControllerScript;
         this.hInGameScript = this.gameObject.GetComponent(typeof(InGameScript)) as InGameScript;
     }
@@ -37,13 +37,13 @@ public class MenuScript : MonoBehaviour
         {
             // The stamp keeps the fraction, so the wait is 3 seconds and PlayerEnemyAnim (2.8 s)
             // comes first; with Time.time 12.7 Resume fires at 15.7.
-            this.iResumeGameStartTime = Time.time;
+            this.fResumeGameStartTime = Time.time;
             this.iResumeGameState = 2;
         }
-        else if (this.iResumeGameState == 2 && Time.time - this.iResumeGameStartTime >= 3)
+        else if (this.iResumeGameState == 2 && Time.time - this.fResumeGameStartTime >= 3)
         {
             this.hInGameScript.processClicksPauseMenu(PauseMenuEvents.Resume);
-            this.iResumeGameStartTime = 0;
+            this.fResumeGameStartTime = 0;
             this.iResumeGameState = 0;
         }
     }
@@ -55,7 +55,7 @@ public class MenuScript : MonoBehaviour
     private void CCallJsResumeGame()
     {
         this.hControllerScript.swipeLogic.IgnoreUseItemJs();
-        this.HUDCamera.camera.enabled = true;
+        this.mainCamera.enabled = true;
         this.iResumeGameState = 1;
         this.Invoke("PlayerEnemyAnim", 2.8f);
     }
@@ -66,18 +66,18 @@ public class MenuScript : MonoBehaviour
     /// </summary>
     private void EnterTunnelCCallJsResumeGame()
     {
-        this.HUDCamera.camera.enabled = true;
+        this.mainCamera.enabled = true;
         this.hInGameScript.processClicksPauseMenu(PauseMenuEvents.Resume);
-        this.iResumeGameStartTime = 0;
+        this.fResumeGameStartTime = 0;
         this.iResumeGameState = 0;
         this.hControllerScript.hEnemyController.ControllAnimSpeed(false);
     }
     
     public void NewPlayGridResumeGame()
     {
-        this.HUDCamera.camera.enabled = true;
+        this.mainCamera.enabled = true;
         this.hInGameScript.processClicksPauseMenu(PauseMenuEvents.Resume);
-        this.iResumeGameStartTime = 0;
+        this.fResumeGameStartTime = 0;
         this.iResumeGameState = 0;
         this.hControllerScript.hEnemyController.ControllAnimSpeed(false);
     }
