@@ -144,7 +144,7 @@ public class SwipeControls : MonoBehaviour {
 		isPaused = true;
 	}
 
-    public void  IgnoreUseItemJs (bool boo) {
-	    isPaused = boo;
+    public void  IgnoreUseItemJs (bool paused) {
+	    isPaused = paused;
     }
 }
