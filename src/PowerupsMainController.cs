@@ -29,7 +29,7 @@ public class PowerupsMainController : MonoBehaviour
 	public void collectedPowerup (int index)
 	{
 		iCurrencyUnits++; //Add Gold
-		hSoundManager.playCoinSound (0);
+		hSoundManager.PlayCoinSound ();
 		gameObject.SendMessage ("CMD_SHOW_LIGHT");//show Light Eff
 
 
@@ -49,7 +49,7 @@ public class PowerupsMainController : MonoBehaviour
 	public void CcollectedPowerup (int currencyType)
 	{
 		iCurrencyUnits++; //Add Gold
-		hSoundManager.playCoinSound (0);
+		hSoundManager.PlayCoinSound ();
 
 	}
 	

@@ -105,14 +105,6 @@ public class SoundManager : MonoBehaviour
 		PlayEffect (EFFECT_COIN);
 	}
 
-	/// <summary>
-	/// Callers pass 0; there is one coin sound.
-	/// </summary>
-	public void playCoinSound (int index)
-	{
-		PlayCoinSound ();
-	}
-
 	public void PlayBeBounce ()
 	{
 		PlayEffect (EFFECT_BOUNCE);
