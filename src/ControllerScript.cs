@@ -962,9 +962,9 @@ public class ControllerScript : MonoBehaviour
 		return fCurrentForwardSpeed;
 	}
 	
-	public virtual float setCurrentWalkSpeed(float iSpeed)
+	public virtual float setCurrentWalkSpeed(float speed)
 	{
-		fCurrentWalkSpeed = iSpeed;
+		fCurrentWalkSpeed = speed;
 		return 0;
 	}
 	

@@ -39,9 +39,9 @@ public class PowerupsMainController : MonoBehaviour
 	/// A special coin adds its count to currency and increases specialUnit by one, whatever that
 	/// count is.
 	/// </summary>
-	public void CcollectSpecialCoin (int numbier)
+	public void CcollectSpecialCoin (int count)
 	{
-		iCurrencyUnits = iCurrencyUnits + numbier;
+		iCurrencyUnits = iCurrencyUnits + count;
 		specialUnit++;
 
 	}
