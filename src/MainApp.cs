@@ -205,7 +205,7 @@ public class MainApp : MonoBehaviour
             GUIMainMono.WaitShow(false);
             //SetName
             Debug.Log("------------");
-            // 122 is the GUI id of GUISetName; the cast gives null if another type is registered.
+            // The cast gives null if another type is registered under GUIID_SETNAME.
             GUISetName gui = GUIManager.GetInstance().GetGUI(GUI_DEFINE.GUIID_SETNAME) as GUISetName;
             gui.Show();
             bLoginCallBack = false;
@@ -224,8 +224,8 @@ public class MainApp : MonoBehaviour
                 GUIMainMono.WaitShow(true);
                 // After a nickname is created, the best score is sent and the ranking is
                 // requested; the wait indicator stays on until bRankCallback.
-                Net.SendReq(10006, new Net.SendRequest(NetRequest.RunEndReq), GameSetting.s_iMaxScore, 0, 0, 0, 0, string.Empty);
-                Net.SendReq(10010, new Net.SendRequest(NetRequest.RankReq), 0);
+                Net.SendReq((int)EM_CSCOMMAND.C2S_RUNENDREQ, new Net.SendRequest(NetRequest.RunEndReq), GameSetting.s_iMaxScore, 0, 0, 0, 0, string.Empty);
+                Net.SendReq((int)EM_CSCOMMAND.C2S_RANKREQ, new Net.SendRequest(NetRequest.RankReq), 0);
             });
             bResultSetName = false;
             

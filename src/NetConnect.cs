@@ -42,7 +42,7 @@ public class NetConnect
         {
             Debug.Log("网络线程已关闭");
         }
-        Net.SendReq(10002, NetRequest.LoginReq, SystemInfo.deviceUniqueIdentifier, SystemInfo.deviceUniqueIdentifier,SystemInfo.deviceModel);
+        Net.SendReq((int)EM_CSCOMMAND.C2S_LOGINREQ, NetRequest.LoginReq, SystemInfo.deviceUniqueIdentifier, SystemInfo.deviceUniqueIdentifier,SystemInfo.deviceModel);
     }
 
     //得到网络连接
