@@ -131,7 +131,7 @@ public class MainApp2 : MonoBehaviour {
 
     void InitGameChallenge()
     {
-        if (GameSetting.s_TaskChallengeRecord.TaskID != 0)
+        if (GameSetting.s_TaskChallengeRecord.TaskID != (int)Game.GeneralTD.GENERAL_CHALLENGE_TASKID.NORMAL_GAME)
         {
             GameObject challengejObj = Instantiate(Resources.Load("UI/UI_Challenge")) as GameObject;
             challengejObj.transform.parent = itemObjAll.transform.parent;
@@ -199,11 +199,11 @@ public class MainApp2 : MonoBehaviour {
 
         if (null == m_GameChallControl)
         {
-            if (GameSetting.s_dicTask.ContainsKey(3))
+            if (GameSetting.s_dicTask.ContainsKey((int)EStatisticsTask.PAOBU_DIS))
             {
                 foreach (TaskTable item in m_Task.TaskList)
                 {
-                    if (item.ID == 3)
+                    if (item.ID == (int)EStatisticsTask.PAOBU_DIS)
                     {
                         if (item.AimNumber <= GameSetting.s_iTaskDistance)
                         {
@@ -341,7 +341,7 @@ public class MainApp2 : MonoBehaviour {
 
     public void CCallJsEnterTunnel()
     {
-        if (GameSetting.s_TaskChallengeRecord.TaskID != 0)
+        if (GameSetting.s_TaskChallengeRecord.TaskID != (int)Game.GeneralTD.GENERAL_CHALLENGE_TASKID.NORMAL_GAME)
         {
             return;
         }
@@ -578,7 +578,7 @@ public class MainApp2 : MonoBehaviour {
                     || GameSetting.s_TaskChallengeRecord.TaskID == 12
                     || GameSetting.s_TaskChallengeRecord.TaskID == 22)
                 {
-                    UpdateChallengeData(m_TaskInvicen, 2);
+                    UpdateChallengeData(m_TaskInvicen, (int)Game.GeneralTD.CHALLENGE_STATISTICS.ENTIRE_NUM);
                 }
                 m_TaskInvicen = 0;
             }
@@ -619,7 +619,7 @@ public class MainApp2 : MonoBehaviour {
                     || GameSetting.s_TaskChallengeRecord.TaskID == 12
                     || GameSetting.s_TaskChallengeRecord.TaskID == 22)
                 {
-                    UpdateChallengeData(m_TaskInvicen, 2);
+                    UpdateChallengeData(m_TaskInvicen, (int)Game.GeneralTD.CHALLENGE_STATISTICS.ENTIRE_NUM);
                 }
                 m_TaskInvicen = 0;
             }
@@ -1222,7 +1222,7 @@ public class MainApp2 : MonoBehaviour {
                    || GameSetting.s_TaskChallengeRecord.TaskID == 12
                    || GameSetting.s_TaskChallengeRecord.TaskID == 22)
             {
-                UpdateChallengeData(m_TaskInvicen, 2);
+                UpdateChallengeData(m_TaskInvicen, (int)Game.GeneralTD.CHALLENGE_STATISTICS.ENTIRE_NUM);
             }
             m_TaskInvicen = 0;
 
@@ -1254,7 +1254,7 @@ public class MainApp2 : MonoBehaviour {
     {
         if (GameSetting.s_bNewGuide)
             return;
-        SoundController.Play(0);
+        SoundController.Play((int)SoundEffectType.SoundClick);
         if (isShowStopMenu)
             return;
         isShowStopMenu = true;

@@ -142,7 +142,7 @@ public class UnStaticObstacleControll : MonoBehaviour {
                     if(GameSetting.s_TaskChallengeRecord.TaskID == 3 ||
                         GameSetting.s_TaskChallengeRecord.TaskID == 13 ||
                         GameSetting.s_TaskChallengeRecord.TaskID == 23){
-                            m_CactorMang.mainApp.UpdateChallengeData(1,2);
+                            m_CactorMang.mainApp.UpdateChallengeData(1,(int)Game.GeneralTD.CHALLENGE_STATISTICS.ENTIRE_NUM);
                         }
                 }
             }else{
