@@ -659,7 +659,7 @@ public class CACTORManager : MonoBehaviour
 		{
 			mainApp.NewPlayerGirdContinueGame();
 			playerGrid.gameObject.SetActive(false);
-			m_IsNewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType];
+			m_NewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType];
 			m_IsNewplayer = true;
 		}
 		else if (newGridType == (int)EPlayerState.UP	 //向上
@@ -670,7 +670,7 @@ public class CACTORManager : MonoBehaviour
 			newPlayerGridType = (int)EPlayerState.HIDEN;
 			if (newPlayerGridType < newPlayerGridLocalPos.Length)
 			{
-				m_IsNewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType];
+				m_NewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType];
 				m_IsNewplayer = true;
 			}
 			else
@@ -1344,8 +1344,7 @@ public class CACTORManager : MonoBehaviour
 			centerObj.transform.FindChild("SprintBtn").gameObject.SetActive(false);
 			m_IsNewplayer = true;
 			// Stage 1 maps to array index 0, the first swipe target.
-			int girdType = newPlayerGridType-1;
-			m_IsNewPlayerTarget = newPlayerGridLocalPos[girdType];
+			m_NewPlayerTarget = newPlayerGridLocalPos[newPlayerGridType-1];
 			GameObject.Find("SoundManager").gameObject.SendMessage("InitNewPlayer", GameSetting.s_bNewGuide, SendMessageOptions.DontRequireReceiver);
 			//给当前新手物体添加滑动操作。
 			this.gameObject.SendMessage("ControllNewPlaySwip",true, SendMessageOptions.DontRequireReceiver);
@@ -1391,7 +1390,7 @@ public class CACTORManager : MonoBehaviour
 			}
 
 			// The delta since the last message, so task progress counts only new coins.
-			int addScore = info[0] - coinNumber;
+			int addCoin = info[0] - coinNumber;
 			coinNumber = info[0];
 			if (isDisChallengeModle == false && GameSetting.s_TaskChallengeRecord.TaskID == (int)Game.GeneralTD.GENERAL_CHALLENGE_TASKID.NORMAL_GAME)
 			{
@@ -1408,10 +1407,10 @@ public class CACTORManager : MonoBehaviour
 						if (item.ID == (int)EStatisticsTask.COLLECT_GOLD_NUM
 							&& item.AimNumber > GameSetting.s_iTaskGold)
 						{
-							GameSetting.s_iTaskGold += addScore;
+							GameSetting.s_iTaskGold += addCoin;
 							// Saving on every fifth frame limits disk writes. Reaching the goal
 							// always saves.
-							if (Time.frameCount % 5 == 0 && addScore > 0)
+							if (Time.frameCount % 5 == 0 && addCoin > 0)
 							{
 								GameSetting.SaveTaskGold();
 							}
@@ -1475,11 +1474,11 @@ public class CACTORManager : MonoBehaviour
 		}
 	}
 	#endregion
-	private Vector3 m_IsNewPlayerTarget = Vector3.zero;
+	private Vector3 m_NewPlayerTarget = Vector3.zero;
 	void Update()
 	{
 		//距离是否接近，锁定目标并显示。
-		if (GameSetting.s_bNewGuide && m_IsNewplayer && Vector3.Distance(m_IsNewPlayerTarget, this.transform.localPosition) <= 80)
+		if (GameSetting.s_bNewGuide && m_IsNewplayer && Vector3.Distance(m_NewPlayerTarget, this.transform.localPosition) <= 80)
 		{
 			m_IsNewplayer = false;
 			if (newPlayerGridType == 1 && !m_IsNewplayerR)
@@ -1712,12 +1711,12 @@ public class CACTORManager : MonoBehaviour
 	/// <summary>
 	/// 获得玩家一次游戏的跳跃次数。
 	/// </summary>
-	/// <param name="arrayA">
+	/// <param name="jumpDiveTimes">
 	/// Value1:玩家跳跃次数;
 	/// Value2:玩家起飞次数;
 	/// Value3:玩家40米时跳跃数量
 	///</param>
-	private void CSGetJumpDiveTimes(int[] arrayA)
+	private void CSGetJumpDiveTimes(int[] jumpDiveTimes)
 	{
 		if (null == mainApp)
 		{
@@ -1733,7 +1732,7 @@ public class CACTORManager : MonoBehaviour
 					{
                         // The JUMP_TIMES and COULDOWN IDs are offset by 8 to index the count
                         // array.
-                        mainApp.m_TaskJumpTimes += arrayA[(int)EStatisticsTask.JUMP_TIMES - 8];
+                        mainApp.m_TaskJumpTimes += jumpDiveTimes[(int)EStatisticsTask.JUMP_TIMES - 8];
 						if (mainApp.m_TaskJumpTimes > 0)
 						{
 							GameSetting.s_iTaskJump += mainApp.m_TaskJumpTimes;
@@ -1759,7 +1758,7 @@ public class CACTORManager : MonoBehaviour
 				{
 					if (item.ID == (int)EStatisticsTask.COULDOWN && item.AimNumber > GameSetting.s_iTaskSquat)
 					{
-                        mainApp.m_TaskDiveTimes += arrayA[(int)EStatisticsTask.COULDOWN - 8];
+                        mainApp.m_TaskDiveTimes += jumpDiveTimes[(int)EStatisticsTask.COULDOWN - 8];
 						if (mainApp.m_TaskDiveTimes > 0)
 						{
 							GameSetting.s_iTaskSquat += mainApp.m_TaskDiveTimes;
@@ -1782,7 +1781,7 @@ public class CACTORManager : MonoBehaviour
 			GameSetting.s_TaskChallengeRecord.TaskID == (int)Game.GeneralTD.GENERAL_CHALLENGE_TASKID.WALK_CROSS_VILLAGE ||
 			GameSetting.s_TaskChallengeRecord.TaskID == (int)Game.GeneralTD.GENERAL_CHALLENGE_TASKID.WALK_CROSS_ROCK)
 		{
-            mainApp.m_ChallengeJumpTimes = arrayA[2];
+            mainApp.m_ChallengeJumpTimes = jumpDiveTimes[2];
 			if (mainApp.m_ChallengeJumpTimes > 0)
 			{
 				mainApp.UpdateChallengeData(1, (int)Game.GeneralTD.CHALLENGE_STATISTICS.ENTIRE_NUM);
@@ -1965,8 +1964,7 @@ public class CACTORManager : MonoBehaviour
 	{
 		EatItemSaveTask((int)EFFEntry.MAGNET);
 		// The status bar shows 1 s more than the growth timer lasts.
-		float tempF = m_BiggerTime + 1;
-		statControll.ShowStateByIndex((int)EStatusIndex.DOUBLECOIN, tempF);
+		statControll.ShowStateByIndex((int)EStatusIndex.DOUBLECOIN, m_BiggerTime + 1);
 		//如果吃过加速道具并且加速道具时间没结束则时间叠加，（如果吃加速道具判断集合里有空的东西则不设置）
 		if (biggerTim != null)
 		{
@@ -2075,20 +2073,20 @@ public class CACTORManager : MonoBehaviour
 		// Stops any grow or shrink tween so it cannot overwrite the forced scale of 1.
 		if (this.gameObject.GetComponent<iTween>())
 		{
-			var tt = this.gameObject.GetComponents<iTween>();
-			if (tt != null)
+			var tws = this.gameObject.GetComponents<iTween>();
+			if (tws != null)
 			{
-				for (int index = 0; index < tt.Length; index++)
+				for (int index = 0; index < tws.Length; index++)
 				{
-					if (tt[index]._name.Equals("ResetLocalScale"))
+					if (tws[index]._name.Equals("ResetLocalScale"))
 					{
 						iTween.StopByName("ResetLocalScale");
 					}
-					else if (tt[index]._name.Equals("bigger"))
+					else if (tws[index]._name.Equals("bigger"))
 					{
 						iTween.StopByName("bigger");
 					}
-					else if (tt[index]._name.Equals("haveBigger"))
+					else if (tws[index]._name.Equals("haveBigger"))
 					{
 						iTween.StopByName("haveBigger");
 					}
@@ -2152,8 +2150,8 @@ public class CACTORManager : MonoBehaviour
 
 		iTween.MoveTo(collison.gameObject, iTween.Hash("position", pos, "time", 3f, "islocal",true));
 
-		Vector3 vect3 = new Vector3(UnityEngine.Random.Range(0, 2) == 0 ? 180 : -180, UnityEngine.Random.Range(0, 2) == 0 ? 180 : -180, 0);
-		iTween.RotateTo(collison.gameObject, vect3, 3);
+		Vector3 rot = new Vector3(UnityEngine.Random.Range(0, 2) == 0 ? 180 : -180, UnityEngine.Random.Range(0, 2) == 0 ? 180 : -180, 0);
+		iTween.RotateTo(collison.gameObject, rot, 3);
 
 		// A shield running during the hit breaks. That starts the fixed 5 s cooldown and counts
 		// for box challenges.
