@@ -1543,9 +1543,9 @@ public class CACTORManager : MonoBehaviour
 
 			// The four flags are sent to the player. Flag 3 also turns on coin pulling by moving
 			// obstacles.
-			bool[] stopPlayer = new bool[4] { true, true, true, true };
-			this.gameObject.SendMessage("UpdatePlayerStateInfo", stopPlayer, SendMessageOptions.DontRequireReceiver);
-			ControllAbsorbCoinManager(stopPlayer);
+			bool[] stateFlags = new bool[4] { true, true, true, true };
+			this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+			ControllAbsorbCoinManager(stateFlags);
 
 			isSprint = true;
 			sprintTim = new Timer(m_SprintTime); 
@@ -1606,18 +1606,18 @@ public class CACTORManager : MonoBehaviour
 
 		// Flags that remain are those of effects still running, so ending sprint keeps the others
 		// active.
-		bool[] stopPlayer = new bool[4];
+		bool[] stateFlags = new bool[4];
 		if(invincibleTim != null)
 		{
-            stopPlayer[1] = true;
-            stopPlayer[2] = true;
+            stateFlags[1] = true;
+            stateFlags[2] = true;
 		}
         if (ciTieTimer != null)
         {
-            stopPlayer[3] = true;
+            stateFlags[3] = true;
         }
-        this.gameObject.SendMessage("UpdatePlayerStateInfo", stopPlayer, SendMessageOptions.DontRequireReceiver);
-        ControllAbsorbCoinManager(stopPlayer);
+        this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+        ControllAbsorbCoinManager(stateFlags);
 		//重置
 		isSprint = false;
 		Destroy(m_Sprint);
@@ -1682,9 +1682,9 @@ public class CACTORManager : MonoBehaviour
 		}
 
 		SetPlayerSizeNromal();
-		bool[] newStopPlayer = new bool[4];
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", newStopPlayer, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(newStopPlayer);
+		bool[] stateFlags = new bool[4];
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 	}
 
 	/// <summary>
@@ -2003,7 +2003,7 @@ public class CACTORManager : MonoBehaviour
 		else
 		{
 			// Growth cancels every other power-up timer and its effect.
-			bool[] bomber = new bool[4] { false, false, true, true };
+			bool[] stateFlags = new bool[4] { false, false, true, true };
 
 			//如果吃了其他道具则取消该道具计时
 			if (runFasterTim != null)
@@ -2034,8 +2034,8 @@ public class CACTORManager : MonoBehaviour
 				GameObject.Destroy(m_invincible);
 				m_invincible = null;
 			}
-			this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-			ControllAbsorbCoinManager(bomber);
+			this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+			ControllAbsorbCoinManager(stateFlags);
 
 			//iTween缩放
 			iTween.ValueTo(gameObject, iTween.Hash("name", "bigger", "from", 1f, "to", 1.4f, "time", 1f, "easetype", iTween.EaseType.easeOutSine, "onupdate", "SetLoaclScale"));
@@ -2112,23 +2112,23 @@ public class CACTORManager : MonoBehaviour
 	/// </summary>
 	private void SetIsBiggerFalse()
 	{
-		bool[] bomber = new bool[4];
+		bool[] stateFlags = new bool[4];
 		if (runFasterTim != null)
 		{
-			bomber[1] = true;
-			bomber[3] = true;
+			stateFlags[1] = true;
+			stateFlags[3] = true;
 		}
 		if (sprintTim != null)
 		{
-			bomber[1] = true;
-			bomber[3] = true;
+			stateFlags[1] = true;
+			stateFlags[3] = true;
 		}
 		if (invincibleTim != null)
 		{
-			bomber[2] = true;
+			stateFlags[2] = true;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 
 		timerList.Remove(biggerTim);
 		biggerTim = null;
@@ -2194,7 +2194,7 @@ public class CACTORManager : MonoBehaviour
 		//如果吃过加速道具并且加速道具时间没结束则时间叠加，（如果吃加速道具判断集合里有空的东西则不设置）
 		if (runFasterTim == null)
 		{
-			bool[] bomber = new bool[4] { true, false, false, false };
+			bool[] stateFlags = new bool[4] { true, false, false, false };
 
 			//如果吃了其他道具则取消该道具计时
 			if (biggerTim != null)
@@ -2226,8 +2226,8 @@ public class CACTORManager : MonoBehaviour
 				GameObject.Destroy(m_CiTieTimeObj);
 				m_CiTieTimeObj = null;
 			}
-			this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-			ControllAbsorbCoinManager(bomber);
+			this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+			ControllAbsorbCoinManager(stateFlags);
 			//开启，开启后通过里面的TIMER进行使用道具时间后状态恢复正常。
 			runFasterTim = new Timer(m_runFasterTime); 
 			runFasterTim.tick += new Timer.EventHandler(StopRunFaster);
@@ -2253,25 +2253,25 @@ public class CACTORManager : MonoBehaviour
 	{
 		timerList.Remove(runFasterTim);
 		runFasterTim = null;
-		bool[] bomber = new bool[4];
+		bool[] stateFlags = new bool[4];
 		// Flags that remain are those of effects still running. Sprint keeps flags 0 to 2.
 		if (biggerTim != null)
 		{
-			bomber[1] = true;
-			bomber[2] = true;
+			stateFlags[1] = true;
+			stateFlags[2] = true;
 		}
 		if (sprintTim != null)
 		{
-			bomber[0] = true;
-			bomber[1] = true;
-			bomber[2] = true;
+			stateFlags[0] = true;
+			stateFlags[1] = true;
+			stateFlags[2] = true;
 		}
 		if (invincibleTim != null)
 		{
-			bomber[2] = true;
+			stateFlags[2] = true;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 
 		GameObject.Destroy(m_RunFaster);
 		m_RunFaster = null;
@@ -2285,7 +2285,7 @@ public class CACTORManager : MonoBehaviour
 	{
 		// Magnet cancels only sprint and shield. Growth and the other boost keep running.
 		CreatCiTieEff();
-		bool[] bomber = new bool[4] { false, false, false, true };
+		bool[] stateFlags = new bool[4] { false, false, false, true };
 
 		if (sprintTim != null)
 		{
@@ -2301,8 +2301,8 @@ public class CACTORManager : MonoBehaviour
 			GameObject.Destroy(m_invincible);
 			m_invincible = null;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 		//开启，开启后通过里面的TIMER进行使用道具时间后状态恢复正常。
 		if (ciTieTimer == null)
 		{
@@ -2333,21 +2333,21 @@ public class CACTORManager : MonoBehaviour
 		DestoryCiTieEff();
 		timerList.Remove(ciTieTimer);
 		ciTieTimer = null;
-		bool[] bomber = new bool[4];
+		bool[] stateFlags = new bool[4];
 		if (sprintTim != null)
 		{
-			bomber[0] = true;
-			bomber[1] = true;
-			bomber[2] = true;
-			bomber[3] = true;
+			stateFlags[0] = true;
+			stateFlags[1] = true;
+			stateFlags[2] = true;
+			stateFlags[3] = true;
 		}
 		if (invincibleTim != null)
 		{
-			bomber[2] = true;
-			bomber[1] = true;
+			stateFlags[2] = true;
+			stateFlags[1] = true;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 
 		statControll.HidenStateByIndex();
 	}
@@ -2371,7 +2371,7 @@ public class CACTORManager : MonoBehaviour
 		m_CiTieTimeObj.transform.localPosition = new Vector3(0, 0, -1);
 		m_CiTieTimeObj.transform.localScale = Vector3.one;
 
-		bool[] bomber = new bool[4] { false, false, false, true };
+		bool[] stateFlags = new bool[4] { false, false, false, true };
 
 		if (biggerTim != null)
 		{
@@ -2401,8 +2401,8 @@ public class CACTORManager : MonoBehaviour
 			GameObject.Destroy(m_RunFaster);
 			m_RunFaster = null;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 		//开启，开启后通过里面的TIMER进行使用道具时间后状态恢复正常。
 		if (ciTieTimer == null)
 		{
@@ -2448,7 +2448,7 @@ public class CACTORManager : MonoBehaviour
 		// again.
 		if (invincibleTim == null)
 		{
-			bool[] bomber = new bool[4] { false, true, true, false };
+			bool[] stateFlags = new bool[4] { false, true, true, false };
 			if (sprintTim != null)
 			{
 				timerList.Remove(sprintTim);
@@ -2463,8 +2463,8 @@ public class CACTORManager : MonoBehaviour
 				GameObject.Destroy(m_CiTieTimeObj);
 				m_CiTieTimeObj = null;
 			}
-			this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-			ControllAbsorbCoinManager(bomber);
+			this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+			ControllAbsorbCoinManager(stateFlags);
 			//开启，开启后通过里面的TIMER进行使用道具时间后状态恢复正常。
 			invincibleTim = new Timer(m_invincibleTime); 
 			invincibleTim.tick += new Timer.EventHandler(StopInvincible);
@@ -2496,19 +2496,19 @@ public class CACTORManager : MonoBehaviour
 			timerList.Remove(invincibleTim);
 			invincibleTim = null;
 		}
-		bool[] bomber = new bool[4];
+		bool[] stateFlags = new bool[4];
 		if (sprintTim != null)
 		{
-			bomber[0] = true;
-			bomber[1] = true;
-			bomber[2] = true;
+			stateFlags[0] = true;
+			stateFlags[1] = true;
+			stateFlags[2] = true;
 		}
 		if (ciTieTimer != null)
 		{
-			bomber[3] = true;
+			stateFlags[3] = true;
 		}
-		this.gameObject.SendMessage("UpdatePlayerStateInfo", bomber, SendMessageOptions.DontRequireReceiver);
-		ControllAbsorbCoinManager(bomber);
+		this.gameObject.SendMessage("UpdatePlayerStateInfo", stateFlags, SendMessageOptions.DontRequireReceiver);
+		ControllAbsorbCoinManager(stateFlags);
 
 		GameObject.Destroy(m_invincible);
 		m_invincible = null;
