@@ -620,11 +620,11 @@ public class GameSetting
             {
                 if (!string.IsNullOrEmpty(strTask[i]))
                 {
-                    int iTemp;
-                    int.TryParse(strTask[i], out iTemp);
-                    int iTemp2;
-                    int.TryParse(strTask[i + 1], out iTemp2);
-                    s_dicTask.Add(iTemp, iTemp2);
+                    int iTaskID;
+                    int.TryParse(strTask[i], out iTaskID);
+                    int iTypeID;
+                    int.TryParse(strTask[i + 1], out iTypeID);
+                    s_dicTask.Add(iTaskID, iTypeID);
                 }
             }
         }
@@ -768,13 +768,13 @@ public class GameSetting
             {
                 if (!string.IsNullOrEmpty(strProperty[i]))
                 {
-                    int intI;
-                    int.TryParse(strProperty[i], out intI);
-                    int intI2;
-                    int.TryParse(strProperty[i + 1], out intI2);
-                    if(!s_dicPropertyInfo.ContainsKey(intI))
+                    int iPropertyID;
+                    int.TryParse(strProperty[i], out iPropertyID);
+                    int iCount;
+                    int.TryParse(strProperty[i + 1], out iCount);
+                    if(!s_dicPropertyInfo.ContainsKey(iPropertyID))
                     {
-                        s_dicPropertyInfo.Add(intI, intI2);
+                        s_dicPropertyInfo.Add(iPropertyID, iCount);
                     }
                     else
                     {
@@ -1217,11 +1217,11 @@ public class GameSetting
         {
             if (strData[i] != string.Empty)
             {
-                int intTemp;
-                int.TryParse(strData[i], out intTemp);
-                int intTemp2;
-                int.TryParse(strData[i + 1], out intTemp2);
-                s_dicMapData.Add(intTemp, intTemp2);
+                int iMapID;
+                int.TryParse(strData[i], out iMapID);
+                int iStars;
+                int.TryParse(strData[i + 1], out iStars);
+                s_dicMapData.Add(iMapID, iStars);
             }
         }
         
@@ -1346,14 +1346,14 @@ public class GameSetting
         {
             // Elapsed seconds, also over a month's end. For example, offline at day 5 at 23:00:00
             // and now day 6 at 00:30:00 gives (1*24 + 0 - 23)*3600 + 30*60 = 5400.
-            int intTemp = ((DateTime.Now.Date - new DateTime(s_arrUnderLineTime[0], s_arrUnderLineTime[1], s_arrUnderLineTime[2])).Days * 24
+            int iOfflineSeconds = ((DateTime.Now.Date - new DateTime(s_arrUnderLineTime[0], s_arrUnderLineTime[1], s_arrUnderLineTime[2])).Days * 24
                 + DateTime.Now.Hour - s_arrUnderLineTime[3]) * 3600
                 + (DateTime.Now.Minute - s_arrUnderLineTime[4]) * 60
                 + DateTime.Now.Second - s_arrUnderLineTime[5];
             // This is the number of seconds still needed to reach the cap. For example, max 10,
             // power 7 and countdown 600 gives 2*1800 + 600 = 4200. Reaching it fills stamina
             // completely.
-            if (intTemp > (s_iPowerMax - s_iPowerNumber - 1) * 1800 + (int)s_fCountDown)
+            if (iOfflineSeconds > (s_iPowerMax - s_iPowerNumber - 1) * 1800 + (int)s_fCountDown)
             {
                 s_fCountDown = 0;
                 s_iPowerNumber = s_iPowerMax;
@@ -1362,8 +1362,8 @@ public class GameSetting
             {
                 // The first point comes when the old countdown has run out, then one per 1800 s; what is
                 // left of the current 1800 s becomes the new countdown.
-                int iGain = intTemp >= (int)s_fCountDown ? 1 + (intTemp - (int)s_fCountDown) / 1800 : 0;
-                s_fCountDown = (int)s_fCountDown - intTemp + iGain * 1800;
+                int iGain = iOfflineSeconds >= (int)s_fCountDown ? 1 + (iOfflineSeconds - (int)s_fCountDown) / 1800 : 0;
+                s_fCountDown = (int)s_fCountDown - iOfflineSeconds + iGain * 1800;
                 s_iPowerNumber += iGain;
                 
             }
@@ -1449,8 +1449,7 @@ public class GameSetting
         s_strTask = string.Empty;
         foreach (int i in s_dicTask.Keys)
         {
-            int val = s_dicTask[i];
-            s_strTask += i.ToString() + "," + val.ToString() + ",";
+            s_strTask += i.ToString() + "," + s_dicTask[i].ToString() + ",";
         }
         PlayerPrefs.SetString(TASK, s_strTask);
         PlayerPrefs.Save();
@@ -1470,8 +1469,8 @@ public class GameSetting
         int type;
         for (int j = 0; j < 3; j++)
         {
-            int a = UnityEngine.Random.Range(1, 10 - j);
-            id = nTypeList[a - 1];
+            int iPick = UnityEngine.Random.Range(1, 10 - j);
+            id = nTypeList[iPick - 1];
             nTypeList.Remove(id);
             type = UnityEngine.Random.Range(1, 4);
             s_dicTask.Add(id, type);
@@ -1598,8 +1597,7 @@ public class GameSetting
         s_strPropertyInfo = string.Empty;
         foreach (int id in s_dicPropertyInfo.Keys)
         {
-            int num = s_dicPropertyInfo[id];
-            s_strPropertyInfo += id.ToString() + "," + num.ToString() + ",";
+            s_strPropertyInfo += id.ToString() + "," + s_dicPropertyInfo[id].ToString() + ",";
         }
         PlayerPrefs.SetString(PROPERTY_INFO,s_strPropertyInfo);
         PlayerPrefs.Save();
