@@ -123,9 +123,9 @@ public class HeroTable : TableBase
         m_lstSkillMaxLevel.Clear();
 
         m_id = INT(lstInfo[index++]);
-        string str = STRING(lstInfo[index++]);
+        string strTypeID = STRING(lstInfo[index++]);
 
-        string[] arr = str.Split('|');
+        string[] arr = strTypeID.Split('|');
 
         // Pieces fill slots in order. A piece TryParse rejects stores 0, and more than three
         // pieces throws.
@@ -147,12 +147,12 @@ public class HeroTable : TableBase
 
         m_name = STRING(lstInfo[index++]);
 
-        string str1 = STRING(lstInfo[index++]);
+        string strDesc = STRING(lstInfo[index++]);
         // Unlike the numeric lists, description pieces are kept as they are, empty ones included.
-        m_arrDesc = str1.Split('|');
+        m_arrDesc = strDesc.Split('|');
 
-        string str2 = STRING(lstInfo[index++]);
-        arr = str2.Split('|');
+        string strPrice = STRING(lstInfo[index++]);
+        arr = strPrice.Split('|');
         iIndex = 0;
         foreach (string t in arr)
         {
@@ -167,8 +167,8 @@ public class HeroTable : TableBase
             }
         }
 
-        string str3 = STRING(lstInfo[index++]);
-        arr = str3.Split('|');
+        string strPriceType = STRING(lstInfo[index++]);
+        arr = strPriceType.Split('|');
         iIndex = 0;
         foreach (string t in arr)
         {
@@ -178,11 +178,11 @@ public class HeroTable : TableBase
             iIndex++;
         }
 
-        string str4 = STRING(lstInfo[index++]);
+        string strSkillData = STRING(lstInfo[index++]);
 
         // Groups split on ';', then on '|'. The first number is the skill key and the rest are
         // per-level values: "3|10|20|30" gives key 3, list [10,20,30], max level 2.
-        arr = str4.Split(';');
+        arr = strSkillData.Split(';');
 
 
         int iSkillIndex = 0;
@@ -209,8 +209,8 @@ public class HeroTable : TableBase
         }
 
 
-        string str5 = STRING(lstInfo[index++]);
-        arr = str5.Split(';');
+        string strSkillCost = STRING(lstInfo[index++]);
+        arr = strSkillCost.Split(';');
         // Cost groups carry no key. Keys are positional from 101, so the second group is 102, and
         // every piece, the first included, is a cost value.
         iSkillIndex = 101;
@@ -232,9 +232,9 @@ public class HeroTable : TableBase
             iSkillIndex++;
         }
 
-        string str6 = STRING(lstInfo[index++]);
+        string strMaxLevelCost = STRING(lstInfo[index++]);
         // At most four values fit, and a fifth throws.
-        arr = str6.Split('|');
+        arr = strMaxLevelCost.Split('|');
 
         iIndex = 0;
         foreach (string t in arr)
