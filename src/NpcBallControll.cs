@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Rolls along moveDir after a delayed start. It moves only while bStartMove and m_GUIStopMove are
+/// Rolls along moveDir after a delayed start. It moves only while bStartMove and m_GUICanMove are
 /// both true.
 /// </summary>
 public class NpcBallControll : MonoBehaviour
@@ -10,7 +10,7 @@ public class NpcBallControll : MonoBehaviour
     private Animation anim;
 
     private bool bStartMove = false;
-    private bool m_GUIStopMove = true;
+    private bool m_GUICanMove = true;
     private float fMoveSpeed = 80;
     private Vector3 moveDir = Vector3.forward;
 
@@ -69,12 +69,12 @@ public class NpcBallControll : MonoBehaviour
 
     public void GUIControllMove(bool canMove)
     {
-        m_GUIStopMove = canMove;
+        m_GUICanMove = canMove;
     }
 
     void Update()
     {
-        if(bStartMove&&m_GUIStopMove)
+        if(bStartMove&&m_GUICanMove)
         {
             // Translate uses local space, so this is 80 units per second along the ball's own
             // axes.

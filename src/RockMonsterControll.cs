@@ -36,9 +36,9 @@ public class RockMonsterControll : MonoBehaviour {
 
     void CreateEff()
     {
-        GameObject effPrefab = (GameObject)GameObject.Instantiate(Resources.Load("EFF/yan"));
+        GameObject effObj = (GameObject)GameObject.Instantiate(Resources.Load("EFF/yan"));
 
-        effPrefab.transform.parent = this.transform;
-        effPrefab.transform.localPosition = Vector3.zero;
+        effObj.transform.parent = this.transform;
+        effObj.transform.localPosition = Vector3.zero;
     }
 }
