@@ -13,7 +13,7 @@ public class Login : MonoBehaviour{
         {
             // Scales the real screen to the UIRoot's fixed active height, e.g. 720 / 1080 gives
             // 0.667, so a 1920x1080 screen is stored as 1280x720 UI units.
-            float screenRatio = (float)root.activeHeight / (float)Screen.height;
+            float screenRatio = (float)root.activeHeight / Screen.height;
             UIData.ScrrenHeight = Mathf.CeilToInt(Screen.height * screenRatio);
             UIData.ScreenWidth = Mathf.CeilToInt(Screen.width * screenRatio);
         }
@@ -37,14 +37,12 @@ public class Login : MonoBehaviour{
         }
 
         // The GUI manager must be set up and settings loaded before the button can switch scenes.
-        GUIManager m_cGUIManager = GUIManager.GetInstance();
-        m_cGUIManager.Init();
+        GUIManager.GetInstance().Init();
         GameSetting.LoadSetting();
 
 
         //加载界面点击
-        Transform t = transform;
-        Transform trans = t.FindChild("btn");
+        Transform trans = transform.FindChild("btn");
         UIButton btn = trans ? trans.GetComponent<UIButton>() : null;
         if (btn)
         {

@@ -146,8 +146,8 @@ public class MainApp : MonoBehaviour
 
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            int index1 = -1;
-            int index2 = -1;
+            int hiddenHero = -1;
+            int hiddenPanel = -1;
 
             // Goes through the 5x3 hero panels, hiding open ones and keeping the last hidden so it
             // can be shown again if exit is cancelled.
@@ -158,8 +158,8 @@ public class MainApp : MonoBehaviour
                     if (GUIMainMono.m_arrHero[i, j].activeSelf)
                     {
                         GUIMainMono.m_arrHero[i, j].SetActive(false);
-                        index1 = i;
-                        index2 = j;
+                        hiddenHero = i;
+                        hiddenPanel = j;
                         // The break leaves only the inner loop, so later rows are still checked.
                         break;
                     }
@@ -185,9 +185,9 @@ public class MainApp : MonoBehaviour
                     // Quit runs even if the host call throws.
                     Application.Quit();
                 }
-                else if (index1 != -1)
+                else if (hiddenHero != -1)
                 {
-                    GUIMainMono.m_arrHero[index1, index2].SetActive(true);
+                    GUIMainMono.m_arrHero[hiddenHero, hiddenPanel].SetActive(true);
                 }
             });
         }
