@@ -12,7 +12,7 @@ public class NetConnect
 
     private static Thread ms_Thread;
     private static NetClient.NetClient ms_Client = null;
-    private static bool ms_flag;
+    private static bool ms_Listening;
     public static string s_strServerIp = "203.0.113.10";
     public static int s_iServerPort = 20005;
     #endregion
@@ -36,7 +36,7 @@ public class NetConnect
             return;
         }
         ms_Client.Connect();
-        ms_flag = true;
+        ms_Listening = true;
         StartThread();
         if (!ms_Thread.IsAlive)
         {
@@ -83,7 +83,7 @@ public class NetConnect
             return;
         }
         ms_Client.DisConnect();
-        ms_flag = false;
+        ms_Listening = false;
         ms_Thread = null;
     }
 
@@ -92,10 +92,10 @@ public class NetConnect
     {
         if (ms_Thread != null && ms_Thread.IsAlive)
         {
-            ms_flag = false;
+            ms_Listening = false;
             ms_Thread.Join();
         }
-        ms_flag = true;
+        ms_Listening = true;
         ThreadStart ts = new ThreadStart(()=>{
             WaitRes(GetNetClient());
         });
@@ -107,7 +107,7 @@ public class NetConnect
     //消息的监听与保存，因为U3D不线程安全
     public static void WaitRes(NetClient.NetClient client)
     {
-        while (ms_flag)
+        while (ms_Listening)
         {
             object result = client.RecvMsg();
             if(result != null)
@@ -208,7 +208,7 @@ public class NetConnect
     //停止监听线程
     public static void StopThread()
     {
-        ms_flag = false;
+        ms_Listening = false;
     }
     #endregion
 }
