@@ -418,20 +418,20 @@ public class GameSetting
             string[] strHeros = s_strHeroProperty.Split(',');
             for(int i = 0; i < strHeros.Length; i+=8)
             {
-                HeroProperty HeroProperty = new HeroProperty();
+                HeroProperty heroProperty = new HeroProperty();
                 int[] roleIndex = new int[2];
                 if (strHeros[i] != string.Empty&&
                     int.TryParse(strHeros[i],out roleIndex[0]))
                 {
                     int.TryParse(strHeros[i + 1], out roleIndex[1]);
-                    int.TryParse(strHeros[i + 2], out HeroProperty.Shieldlevel);
-                    int.TryParse(strHeros[i + 3], out HeroProperty.MagnetLevel);
-                    int.TryParse(strHeros[i + 4], out HeroProperty.SprintLevel);
-                    int.TryParse(strHeros[i + 5], out HeroProperty.ScoreLevel);
+                    int.TryParse(strHeros[i + 2], out heroProperty.Shieldlevel);
+                    int.TryParse(strHeros[i + 3], out heroProperty.MagnetLevel);
+                    int.TryParse(strHeros[i + 4], out heroProperty.SprintLevel);
+                    int.TryParse(strHeros[i + 5], out heroProperty.ScoreLevel);
                     int iUnlock;
                     int.TryParse(strHeros[i + 6], out iUnlock);
-                    HeroProperty.Unlock = iUnlock == 1 ? true : false;
-                    int.TryParse(strHeros[i + 7], out HeroProperty.CollectNum);
+                    heroProperty.Unlock = iUnlock == 1 ? true : false;
+                    int.TryParse(strHeros[i + 7], out heroProperty.CollectNum);
                     // The key is a fresh int[], and arrays compare by reference. This check
                     // therefore only catches the same instance, and stored lookups must go through
                     // GetHeroProperty.
@@ -441,7 +441,7 @@ public class GameSetting
                     }
                     else
                     {
-                        s_dicHeroProperty.Add(roleIndex, HeroProperty);
+                        s_dicHeroProperty.Add(roleIndex, heroProperty);
                     }
                 }
             }
@@ -456,18 +456,18 @@ public class GameSetting
                 for (int j = 0; j < 3; j++)
                 {
                     int[] roleIndex = new int[2];
-                    HeroProperty HeroProperty;
+                    HeroProperty heroProperty;
                     if (i == 0 && j == 0)
                     {
-                        HeroProperty = new HeroProperty(0, 0, 0, 0, true,0);
+                        heroProperty = new HeroProperty(0, 0, 0, 0, true,0);
                     }
                     else
                     {
-                        HeroProperty = new HeroProperty(0, 0, 0, 0, false, 0);
+                        heroProperty = new HeroProperty(0, 0, 0, 0, false, 0);
                     }
                     roleIndex[0] = i + 1;
                     roleIndex[1] = j;
-                    s_dicHeroProperty.Add(roleIndex, HeroProperty);
+                    s_dicHeroProperty.Add(roleIndex, heroProperty);
                 }
             }
         }
@@ -1460,18 +1460,18 @@ public class GameSetting
     public static void GetTaskDic()
     {
         s_dicTask.Clear();
-        List<int> nTypeList = new List<int>();
+        List<int> nTaskIDList = new List<int>();
         for (int i = 1; i <= 9; i++)
         {
-            nTypeList.Add(i);
+            nTaskIDList.Add(i);
         }
         int id;
         int type;
         for (int j = 0; j < 3; j++)
         {
             int iPick = UnityEngine.Random.Range(1, 10 - j);
-            id = nTypeList[iPick - 1];
-            nTypeList.Remove(id);
+            id = nTaskIDList[iPick - 1];
+            nTaskIDList.Remove(id);
             type = UnityEngine.Random.Range(1, 4);
             s_dicTask.Add(id, type);
             Debug.Log("TaskID = " + id + ",TypeID = " + type);
