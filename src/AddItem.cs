@@ -36,13 +36,13 @@ public class AddItem : MonoBehaviour
         }
         if (null != unStatic)
         {
-            AddThiobj(type);
+            AddThisObj(type);
         }
     }
     //添加这个类型的物品
-    private void AddThiobj(ItemTypeC add)
+    private void AddThisObj(ItemTypeC itemType)
     {
-        switch (add)
+        switch (itemType)
         {
             case ItemTypeC.coin: unStatic.AddCoinList(gameObject); break;
             case ItemTypeC.bullet: unStatic.AddBulletList(gameObject); break;

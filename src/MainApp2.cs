@@ -377,9 +377,9 @@ public class MainApp2 : MonoBehaviour {
         Invoke("PlayerMove", 0.5f);
     }
 
-    void UpdateColor(float aColor)
+    void UpdateColor(float alpha)
     {
-        shireSpr.alpha=aColor;
+        shireSpr.alpha=alpha;
     }
 
     void PlayerMove()

@@ -228,14 +228,14 @@ public class UnStaticObstacleControll : MonoBehaviour {
     /// </summary>
     Vector3 GetMoveDirection(Vector3 playerPos,Vector3 targetPos) {
         Vector3 dirctionWorld = playerPos - targetPos;
-        Vector2 dirctionTouch = new Vector2(dirctionWorld.x,dirctionWorld.z).normalized;
-        if (Mathf.Abs(dirctionTouch.x) < 0.9f) {
-            dirctionTouch.x = 0;
+        Vector2 dirctionXZ = new Vector2(dirctionWorld.x,dirctionWorld.z).normalized;
+        if (Mathf.Abs(dirctionXZ.x) < 0.9f) {
+            dirctionXZ.x = 0;
         }
-        if (Mathf.Abs(dirctionTouch.y) < 0.9f) {
-            dirctionTouch.y = 0;
+        if (Mathf.Abs(dirctionXZ.y) < 0.9f) {
+            dirctionXZ.y = 0;
         }
-        return new Vector3(dirctionTouch.x,0,dirctionTouch.y);
+        return new Vector3(dirctionXZ.x,0,dirctionXZ.y);
     }
     void RockDropDown() {
         for (int i = 0; i < m_RockList.Count; i++) {
