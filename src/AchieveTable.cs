@@ -85,9 +85,9 @@ public class AchieveTableManager : Singleton<AchieveTableManager>
             int iIndex = 0;
             while (iIndex < lst.Count)
             {
-                AchieveTable ed = new AchieveTable();
-                ed.ReadText(lst, ref iIndex);
-                m_list.Add(ed);
+                AchieveTable row = new AchieveTable();
+                row.ReadText(lst, ref iIndex);
+                m_list.Add(row);
             }
         }
         catch

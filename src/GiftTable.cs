@@ -56,9 +56,9 @@ public class GiftTableManager :Singleton<GiftTableManager>
             int iIndex = 0;
             while (iIndex < lst.Count)
             {
-                GiftTable gf = new GiftTable();
-                gf.ReadText(lst, ref iIndex);              
-                list.Add(gf);
+                GiftTable row = new GiftTable();
+                row.ReadText(lst, ref iIndex);              
+                list.Add(row);
             }
         }
         catch

@@ -274,9 +274,9 @@ public class HeroTableManager : Singleton<HeroTableManager>
             int iIndex = 0;
             while (iIndex < lst.Count)
             {
-                HeroTable ed = new HeroTable();
-                ed.ReadText(lst, ref iIndex);
-                m_lstHeroTable.Add(ed);
+                HeroTable row = new HeroTable();
+                row.ReadText(lst, ref iIndex);
+                m_lstHeroTable.Add(row);
             }
         }
         catch

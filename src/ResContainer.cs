@@ -111,20 +111,20 @@ class ResContainer
 	/// 设置列表中指定游戏对象是否活跃
 	/// </summary>
 	/// <param name="iIndex">Index.</param>
-	/// <param name="b">If set to <c>true</c> b.</param>
-	public void SetActive(int iIndex, bool b = false)
+	/// <param name="bActive">True to activate, false to deactivate.</param>
+	public void SetActive(int iIndex, bool bActive = false)
 	{
-		((GameObject)list[iIndex]).SetActive(b);
+		((GameObject)list[iIndex]).SetActive(bActive);
 	}
 	/// <summary>
 	/// 将列表中的所有游戏对象设置为活跃或者不活跃
 	/// </summary>
-	/// <param name="b">If set to <c>true</c> b.</param>
-	public void SetActiveAll(bool b = false)
+	/// <param name="bActive">True to activate, false to deactivate.</param>
+	public void SetActiveAll(bool bActive = false)
 	{
 		for (int i = 1; i < list.Count; i++)
 		{
-			SetActive(i, b);
+			SetActive(i, bActive);
 		}
 	}
 }
